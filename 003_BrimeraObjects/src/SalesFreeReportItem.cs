@@ -1,0 +1,22 @@
+namespace Brimera.Objects
+{
+    /// <summary>
+    /// A free-item line that adds a title and comment to the base quantity/name/value line.
+    /// </summary>
+    [System.Runtime.Serialization.DataContract]
+    public class SalesFreeReportItem : QtyNameValueLineReportItem
+    {
+        private string _Title;
+        public SalesFreeReportItem() { }
+        public SalesFreeReportItem(string title)
+        {
+            _Title = title;
+        }
+
+        [System.Runtime.Serialization.DataMember]
+        public string Title { get { return _Title; } set { _Title = value; } }
+
+        [System.Runtime.Serialization.DataMember]
+        public string Comment { get; set; }
+    }
+}

@@ -1,0 +1,12 @@
+using JalvoVan.Controls;
+using JalvoVan.ViewModels;
+using System.ComponentModel;
+using Xamarin.Forms;
+
+namespace JalvoVan.Views
+{
+    [DesignTimeVisible(false)]
+    public partial class SalesOrderMainView : ContentPage
+    {
+    }
+}

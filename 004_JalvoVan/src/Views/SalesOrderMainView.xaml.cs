@@ -1,0 +1,10 @@
+using System.ComponentModel;
+using Xamarin.Forms;
+
+namespace JalvoVan.Views
+{
+  [DesignTimeVisible(false)]
+  public partial class SalesOrderMainView : ContentPage
+  {
+  }
+}

@@ -1,0 +1,18 @@
+using Brimera.Objects;
+using JalvoVan.ViewModels;
+using System.ComponentModel;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace JalvoVan.Views
+{
+	[DesignTimeVisible(false)]
+	public partial class SalesOrderSPSetWithListView : ContentPage
+	{
+		public SalesOrderSPSetWithListView()
+		{
+            // Builds the XAML-declared controls; named elements stay null until this runs.
+            InitializeComponent();
+        }
+    }
+}
