@@ -2,7 +2,6 @@ using System;
 using Brimera.ApplicationObjects;
 using System.Runtime.Serialization;
 using Newtonsoft.Json;
-using Brimera.ApplicationObjects.Metier;
 using System.Globalization;
 
 namespace Brimera.Objects

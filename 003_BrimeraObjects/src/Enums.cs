@@ -128,6 +128,12 @@ namespace Brimera.Objects
         [EnumMember] ToBill,
         [EnumMember] ToCashIn,
         [EnumMember] Archived,
+        /// <summary>
+        /// App states: NONE sits below every status (the app moves any order "not below NONE" to
+        /// IN_PROGRESS while it is being edited).
+        /// </summary>
+        [EnumMember] NONE = -1,
+        [EnumMember] IN_PROGRESS = 9,
     }
 
     [DataContract(Name = "CashDrawerReportFlags")]
@@ -265,7 +271,10 @@ namespace Brimera.Objects
     public enum EAdjectiveMode
     {
         Individual,
-        Grouped
+        Grouped,
+        // App names for the same two modes (the app tests AdjectiveMode == 0 for individual mode).
+        ShortCut = Individual,
+        FullScreen = Grouped
     }
 
     /// <summary>
@@ -276,6 +285,7 @@ namespace Brimera.Objects
     {
         None = 0,
         SetOnHold = 1 << 0,
+        ViewOnly = 1 << 1,
     }
 
     [DataContract(Name = "CustomerAccountReportPrintType")]

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Brimera.ApplicationObjects;
 using System.Runtime.Serialization;
 using Newtonsoft.Json;
-using Brimera.ApplicationObjects.Metier;
 
 namespace Brimera.Objects
 {

@@ -1,5 +1,4 @@
 using Brimera.ApplicationObjects;
-using Brimera.Interfaces;
 using System.Runtime.Serialization;
 
 

@@ -1,7 +1,6 @@
 using Brimera.ApplicationObjects;
 using System;
 using System.Runtime.Serialization;
-using Brimera.Interfaces;
 
 namespace Brimera.Objects
 {

@@ -1,7 +1,6 @@
 using System;
 using Brimera.ApplicationObjects;
 using System.Runtime.Serialization;
-using Brimera.Interfaces;
 
 namespace Brimera.Objects
 {

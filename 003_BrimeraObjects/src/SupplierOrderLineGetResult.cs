@@ -1,6 +1,5 @@
 using Brimera.ApplicationObjects;
 using System.Runtime.Serialization;
-using Brimera.Interfaces;
 
 namespace Brimera.Objects
 {

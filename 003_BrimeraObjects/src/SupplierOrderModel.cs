@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Brimera.ApplicationObjects;
 using System.Runtime.Serialization;
-using Brimera.Interfaces;
 
 namespace Brimera.Objects
 {

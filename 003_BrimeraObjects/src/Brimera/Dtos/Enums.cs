@@ -18,5 +18,6 @@ namespace Brimera.Dtos
     {
         None = 0,
         SetOnHold = 1 << 0,
+        ViewOnly = 1 << 1,
     }
 }

@@ -1,6 +1,6 @@
 using System.Runtime.Serialization;
 
-namespace Brimera.Objects
+namespace Brimera.ApplicationObjects
 {
 	/// <summary>
 	/// DataContract name fixes the wire name, so renaming the enum type does not change what client
@@ -37,6 +37,12 @@ namespace Brimera.Objects
 		[EnumMember]
 		RestaurantEncaissement = 0x07,
 		[EnumMember]
-		MultiCaisses = 0x08
+		MultiCaisses = 0x08,
+
+		/// <summary>
+		/// Bar en service rapide (comptoir) : SalesOrder le compare à SystemConfig.BusinessProfil.
+		/// </summary>
+		[EnumMember]
+		BarQuick = 0x09
 	}
 }

@@ -1,0 +1,8 @@
+namespace Brimera.Objects
+{
+    public enum EBusinessEntityStatus
+    {
+        None = 0,
+        Deleted = 1
+    }
+}

@@ -1,0 +1,8 @@
+namespace Brimera.Objects
+{
+    public enum EExportFormatType
+    {
+        CSV = 0,
+        XLS = 1
+    }
+}

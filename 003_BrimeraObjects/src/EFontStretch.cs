@@ -1,0 +1,9 @@
+namespace Brimera.Objects
+{
+    public enum EFontStretch
+    {
+        Normal = 0,
+        Condensed = 1,
+        UltraCondensed = 2
+    }
+}

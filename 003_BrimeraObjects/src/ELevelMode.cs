@@ -1,0 +1,8 @@
+namespace Brimera.Objects
+{
+    public enum ELevelMode
+    {
+        NextLevel = 0,
+        NextGuest = 1
+    }
+}

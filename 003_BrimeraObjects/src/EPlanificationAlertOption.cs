@@ -1,0 +1,7 @@
+namespace Brimera.Objects
+{
+    public enum EPlanificationAlertOption
+    {
+        None = 0
+    }
+}

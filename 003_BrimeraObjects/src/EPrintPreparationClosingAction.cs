@@ -1,0 +1,8 @@
+namespace Brimera.Objects
+{
+    public enum EPrintPreparationClosingAction
+    {
+        None = 0,
+        Transfer = 1
+    }
+}

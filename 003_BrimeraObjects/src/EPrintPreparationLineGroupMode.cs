@@ -1,0 +1,9 @@
+namespace Brimera.Objects
+{
+    public enum EPrintPreparationLineGroupMode
+    {
+        None = 0,
+        ProductName = 1,
+        Qty = 2
+    }
+}

@@ -1,0 +1,7 @@
+namespace Brimera.Objects
+{
+    public enum EPrintPreparationNotificationPanelMode
+    {
+        None = 0
+    }
+}

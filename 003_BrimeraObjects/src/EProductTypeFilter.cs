@@ -1,0 +1,8 @@
+namespace Brimera.Objects
+{
+    public enum EProductTypeFilter
+    {
+        Produit = 0,
+        Classique = 1
+    }
+}

@@ -1,0 +1,8 @@
+namespace Brimera.Objects
+{
+    public enum ERequiredProductType
+    {
+        None = 0,
+        Product = 1
+    }
+}

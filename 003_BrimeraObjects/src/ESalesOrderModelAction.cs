@@ -1,0 +1,7 @@
+namespace Brimera.Objects
+{
+    public enum ESalesOrderModelAction
+    {
+        None = 0
+    }
+}

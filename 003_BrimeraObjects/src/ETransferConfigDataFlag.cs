@@ -1,0 +1,10 @@
+using System;
+
+namespace Brimera.Objects
+{
+    [Flags]
+    public enum ETransferConfigDataFlag
+    {
+        None = 0
+    }
+}
