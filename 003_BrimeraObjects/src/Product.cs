@@ -28,6 +28,9 @@ namespace Brimera.Objects
 
         [DataMember]
         public string InternalCode { get; set; }
+
+        [DataMember]
+        public string GroupName { get; set; }
         [DataMember]
         public string BarCode { get; set; }
         [DataMember]

@@ -44,6 +44,9 @@ namespace Brimera.Objects
 
         [DataMember]
         public string Code { get; set; }
+
+        [DataMember]
+        public string ProfilId { get; set; }
         /// <summary>
         /// Taxe appliquée aux lignes des commandes de ce type.
         /// </summary>

@@ -10,7 +10,7 @@ namespace JalvoVan.Behaviors
     /// Forwards a named event of the attached view to Command, so a view model can react to events
     /// that have no command property.
     /// </summary>
-    public class EventToCommandBehavior : Behavior<View>
+    public class EventToCommandBehavior : BindableBehavior<View>
     {
         public static readonly BindableProperty EventNameProperty = BindableProperty.Create("EventName", typeof(string), typeof(EventToCommandBehavior), propertyChanged: OnEventNameChanged);
         public static readonly BindableProperty CommandProperty = BindableProperty.Create("Command", typeof(ICommand), typeof(EventToCommandBehavior), null);

@@ -3,9 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Brimera.ApplicationObjects;
 using Brimera.Objects;
-using JalvoVan.Models.Printing.Model;
 using JalvoVan.Services.Dependency;
-using JalvoVan.Services.Printing;
 
 namespace JalvoVan.Models
 {

@@ -1,13 +1,11 @@
 using System;
 using Brimera.Objects;
 using JalvoVan.Services.Dependency;
-using JalvoVan.Services.Printing;
 using JalvoVan.ViewModels;
 using JalvoVan.ViewModels.Base;
 using Xamarin.Forms;
 using JalvoVan.Services;
 using JalvoVan.Services.Settings;
-using JalvoVan.Models.Printing.Model;
 using Brimera.ApplicationObjects;
 
 namespace JalvoVan.Models

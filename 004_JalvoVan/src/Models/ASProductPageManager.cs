@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Brimera;
 using Brimera.Objects;
-using Brimera.Util;
 using JalvoVan.Caching;
 
 namespace JalvoVan.Models

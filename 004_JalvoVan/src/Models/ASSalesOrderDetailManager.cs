@@ -638,7 +638,7 @@ namespace JalvoVan.Models
                         SalesOrderDetailAdjectiveId = Guid.NewGuid(),
                         SalesOrderDetailId = salesOrderDetail.SalesOrderDetailId,
                         Index = i,
-                        Qty = 1d,
+                        Qty = 1,
                         Name = adjString,		
                     };
                     sodaList.Add(soda);
@@ -1936,7 +1936,7 @@ namespace JalvoVan.Models
                     SalesOrderDetailAdjectiveId = Guid.NewGuid(),
                     SalesOrderDetailId = salesOrderDetail.SalesOrderDetailId,
                     Index = list.Count,
-                    Qty = 1d,
+                    Qty = 1,
                     Name = adjective,
                 };
                 list.Add(soda);
@@ -2069,7 +2069,7 @@ namespace JalvoVan.Models
                 SalesOrderDetailAdjectiveId = Guid.NewGuid(),
                 SalesOrderDetailId = salesOrderDetail.SalesOrderDetailId,
                 Index = list.Count,
-                Qty = 1d,
+                Qty = 1,
                 Name = adjective
             };
             list.Add(soda);
@@ -2249,7 +2249,7 @@ namespace JalvoVan.Models
         /// The quantity of the product still at status NONE across the orders in memory. A null
         /// configuration matches only lines with a null configuration.
         /// </summary>
-        public static double GetNewQtyInMemory(Guid productId, Guid? productConfigurationId)
+        public static double GetNewQtyInMemory(Guid productId, Guid? productConfigurationId = null)
         {
             var qty = 0d;
             foreach (var item in GetInMemorySalesOrderDetails(productId))

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using Brimera.Objects;
-using FenlaTo.Library.ViewModels;
 
 namespace JalvoVan.Models
 {

@@ -165,25 +165,25 @@ namespace JalvoVan.Services
         public Task<Message> PostMessageAsync(Message message)
         {
             var uri = UriHelper.CombineUri(_settingsService.CarrePOSEndpoint, "Message");
-            return _requestProvider.PostFastTimeOutAsync(uri, message);
+            return _requestProvider.PostFastTimeOutAsync<Message>(uri, message);
         }
 
         public Task<SalesOrderMobileSplitObject> PostSalesOrderMobileSplitObjectAsync(SalesOrderMobileSplitObject salesOrderMobileSplitObject)
         {
             var uri = UriHelper.CombineUri(_settingsService.CarrePOSEndpoint, "SalesOrderMobileSplitObject");
-            return _requestProvider.PostAsync(uri, salesOrderMobileSplitObject);
+            return _requestProvider.PostAsync<SalesOrderMobileSplitObject>(uri, salesOrderMobileSplitObject);
         }
 
         public Task<SalesOrderMobileObject> PostSalesOrderMobileObjectAsync(SalesOrderMobileObject salesOrderMobileObject)
         {
             var uri = UriHelper.CombineUri(_settingsService.CarrePOSEndpoint, "SalesOrderMobileObject");
-            return _requestProvider.PostAsync(uri, salesOrderMobileObject);
+            return _requestProvider.PostAsync<SalesOrderMobileObject>(uri, salesOrderMobileObject);
         }
 
         public Task<SalesOrderMobileObject> PostAbortEditSalesOrderMobileObjectAsync(SalesOrderMobileObject salesOrderMobileObject)
         {
             var uri = UriHelper.CombineUri(_settingsService.CarrePOSEndpoint, "AbortEditSalesOrderMobileObject");
-            return _requestProvider.PostFastTimeOutAsync(uri, salesOrderMobileObject);
+            return _requestProvider.PostFastTimeOutAsync<SalesOrderMobileObject>(uri, salesOrderMobileObject);
         }
 
         /// <summary>

@@ -5,12 +5,23 @@ namespace JalvoVan.Views
 {
     public partial class GuestCountInputDialog : ContentPage
     {
+        public GuestCountInputDialog()
+        {
+            InitializeComponent();
+        }
+
+        protected override bool OnBackButtonPressed()
+        {
+            (BindingContext as ViewModels.GuestCountInputDialogViewModel)?.OnBackButtonPressed();
+            return true;
+        }
+
         private void InitializeComponent()
         {
             Resources = new ResourceDictionary();
             NavigationPage.SetHasNavigationBar(this, true);
             NavigationPage.SetHasBackButton(this, true);
-            SetBinding(TitleProperty, "Title");
+            this.SetBinding(TitleProperty, "Title");
 
             var rootGrid = new Grid();
             rootGrid.RowDefinitions.Add(new RowDefinition { Height = new GridLength(52) });

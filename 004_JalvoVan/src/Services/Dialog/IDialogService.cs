@@ -1,4 +1,5 @@
 using System.Threading.Tasks;
+using Brimera.Objects;
 
 namespace JalvoVan.Services.Dialog
 {
@@ -7,9 +8,10 @@ namespace JalvoVan.Services.Dialog
         Task ShowAlertAsync(string message, string title, string buttonLabel);
         Task ShowNotificationAsync(string message);
         /// <summary>
-        /// Returns void, unlike the alert and confirm methods, so it cannot be awaited.
+        /// toastLength is the display time in seconds.
         /// </summary>
-        void ShowToastAsync(string message, int dismissInSecond);
+        Task ShowToastAsync(string message, int toastLength = 1);
+        Task ShowToastAsync(string message, EToastDuration toastDuration);
 
         Task<bool> ShowConfirmAsync(string message, string title, string okText, string cancelText);
         void ShowLoading(string title);

@@ -38,7 +38,7 @@ namespace JalvoVan.Services.Navigation
         /// Unlike the other dialogs, this returns its bool directly instead of through a callback.
         /// </summary>
         Task<bool> ShowDecountDialogAsync(string title, string message, TimeSpan startDecountTimeSpan, bool animated = true);
-        Task CloseDialogAsync(bool animated = true);
+        Task CloseDialogAsync(bool tags = true);
         Task RemoveLastFromBackStackAsync();
         Task RemoveBackStackAsync();
         Task PopToRootAsync(bool animated = true);
