@@ -8,6 +8,7 @@ using JalvoVan.Services;
 using AndroidApp = Android.App.Application;
 using AndroidX = Android.Support.V4.App;
 
+[assembly: Xamarin.Forms.Dependency(typeof(JalvoVan.Droid.AndroidNotificationManager))]
 namespace JalvoVan.Droid
 {
     /// <summary>
@@ -37,6 +38,13 @@ namespace JalvoVan.Droid
 
         public static AndroidNotificationManager Instance { get; private set; }
 
+        /// <summary>
+        /// DependencyService builds the one instance; it initializes itself so AlarmHandler finds it.
+        /// </summary>
+        public AndroidNotificationManager()
+        {
+            Initialize();
+        }
 
         public void Initialize()
         {

@@ -8,31 +8,31 @@ namespace JalvoVan.Droid
         #region const
 
         public const string START_REVERSE_BLOCK = "\u001b{" + "\u0001";
-        public const string STOP_REVERSE_BLOCK = "\u001b{" + '\0';
+        public static readonly string STOP_REVERSE_BLOCK = "\u001b{" + '\0';
 
         public const string SWITCH_TO_SLIP_MODE = "\u001B@\u001Bc40\u001Bc1\u0004\u001Bc0\u0004"; //code to switch to slip
         public const string EJECT_AND_SWITCH_TO_RECEIPT_MODE = "\u000C"; // code to switch back to receipt
 
-        public const string INIT = "\u001b" + '@';
-        public const string ENABLEINVERSEUPDOWN = "\u001b" + '{' + '\x01';
-        public const string PRINT_FF1_FULLCUT = "\u001B" + "d" + "\u0001" + "\u001D" + "V" + '\0';
+        public static readonly string INIT = "\u001b" + '@';
+        public static readonly string ENABLEINVERSEUPDOWN = "\u001b" + '{' + '\x01';
+        public static readonly string PRINT_FF1_FULLCUT = "\u001B" + "d" + "\u0001" + "\u001D" + "V" + '\0';
         public const string PRINT_FF1_PARTIALCUT = ""; // partial cut doesnt exist anymore
         public const string CRLF = "\n";
 
 
         //O: print logo saved in printer whose key code= 1
-        public const string PRINT_LOGO_1_NORMAL = "\u001C" + "p" + "\x01" + '\0';
+        public static readonly string PRINT_LOGO_1_NORMAL = "\u001C" + "p" + "\x01" + '\0';
 		//O: print logo saved in printer whose key code= 2
-        public const string PRINT_LOGO_2_NORMAL = "\u001C" + "p" + "\x02" + '\0';
+        public static readonly string PRINT_LOGO_2_NORMAL = "\u001C" + "p" + "\x02" + '\0';
 		//O: print logo saved in printer whose key code= 3
-        public const string PRINT_LOGO_3_NORMAL = "\u001C" + "p" + "\x03" + '\0';
+        public static readonly string PRINT_LOGO_3_NORMAL = "\u001C" + "p" + "\x03" + '\0';
 
-        public const string ALIGNMENT_CENTER = "\u001Ba"+'\x01';
-        public const string ALIGNMENT_RIGHT=  "\u001Ba"+'\x02';
-        public const string ALIGNMENT_LEFT = "\u001Ba"+'\x0';
+        public static readonly string ALIGNMENT_CENTER = "\u001Ba"+'\x01';
+        public static readonly string ALIGNMENT_RIGHT=  "\u001Ba"+'\x02';
+        public static readonly string ALIGNMENT_LEFT = "\u001Ba"+'\x0';
 
-        public const string White_Black_Reverse_On = "\u001DB" + '\x1'; //set white/black reverse mode
-        public const string White_Black_Reverse_Off = "\u001DB" + '\x0';//set normal print mode
+        public static readonly string White_Black_Reverse_On = "\u001DB" + '\x1'; //set white/black reverse mode
+        public static readonly string White_Black_Reverse_Off = "\u001DB" + '\x0';//set normal print mode
 
         public const string LINE_SPACING_MINI = "\u001B0";
         public const string LINE_SPACING_DEFAULT = "\u001B2";
@@ -49,46 +49,46 @@ namespace JalvoVan.Droid
 
 
 
-        public const string REGULAR = "\u001B!" + '\0';
-        public const string REGULARFONTB = "\u001B!" + '\x01';
-        public const string DOUBLE_HIGH = "\u001B!" + '\x10';
-        public const string DOUBLE_WIDE = "\u001B!" + ' ';
-        public const string REGULARPLUS_HIGHANDWIDE = "\u001B!" + '\x11';
-        public const string DOUBLE_HIGHANDWIDE = "\u001B!" + '0';
+        public static readonly string REGULAR = "\u001B!" + '\0';
+        public static readonly string REGULARFONTB = "\u001B!" + '\x01';
+        public static readonly string DOUBLE_HIGH = "\u001B!" + '\x10';
+        public static readonly string DOUBLE_WIDE = "\u001B!" + ' ';
+        public static readonly string REGULARPLUS_HIGHANDWIDE = "\u001B!" + '\x11';
+        public static readonly string DOUBLE_HIGHANDWIDE = "\u001B!" + '0';
         public const string ITALIC_ON = "\u001B4\0";
         public const string ITALIC_OFF = "\u001B4\x01";
         public const string BOLD_ON = "\u001BE\x01";
         public const string BOLD_OFF= "\u001BE\0";
 
-        public const string STRIKE_ON = "\x1b(-\x03\0" + '\x01' + '2' + '1';
+        public static readonly string STRIKE_ON = "\x1b(-\x03\0" + '\x01' + '2' + '1';
 
-        public const string STRIKE_OFF = "\x1b(-\x03\0" + '\x01' + '2' + '0';
+        public static readonly string STRIKE_OFF = "\x1b(-\x03\0" + '\x01' + '2' + '0';
 
-        public const string BARCODE_HEIGHT_200 = "\x1d" + 'h' + '\xc8';
-        public const string BARCODE_HEIGHT_162 = "\x1d" + 'h' + '\xa2';
-        public const string BARCODE_HEIGHT_80 = "\x1d" + 'h' + 'P';
-        public const string BARCODE_HEIGHT_50 = "\x1d" + 'h' + '2';
-        public const string BARCODE_HEIGHT_32 = "\x1d" + 'h' + ' ';
-        public const string BARCODE_HEIGHT_16 = "\x1d" + 'h' + '\x10';
-        public const string BARCODE_WIDTH_05 = "\x1d" + 'w' + '\x05';
-        public const string BARCODE_WIDTH_03 = "\x1d" + 'w' + '\x03';
-        public const string BARCODE_WIDTH_01 = "\x1d" + 'w' + '\x01';
-        public const string BARCODE_WIDTH_02 = "\x1d" + 'w' + '\x02';
-        public const string BARCODE_WIDTH_04 = "\x1d" + 'w' + '\x04';
+        public static readonly string BARCODE_HEIGHT_200 = "\x1d" + 'h' + '\xc8';
+        public static readonly string BARCODE_HEIGHT_162 = "\x1d" + 'h' + '\xa2';
+        public static readonly string BARCODE_HEIGHT_80 = "\x1d" + 'h' + 'P';
+        public static readonly string BARCODE_HEIGHT_50 = "\x1d" + 'h' + '2';
+        public static readonly string BARCODE_HEIGHT_32 = "\x1d" + 'h' + ' ';
+        public static readonly string BARCODE_HEIGHT_16 = "\x1d" + 'h' + '\x10';
+        public static readonly string BARCODE_WIDTH_05 = "\x1d" + 'w' + '\x05';
+        public static readonly string BARCODE_WIDTH_03 = "\x1d" + 'w' + '\x03';
+        public static readonly string BARCODE_WIDTH_01 = "\x1d" + 'w' + '\x01';
+        public static readonly string BARCODE_WIDTH_02 = "\x1d" + 'w' + '\x02';
+        public static readonly string BARCODE_WIDTH_04 = "\x1d" + 'w' + '\x04';
 
-        public const string PRINT_CODECODABAR2_BARCODE = "\x1d" + 'k' + 'G'; //taille 12 ascii
-        public const string PRINT_CODE128_BARCODE = "\x1d" + 'k' + 'I'; //type 9             // + {B pour mode B ascii
-        public const string PRINT_CODE93_BARCODE = "\x1d" + 'k' + 'H'; //type 7
-        public const string PRINT_CODE39_BARCODE = "\x1d" + 'k' + '\x4';
-        public const string PRINT_EAN13_BARCODE = "\x1d" + 'k' + '\x2'; //type3 taille 13 ascii
+        public static readonly string PRINT_CODECODABAR2_BARCODE = "\x1d" + 'k' + 'G'; //taille 12 ascii
+        public static readonly string PRINT_CODE128_BARCODE = "\x1d" + 'k' + 'I'; //type 9             // + {B pour mode B ascii
+        public static readonly string PRINT_CODE93_BARCODE = "\x1d" + 'k' + 'H'; //type 7
+        public static readonly string PRINT_CODE39_BARCODE = "\x1d" + 'k' + '\x4';
+        public static readonly string PRINT_EAN13_BARCODE = "\x1d" + 'k' + '\x2'; //type3 taille 13 ascii
 
 
-        public const string CHAR_FONT_A = "\u001BM"+'\x00';
-        public const string CHAR_FONT_B = "\u001BM"+'\x01';
+        public static readonly string CHAR_FONT_A = "\u001BM"+'\x00';
+        public static readonly string CHAR_FONT_B = "\u001BM"+'\x01';
 
-        const string CPIMode0 = "\x1bÁ" + '\0';
-        const string CPIMode1 = "\x1bÁ" + '\x01';
-        const string CPIMode2 = "\x1bÁ" + '\x02';
+        static readonly string CPIMode0 = "\x1bÁ" + '\0';
+        static readonly string CPIMode1 = "\x1bÁ" + '\x01';
+        static readonly string CPIMode2 = "\x1bÁ" + '\x02';
 
         /// <summary>
         /// The number of column of the printer head

@@ -4,6 +4,7 @@ using JalvoVan.Services.Dependency;
 using System;
 using Xamarin.Forms;
 
+[assembly: Xamarin.Forms.Dependency(typeof(JalvoVan.Droid.PaymentService))]
 namespace JalvoVan.Droid
 {
     /// <summary>

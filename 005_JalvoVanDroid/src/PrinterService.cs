@@ -8,6 +8,7 @@ using System.IO;
 using Xamarin.Forms;
 using JalvoVan.Services.Dependency;
 
+[assembly: Xamarin.Forms.Dependency(typeof(JalvoVan.Droid.PrinterService))]
 namespace JalvoVan.Droid
 {
     public class PrinterService : IPrinterService

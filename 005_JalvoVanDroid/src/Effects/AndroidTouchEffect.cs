@@ -8,7 +8,7 @@ using Xamarin.Forms;
 using Color = Android.Graphics.Color;
 using View = Android.Views.View;
 
-[assembly: ExportEffect(typeof(AndroidTouchEffect), nameof(CarreModif4.Effects.TouchEffect))]
+[assembly: ExportEffect(typeof(AndroidTouchEffect), "TouchEffect")]
 namespace JalvoVan.Droid.Effects
 {
     public class AndroidTouchEffect : PlatformEffect
