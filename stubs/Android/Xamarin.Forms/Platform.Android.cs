@@ -24,8 +24,45 @@ namespace Xamarin.Forms.Platform.Android
             base.OnStart();
             if (!started && application != null) {
                 started = true;
+                TrackPages(application);
                 application.SendStart();
             }
+        }
+
+        // What the platform's renderers do on a device: the page that comes on screen gets Appearing, the
+        // one it covers Disappearing (main page set, modal pushed or popped, navigation page push or pop).
+        static void TrackPages(Application app) {
+            Page shown = null;
+            var tracked = new System.Collections.Generic.HashSet<NavigationPage>();
+            void Show(Page page) {
+                if (page == shown) return;
+                shown?.SendDisappearing();
+                shown = page;
+                if (page is NavigationPage nav && tracked.Add(nav)) {
+                    nav.Pushed += (s, e) => {
+                        if (shown != nav) return;
+                        var stack = nav.Navigation.NavigationStack;
+                        if (stack.Count > 1) stack[stack.Count - 2].SendDisappearing();
+                        e.Page.SendAppearing();
+                    };
+                    nav.Popped += (s, e) => {
+                        if (shown != nav) return;
+                        e.Page.SendDisappearing();
+                        nav.CurrentPage?.SendAppearing();
+                    };
+                }
+                page?.SendAppearing();
+            }
+            void Refresh() {
+                Page top = app.MainPage;
+                if (top != null && top.Navigation.ModalStack.Count > 0)
+                    top = top.Navigation.ModalStack[top.Navigation.ModalStack.Count - 1];
+                Show(top);
+            }
+            app.PropertyChanged += (s, e) => { if (e.PropertyName == nameof(Application.MainPage)) Refresh(); };
+            app.ModalPushed += (s, e) => Refresh();
+            app.ModalPopped += (s, e) => { if (e.Modal == shown) { shown = null; e.Modal.SendDisappearing(); } Refresh(); };
+            Refresh();
         }
     }
 
