@@ -30,6 +30,8 @@ namespace Brimera.Objects
         public Guid SalesOrderPaymentId { get; set; }
         [DataMember]
         public Guid SalesOrderId { get; set; }
+        [DataMember]
+        public decimal TipValue { get; set; }
 
         private string _Type;
         [DataMember]

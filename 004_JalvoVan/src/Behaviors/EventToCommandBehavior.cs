@@ -73,7 +73,7 @@ namespace JalvoVan.Behaviors
                 throw new ArgumentException($"EventToCommand: Can't register the '{EventName}' event.");
             // OnEvent's (object, object) signature lets one method bind to any handler type whose
             // arguments are reference types.
-            MethodInfo methodInfo = eventInfo.EventHandlerType.GetTypeInfo().GetDeclaredMethod(nameof(OnEvent));
+            MethodInfo methodInfo = typeof(EventToCommandBehavior).GetTypeInfo().GetDeclaredMethod(nameof(OnEvent));
             Delegate resultDelegate = methodInfo.CreateDelegate(eventInfo.EventHandlerType, this);
             eventInfo.AddEventHandler(AssociatedObject, resultDelegate);
         }
@@ -86,7 +86,7 @@ namespace JalvoVan.Behaviors
             var eventInfo = AssociatedObject.GetType().GetRuntimeEvent(name);
             if (eventInfo is null)
                 throw new ArgumentException($"EventToCommand: Can't de-register the '{EventName}' event.");
-            MethodInfo methodInfo = eventInfo.EventHandlerType.GetTypeInfo().GetDeclaredMethod(nameof(OnEvent));
+            MethodInfo methodInfo = typeof(EventToCommandBehavior).GetTypeInfo().GetDeclaredMethod(nameof(OnEvent));
             // Removal works because delegates to the same method and target compare equal, so this
             // matches the one added on registration.
             Delegate resultDelegate = methodInfo.CreateDelegate(eventInfo.EventHandlerType, this);

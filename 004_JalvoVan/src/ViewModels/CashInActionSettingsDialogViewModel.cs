@@ -1,10 +1,7 @@
 using JalvoVan.ViewModels.Base;
-using Brimera.Common.Helpers;
-using Brimera.Interfaces.Network;
 using Brimera.Objects;
 using System;
 using System.Windows.Input;
-using Brimera.ApplicationObjects.API.Carre;
 using JalvoVan.Models;
 using JalvoVan.Services.Dependency;
 using Acr.UserDialogs;

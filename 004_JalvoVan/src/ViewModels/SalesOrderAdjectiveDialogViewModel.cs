@@ -3,23 +3,13 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Input;
-using Brimera.Commands;
-using Brimera.Common.Commands.Messages.Clients;
-using Brimera.Constants;
 using Brimera.Objects;
-using JalvoVan.Messages.Fidelity;
 using JalvoVan.Models;
-using JalvoVan.Templating.Common;
-using JalvoVan.Views._SalesOrder;
 using JalvoVan.Views.Orders;
-using JalvoVan.Views.SalesHistory.LoyaltyPoints;
 using JalvoVan.ViewModels.Base;
-using JalvoVan.ViewModels.Base.Dialogs;
 using MessagingCenter = Xamarin.Forms.MessagingCenter;
 using Command = Xamarin.Forms.Command;
 using System.Collections.ObjectModel;
-using Brimera.Common.Data;
-using Brimera.Common.Objects;
 
 namespace JalvoVan.ViewModels
 {

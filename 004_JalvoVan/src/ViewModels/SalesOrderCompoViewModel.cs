@@ -184,7 +184,7 @@ namespace JalvoVan.ViewModels
             for (int i = SalesOrderItems.Count - 1; i > 0; i--)
             {
                 var soli = SalesOrderItems[i];
-                if (soli.IsSalesOrderDetailItem && ((SalesOrderDetail)soli.SalesOrderDetailItem).SalesOrderDetailId == salesOrderDetailId)
+                if (soli.IsSalesOrderDetailItem && soli.SalesOrderDetailItem.SalesOrderDetailId == salesOrderDetailId)
                 {
                     SelectedSalesOrderItem = soli;
                     break;
@@ -237,7 +237,7 @@ namespace JalvoVan.ViewModels
                                           else
                                           {
                                               if (!string.IsNullOrEmpty(ValidationMessage))
-                                                  DialogService.ShowToastAsync(ValidationMessage, Acr.UserDialogs.ToastPosition.Top);
+                                                  DialogService.ShowToastAsync(ValidationMessage);
                                           }
                                       });
 
@@ -299,7 +299,7 @@ namespace JalvoVan.ViewModels
                                                                         {
                                                                             // On ajoute le plat sans tenir compte des adjectifs à ce stade
                                                                             var sods = new List<SalesOrderDetail>();
-                                                                            var result2 = await ASSalesOrderDetailManager.AddDetailToSalesOrderDetail(Data.SalesOrder, Data.ParentSalesOrderDetail, Data.RootSalesOrderDetail, product.ProductId, SalesOrderDetailFlags4.HasCompoElementDetail, addingSalesOrderDetailInfo.UnitPrice, addingSalesOrderDetailInfo.ProductConfigurationId, addingSalesOrderDetailInfo.PriceType, addingSalesOrderDetailInfo.Qty, level,
+                                                                            var result2 = await ASSalesOrderDetailManager.AddDetailToSalesOrderDetail(Data.SalesOrder, Data.ParentSalesOrderDetail, Data.RootSalesOrderDetail, product.ProductId, DetailTypeFlags.CompoElement, addingSalesOrderDetailInfo.UnitPrice, addingSalesOrderDetailInfo.ProductConfigurationId, addingSalesOrderDetailInfo.PriceType, addingSalesOrderDetailInfo.Qty, level,
                                                                                 0, false, addingSalesOrderDetailInfo.GuestName, addingSalesOrderDetailInfo.Adjective1.Name, addingSalesOrderDetailInfo.Adjective2.Name, addingSalesOrderDetailInfo.Adjective3.Name);
 
                                                                             RefreshSalesOrderItems();
@@ -314,7 +314,7 @@ namespace JalvoVan.ViewModels
                                                                         else
                                                                         {
                                                                             // On ajoute le plat en tenant compte des adjectifs qui pourraient être saisis
-                                                                            var result2 = await ASSalesOrderDetailManager.AddDetailToSalesOrderDetail(Data.SalesOrder, Data.ParentSalesOrderDetail, Data.RootSalesOrderDetail, product.ProductId, SalesOrderDetailFlags4.HasCompoElementDetail, addingSalesOrderDetailInfo.UnitPrice, addingSalesOrderDetailInfo.ProductConfigurationId, addingSalesOrderDetailInfo.PriceType, addingSalesOrderDetailInfo.Qty, level,
+                                                                            var result2 = await ASSalesOrderDetailManager.AddDetailToSalesOrderDetail(Data.SalesOrder, Data.ParentSalesOrderDetail, Data.RootSalesOrderDetail, product.ProductId, DetailTypeFlags.CompoElement, addingSalesOrderDetailInfo.UnitPrice, addingSalesOrderDetailInfo.ProductConfigurationId, addingSalesOrderDetailInfo.PriceType, addingSalesOrderDetailInfo.Qty, level,
                                                                                 0, false, addingSalesOrderDetailInfo.GuestName, addingSalesOrderDetailInfo.Adjective1.Name, addingSalesOrderDetailInfo.Adjective2.Name, addingSalesOrderDetailInfo.Adjective3.Name);
 
                                                                             RefreshSalesOrderItems();

@@ -1,5 +1,4 @@
 using Brimera.Common;
-using Brimera.Common.Client.Data;
 using Brimera.Objects;
 using Brimera.Objects.Models.ModelViews;
 using JalvoVan.Models;
@@ -156,7 +155,7 @@ namespace JalvoVan.ViewModels
                 return;
             if (!item.Product.IsActive)
             {
-                DialogService.ShowToastAsync("INACTIF", ToastDuration.Short);
+                DialogService.ShowToastAsync("INACTIF");
                 return;
             }
 
@@ -165,7 +164,7 @@ namespace JalvoVan.ViewModels
             // 5, item.Qty 1 and Data.Model.Qty 3, the next unit needs (1+1)*3 = 6, which leaves -1
             // and is refused only when the out-of-stock action is NoSold.
             if (item.Product.IsStockBinding && item.RemainingQty.HasValue && item.RemainingQty.Value - ((decimal)((item.Qty + 1) * Data.Model.Qty)) < 0 && item.OutOfStockAction.HasValue && item.OutOfStockAction.Value == OutOfStockActionObject.NoSold.Code)
-                DialogService.ShowToastAsync("PLUS ASSEZ EN STOCK", ToastDuration.Short);
+                DialogService.ShowToastAsync("PLUS ASSEZ EN STOCK");
             else
             {
                 // A radio group keeps a single choice: every quantity in the step is reset before
@@ -300,7 +299,7 @@ namespace JalvoVan.ViewModels
             if (!IsValidable)
                 NextStepCommand.Execute(null);
             else
-                DialogService.ShowToastAsync("CLIQUER SUR 'TERMINER' POUR VALIDER", ToastDuration.Long);
+                DialogService.ShowToastAsync("CLIQUER SUR 'TERMINER' POUR VALIDER", EToastDuration.Long);
         });
 
         public ICommand NextStepCommand => new Command(() =>

@@ -1,6 +1,4 @@
-using Brimera.Common.Logging;
 using Brimera.Objects;
-using Brimera.Objects.Helpers;
 using JalvoVan.Models;
 using JalvoVan.Services.Navigation;
 using JalvoVan.ViewModels.Base;

@@ -155,7 +155,7 @@ namespace JalvoVan.ViewModels
                     // Squares are the distinct groups of all cached sales locations, sorted.
                     var groups = Appx.Ref.SalesLocationItems.SalesLocationItemCache.GetInstances().Select(it => it.Group).Distinct().OrderBy(it => it).ToList();
                     var gro = groups.Select(it => new ChoiceItem { Value = it, Name = it }).ToList();
-                    NavigationService.ShowChoiceDialogAsync("CHOIX", "Choisir un carr" + Appx.Ref.SC._.e_accent + "", gro, Group, (dialogResult, choice) =>
+                    NavigationService.ShowChoiceDialogAsync("CHOIX", "Choisir un carré", gro, Group, (dialogResult, choice) =>
                     {
                         // The choice dialog is closed before its result is read. A null choice
                         // becomes an empty string, which is saved as the default square.
@@ -350,7 +350,7 @@ namespace JalvoVan.ViewModels
             if ((OkSalesOrder != null) && (Appx.Ref.SalesTypes.SalesTypeCacheByName.GetInstance(OkSalesOrder.SalesTypeName).CashInMode == CashInMode.PerUser) &&
                 (OkSalesOrder.CreateUserLogin != ASUserManager.GetCurrentUserLogin()))
             {
-                DialogService.ShowToastAsync("Commande cr" + Appx.Ref.SC._.e_accent + Appx.Ref.SC._.e_accent + "e par " + OkSalesOrder.CreateUserLogin + ". Vous ne pouvez pas l'ouvrir", 3);
+                DialogService.ShowToastAsync("Commande créée par " + OkSalesOrder.CreateUserLogin + ". Vous ne pouvez pas l'ouvrir", 3);
             }
             else
             {
@@ -422,7 +422,7 @@ namespace JalvoVan.ViewModels
                 {
                     if (string.IsNullOrEmpty(Value))
                     {
-                        DialogService.ShowToastAsync("N" + Appx.Ref.SC._.deg + " de table requis", 1);
+                        DialogService.ShowToastAsync("N° de table requis", 1);
                         return false;
                     }
 
@@ -440,12 +440,12 @@ namespace JalvoVan.ViewModels
                         // under TablePrompt. Any other mode accepts it.
                         if (SettingsService.MapStrictMode == MapStrictMode.TableNotAllowed)
                         {
-                            DialogService.ShowToastAsync("Il n'est pas possible de cr" + Appx.Ref.SC._.e_accent + "er une table non d" + Appx.Ref.SC._.e_accent + "finie dans la plan de salle", 2);
+                            DialogService.ShowToastAsync("Il n'est pas possible de créer une table non définie dans la plan de salle", 2);
                             return false;
                         }
                         else if (SettingsService.MapStrictMode == MapStrictMode.TablePrompt)
                         {
-                            var result = await DialogService.ShowConfirmAsync("Table " + Value + " n'existe pas dans la plan de salle, confirmer la cr" + Appx.Ref.SC._.e_accent + "ation?", "CONFIRMATION", "Confirmer", "Annuler");
+                            var result = await DialogService.ShowConfirmAsync("Table " + Value + " n'existe pas dans la plan de salle, confirmer la création?", "CONFIRMATION", "Confirmer", "Annuler");
                             if (result)
                                 return true;
                             else
@@ -473,12 +473,12 @@ namespace JalvoVan.ViewModels
                         {
                             if (SettingsService.MapStrictMode == MapStrictMode.TableNotAllowed)
                             {
-                                DialogService.ShowToastAsync("Il n'est pas possible de cr" + Appx.Ref.SC._.e_accent + "er une table non d" + Appx.Ref.SC._.e_accent + "finie dans la plan de salle", 2);
+                                DialogService.ShowToastAsync("Il n'est pas possible de créer une table non définie dans la plan de salle", 2);
                                 return false;
                             }
                             else if (SettingsService.MapStrictMode == MapStrictMode.TablePrompt)
                             {
-                                var result =await DialogService.ShowConfirmAsync("Table " + Value + " n'existe pas dans la plan de salle, confirmer la cr" + Appx.Ref.SC._.e_accent + "ation?", "CONFIRMATION", "Confirmer", "Annuler");
+                                var result =await DialogService.ShowConfirmAsync("Table " + Value + " n'existe pas dans la plan de salle, confirmer la création?", "CONFIRMATION", "Confirmer", "Annuler");
                                 if (result)
                                     return true;
                                 else

@@ -100,6 +100,11 @@ namespace JalvoVan.ViewModels
         }
 
         /// <summary>
+        /// True while a line is being added (commands disabled): the view leaves its selections as they are.
+        /// </summary>
+        public bool IsEditing => !IsCommandEnabled;
+
+        /// <summary>
         /// A surcharger impérativement pour initialiser IsCommandEnabled à true
         /// </summary>
         public override void OnAppearing()

@@ -730,7 +730,7 @@ namespace JalvoVan.ViewModels
                                         qty: _qty,
                                         priceType: PriceTypeMode.COMPO.Id,
                                         unitPrice: SelectedProductItemHolder.UnitPrice,
-                                        level: level,
+                                        salesOrderDetailLevel: level,
                                         null
                                         );
 
@@ -766,7 +766,7 @@ namespace JalvoVan.ViewModels
                                             parentSalesOrderDetail, parentSalesOrderDetail,
                                             product.ProductId, 8192, addingSalesOrderDetailInfo.UnitPrice,
                                             addingSalesOrderDetailInfo.ProductConfigurationId, addingSalesOrderDetailInfo.PriceType,
-                                            1, level, ProductPageToProductSetPage_Dic[CurrentProductPage].Index, false, addingSalesOrderDetailInfo.GuestName);
+                                            1, level, ProductPageToProductSetPage_Dic[CurrentProductPage].Index, false, addingSalesOrderDetailInfo.GuestName, null, null, null);
 
                                         if (sodResult != null)
                                         {
@@ -780,7 +780,7 @@ namespace JalvoVan.ViewModels
                                             parentSalesOrderDetail, parentSalesOrderDetail,
                                             product.ProductId, 8192, addingSalesOrderDetailInfo.UnitPrice,
                                             addingSalesOrderDetailInfo.ProductConfigurationId, addingSalesOrderDetailInfo.PriceType,
-                                            addingSalesOrderDetailInfo.Qty, level, ProductPageToProductSetPage_Dic[CurrentProductPage].Index, false, addingSalesOrderDetailInfo.GuestName);
+                                            addingSalesOrderDetailInfo.Qty, level, ProductPageToProductSetPage_Dic[CurrentProductPage].Index, false, addingSalesOrderDetailInfo.GuestName, null, null, null);
 
                                     if (sodResult != null)
                                     {
@@ -801,7 +801,7 @@ namespace JalvoVan.ViewModels
                                 parentSalesOrderDetail, parentSalesOrderDetail, 
                                 product.ProductId, 8192, addingSalesOrderDetailInfo.UnitPrice, 
                                 addingSalesOrderDetailInfo.ProductConfigurationId, addingSalesOrderDetailInfo.PriceType,
-                                        addingSalesOrderDetailInfo.Qty, level, ProductPageToProductSetPage_Dic[CurrentProductPage].Index, false, addingSalesOrderDetailInfo.GuestName);
+                                        addingSalesOrderDetailInfo.Qty, level, ProductPageToProductSetPage_Dic[CurrentProductPage].Index, false, addingSalesOrderDetailInfo.GuestName, null, null, null);
 
                             SelectedProductItemHolder = null;
 
@@ -1245,7 +1245,7 @@ namespace JalvoVan.ViewModels
 
             // Setting the quantity to zero asks for confirmation only when the set already has
             // complete pages.
-            if (qty == 0 && setSalesOrderDetail.SetDetailCount.HasValue && setSalesOrderDetail.SetDetailCount.Value > 0)
+            if (qty == 0 && setSalesOrderDetail.SetDetailCount > 0)
             {
                 bool dialogResult = await DialogService.ShowConfirmAsync(string.Format("Supprimer {0} {1}?", setSalesOrderDetail.Qty, setSalesOrderDetail.Name),
                                                  "Confirmation", "Oui", "Non");
@@ -1955,7 +1955,7 @@ namespace JalvoVan.ViewModels
                                         qty: qty,
                                         priceType: priceType,
                                         unitPrice: unitPrice,
-                                        level: level,
+                                        salesOrderDetailLevel: level,
                                         null
                                         );
                     vm.RunWorkFlow(async (bool result, AddingSalesOrderDetailInfo addingSalesOrderDetailInfo) =>

@@ -301,7 +301,7 @@ namespace JalvoVan.ViewModels
                     // hold on the server.
                     SyncSplit(vm.Data.SalesOrder, vm.SalesOrderPayments.ToList());
                 }
-            }, displaySheetInRightPage: true);
+            }, true);
         }
 
         private async void SyncSplit(SalesOrder salesOrder, List<SalesOrderPayment> salesOrderPayments)
@@ -330,7 +330,7 @@ namespace JalvoVan.ViewModels
             var opSalesOrder = ASSalesOrderManager.GetOpSalesOrderOffline(salesOrder.SalesOrderId);
             opSalesOrder.SalesOrderPayments = salesOrderPayments;
 
-            var vmClose = new _CashInSyncSalesOrderToServerViewModel(opSalesOrder, EMergeMode.New, printReceipt, printCBTransaction, sharedPrinterId, this, isSplitMode: true, isPrintProofRequested: isPrintProofRequested);
+            var vmClose = new _CashInSyncSalesOrderToServerViewModel(opSalesOrder, EMergeMode.New, printReceipt, printCBTransaction, sharedPrinterId, this, useDirectSync: true, printProofIfClosed: isPrintProofRequested);
             var result = await vmClose.RunAsync();
             if (result == true)
             {

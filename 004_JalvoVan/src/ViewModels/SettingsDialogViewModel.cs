@@ -1,15 +1,10 @@
 using JalvoVan.Models;
-using JalvoVan.Resx;
 using JalvoVan.ViewModels.Base;
-using Brimera.Common.Helpers;
-using Brimera.Interfaces.Network;
 using Brimera.Objects;
 using System;
-using JalvoVan.Models.CarreWebApiConnection;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Input;
-using Brimera.ApplicationObjects.API.Carre;
 using JalvoVan.Services.Dependency;
 using Acr.UserDialogs;
 using Plugin.Permissions;

@@ -89,6 +89,15 @@ namespace JalvoVan.ViewModels
             // it is selected. The selection is not written back to settings on close in this
             // class.
             SelectedMasterMachineName = SettingsService.MasterMachineName;
+
+            // The cash drawer codes: a (null, null) entry for "none", then each server machine's
+            // index, as SettingsDialogViewModel builds them. An unknown stored code leaves the
+            // selection null, and OnDisappearing then keeps it.
+            var codes = new List<Tuple<string, string>>() { new Tuple<string, string>(null, null) };
+            foreach (var machine in machines)
+                codes.Add(new Tuple<string, string>(machine.PosMachineIndex.ToString(), machine.Name ?? ""));
+            CashInCashDrawerCodes = codes;
+            SelectedCashInCashDrawerCode = codes.Find(it => it.Item1 == SettingsService.CashInCashDrawerCode);
         }
 
         /// <summary>
@@ -178,8 +187,8 @@ namespace JalvoVan.ViewModels
             // Saved as entered, with no range check, unlike the timeout above.
             SettingsService.CartValidationLimitInMinutes = CartValidationLimitInMinutes;
 
-            // Nothing is picked until the user selects a drawer code, so the stored code is left
-            // unchanged on null. Only Item1 of the pair is stored.
+            // No selection (a stored code no longer in the list) leaves the stored code unchanged.
+            // Only Item1 of the pair is stored.
             if (SelectedCashInCashDrawerCode != null)
                 SettingsService.CashInCashDrawerCode = SelectedCashInCashDrawerCode.Item1;
 

@@ -8,6 +8,18 @@ namespace JalvoVan.Views
     [DesignTimeVisible(false)]
     public partial class PendingCartSalesOrdersDialogView : ContentPage
     {
+        public PendingCartSalesOrdersDialogView()
+        {
+            InitializeComponent();
+            listView.ItemTemplate = new DataTemplate(LoadDataTemplate);
+        }
+
+        protected override bool OnBackButtonPressed()
+        {
+            (BindingContext as ViewModels.PendingCartSalesOrdersDialogViewModel)?.OnBackButtonPressed();
+            return true;
+        }
+
         /// <summary>
         /// Builds one row of the pending-orders list and returns it as the cell for the list's item
         /// template. The row has two context actions and a 44-unit grid of five columns that sit on

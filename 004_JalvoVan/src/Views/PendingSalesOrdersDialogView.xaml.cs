@@ -1,6 +1,4 @@
 using System.ComponentModel;
-using JalvoVan.Common.Enums;
-using JalvoVan.Common.Helpers;
 using JalvoVan.ViewModels;
 using JalvoVan.ViewModels.Base;
 using Xamarin.Forms;
@@ -8,6 +6,7 @@ using Xamarin.Forms.Xaml;
 
 namespace JalvoVan.Views
 {
+    [XamlCompilation(XamlCompilationOptions.Compile)]
     [DesignTimeVisible(false)]
     public partial class PendingSalesOrdersDialogView : ContentPage
     {
@@ -18,6 +17,15 @@ namespace JalvoVan.Views
         public PendingSalesOrdersDialogView()
         {
             InitializeComponent();
+        }
+
+        /// <summary>
+        /// The device back button answers the dialog as a cancel instead of leaving it unanswered.
+        /// </summary>
+        protected override bool OnBackButtonPressed()
+        {
+            (BindingContext as PendingSalesOrdersDialogViewModel)?.OnBackButtonPressed();
+            return true;
         }
     }
 }

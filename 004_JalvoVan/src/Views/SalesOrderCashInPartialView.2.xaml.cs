@@ -8,5 +8,10 @@ namespace JalvoVan.Views
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class SalesOrderCashInPartialView : ContentPage
     {
+        public SalesOrderCashInPartialView()
+        {
+            InitializeComponent();
+            BuildLayout();
+        }
     }
 }

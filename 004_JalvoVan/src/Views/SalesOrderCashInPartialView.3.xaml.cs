@@ -8,7 +8,6 @@ using Brimera.Common;
 
 namespace JalvoVan.Views
 {
-	[DesignTimeVisible(false)]
 	public partial class SalesOrderCashInPartialView : ContentPage
 	{
 		/// <summary>

@@ -1,3 +1,4 @@
+using JalvoVan.Behaviors;
 using JalvoVan.ViewModels;
 using System;
 using System.ComponentModel;
@@ -6,7 +7,6 @@ using Xamarin.Forms.Xaml;
 
 namespace JalvoVan.Views
 {
-    [DesignTimeVisible(false)]
     public partial class SalesOrderCashInPartialView : ContentPage
     {
         /// <summary>
@@ -32,9 +32,11 @@ namespace JalvoVan.Views
             var totalRemainingLabel = new Label();
             totalRemainingLabel.SetBinding(Label.TextProperty, "TotalRemaining");
 
-            var paymentsView = new CollectionView { SelectionMode = SelectionMode.Single };
-            paymentsView.SetBinding(ItemsView.ItemsSourceProperty, "SalesOrderPayments");
-            paymentsView.SetBinding(SelectableItemsView.SelectedItemProperty, "SelectedSalesOrderPayment");
+            // The rows are ViewCells (the page's LoadDataTemplate, with its Delete context action),
+            // so the list is a ListView.
+            var paymentsView = new ListView { SelectionMode = ListViewSelectionMode.Single, ItemTemplate = (DataTemplate)Resources["LoadDataTemplate"] };
+            paymentsView.SetBinding(ListView.ItemsSourceProperty, "SalesOrderPayments");
+            paymentsView.SetBinding(ListView.SelectedItemProperty, "SelectedSalesOrderPayment");
 
             var valueLabel = new Label();
             valueLabel.SetBinding(Label.TextProperty, "Value");
@@ -75,12 +77,15 @@ namespace JalvoVan.Views
             secondDecimalButton.SetBinding(Button.CommandParameterProperty, new Binding("Text", source: secondDecimalButton));
             keypad.Children.Add(secondDecimalButton, 2, 4);
 
-            var paymentTypesView = new CollectionView { SelectionMode = SelectionMode.Single };
-            paymentTypesView.SetBinding(ItemsView.ItemsSourceProperty, "PaymentTypes");
-            paymentTypesView.SetBinding(SelectableItemsView.SelectedItemProperty, "SelectedPaymentType");
+            var paymentTypesView = new ListView { SelectionMode = ListViewSelectionMode.Single, ItemTemplate = CreateDataTemplateForPaymentType() };
+            paymentTypesView.SetBinding(ListView.ItemsSourceProperty, "PaymentTypes");
+            paymentTypesView.SetBinding(ListView.SelectedItemProperty, "SelectedPaymentType");
             // The selected payment type is written to SelectedPaymentType by the selection
-            // binding, and PaymentTypeSelectedCommand is also run when the selection changes.
-            paymentTypesView.SetBinding(SelectableItemsView.SelectionChangedCommandProperty, "PaymentTypeSelectedCommand");
+            // binding, and PaymentTypeSelectedCommand is also run when the selection changes
+            // (ItemSelected, with the event's arguments as parameter).
+            var paymentTypeSelectedBehavior = new EventToCommandBehavior { EventName = "ItemSelected" };
+            paymentTypeSelectedBehavior.SetBinding(EventToCommandBehavior.CommandProperty, "PaymentTypeSelectedCommand");
+            paymentTypesView.Behaviors.Add(paymentTypeSelectedBehavior);
 
             var closeButton = new Button { Text = "X" };
             closeButton.SetBinding(VisualElement.IsVisibleProperty, "IsCloseVisible");

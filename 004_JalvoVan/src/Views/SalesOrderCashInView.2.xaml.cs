@@ -8,8 +8,6 @@ using Brimera.Objects;
 
 namespace JalvoVan.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
-    [DesignTimeVisible(false)]
     public partial class SalesOrderCashInView : ContentPage
     {
         /// <summary>
@@ -20,6 +18,7 @@ namespace JalvoVan.Views
         {
             InitializeComponent();
 
+            paymentsView.ItemTemplate = CreatePaymentTemplate();
             this.Open();
         }
 
@@ -27,7 +26,7 @@ namespace JalvoVan.Views
         {
             // The factory runs once per row, so every row gets its own frame, grid and label
             // rather than sharing views.
-            this.DataTemplate = new DataTemplate(() =>
+            paymentTypesView.ItemTemplate = new DataTemplate(() =>
             {
                 var grid = new Grid()
                 {

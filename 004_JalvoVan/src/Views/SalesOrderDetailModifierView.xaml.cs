@@ -1,7 +1,33 @@
+using System.Linq;
+using Brimera.Objects.Models.ModelViews;
+using JalvoVan.ViewModels;
 using Xamarin.Forms;
 
 namespace JalvoVan.Views {
     public partial class SalesOrderDetailModifierView : ContentPage {
+        public SalesOrderDetailModifierView() {
+            InitializeComponent();
+        }
+
+        protected override bool OnBackButtonPressed() {
+            (BindingContext as SalesOrderDetailModifierViewModel)?.OnBackButtonPressed();
+            return true;
+        }
+
+        /// <summary>
+        /// A tapped option row counts as a click on it (ItemClickSalesOrderDetailQtyCommand); its
+        /// selection is cleared so the same row can be tapped again. The steps list keeps its
+        /// selection (bound to SelectedProductModifierModel).
+        /// </summary>
+        void CollectionView_SelectionChanged(object sender, SelectionChangedEventArgs e) {
+            if (e.CurrentSelection.FirstOrDefault() is ModifierSalesOrderDetailModel item) {
+                ((CollectionView)sender).SelectedItem = null;
+                var command = (BindingContext as SalesOrderDetailModifierViewModel)?.ItemClickSalesOrderDetailQtyCommand;
+                if (command != null && command.CanExecute(item))
+                    command.Execute(item);
+            }
+        }
+
         /// <summary>
         /// Builds one list row; the caller uses the returned Grid as the template body, so each
         /// call gives a fresh tree whose BindingContext is the item.

@@ -2,7 +2,6 @@ using Acr.UserDialogs;
 using Brimera.ApplicationObjects;
 using Brimera.Common;
 using Brimera.Objects;
-using JalvoVan.Globals;
 using JalvoVan.Models;
 using Plugin.Permissions;
 using Plugin.Permissions.Abstractions;
@@ -13,8 +12,6 @@ using Xamarin.Forms.Xaml;
 
 namespace JalvoVan.Views
 {
-    [DesignTimeVisible(false)]
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class SalesOrderMapDialogView : ContentPage
     {
     }
@@ -32,7 +29,7 @@ namespace JalvoVan.Views
         protected override DataTemplate OnSelectTemplate(object item, BindableObject container)
         {
             // A null or differently typed item fails this check.
-            if (item is SalesLocationItemResult)
+            if (item is Brimera.Objects.SalesLocationItemResult)
             {
                 return SalesLocationItemResult;
             }

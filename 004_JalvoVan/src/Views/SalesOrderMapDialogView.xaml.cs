@@ -2,7 +2,6 @@
 namespace JalvoVan.Views
 {
     using Xamarin.Forms;
-    using Xamarin.Forms.PlatformConfiguration.AndroidSpecific;
     using Xamarin.Forms.Internals;
     using System.ComponentModel;
     using Xamarin.Forms.Xaml;
@@ -13,6 +12,21 @@ namespace JalvoVan.Views
         public SalesOrderMapDialogView ()
         {
             InitializeComponent ();
+            _SalesLocationsView.ItemTemplate = CreateSalesLocationTemplate ();
+            // Tables come as SalesLocationObject; a SalesLocationItemResult gets the same tile.
+            var salesLocationItemTemplate = new DataTemplate (new SalesLocationItemTemplate (this).LoadDataTemplate);
+            _SalesLocationObjectsView.ItemTemplate = new SalesLocationObjectSelector
+            {
+                SalesLocationObject = salesLocationItemTemplate,
+                SalesLocationItemResult = salesLocationItemTemplate
+            };
+            _SalesOrdersView.ItemTemplate = new DataTemplate (LoadSalesOrderRowTemplate);
+        }
+
+        protected override bool OnBackButtonPressed ()
+        {
+            (BindingContext as ViewModels.SalesOrderMapDialogViewModel)?.OnBackButtonPressed ();
+            return true;
         }
 
         private DataTemplate CreateSalesLocationTemplate ()

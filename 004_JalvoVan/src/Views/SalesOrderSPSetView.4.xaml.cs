@@ -6,25 +6,21 @@ using Xamarin.Forms.Xaml;
 
 namespace JalvoVan.Views
 {
-    [DesignTimeVisible(false)]
     public partial class SalesOrderSPSetView : ContentPage
     {
         /// <summary>
-        /// Each cell gets its own set of swipe actions, built inside the factory, because MenuItems
-        /// bound to one line cannot be shared between cells.
+        /// Row of the chosen items list. Each cell gets its own set of swipe actions, built for each
+        /// row, because MenuItems bound to one line cannot be shared between cells.
         /// </summary>
-        private DataTemplate CreateSalesOrderDetailTemplate()
+        private object LoadSalesOrderItemTemplate()
         {
-            return new DataTemplate(() =>
-            {
-                var cell = new ViewCell();
-                cell.ContextActions.Add(CreateContextAction("Delete", "ic_delete_white_36dp", "BindingContext.DeleteSalesOrderDetailCommand"));
-                cell.ContextActions.Add(CreateContextAction("Suppléments", "ic_add_to_photos_white_36dp", "BindingContext.EditSideDishSalesOrderDetailCommand"));
-                cell.ContextActions.Add(CreateContextAction("Niveau -1", "ic_vertical_align_top_white_36dp", "BindingContext.MoveToPreviousLevelCommand"));
-                cell.ContextActions.Add(CreateContextAction("Niveau +1", "ic_vertical_align_bottom_white_36dp", "BindingContext.MoveToNextLevelCommand"));
-                cell.View = new OrderItemTemplate();
-                return cell;
-            });
+            var cell = new ViewCell();
+            cell.ContextActions.Add(CreateContextAction("Delete", "ic_delete_white_36dp", "BindingContext.DeleteSalesOrderDetailCommand"));
+            cell.ContextActions.Add(CreateContextAction("Suppléments", "ic_add_to_photos_white_36dp", "BindingContext.EditSideDishSalesOrderDetailCommand"));
+            cell.ContextActions.Add(CreateContextAction("Niveau -1", "ic_vertical_align_top_white_36dp", "BindingContext.MoveToPreviousLevelCommand"));
+            cell.ContextActions.Add(CreateContextAction("Niveau +1", "ic_vertical_align_bottom_white_36dp", "BindingContext.MoveToNextLevelCommand"));
+            cell.View = new OrderItemTemplate();
+            return cell;
         }
 
         private MenuItem CreateContextAction(string text, string icon, string commandPath)

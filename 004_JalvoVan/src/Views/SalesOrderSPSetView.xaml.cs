@@ -32,7 +32,7 @@ namespace JalvoVan.Views
             NavigationPage.SetHasNavigationBar(this, false);
             NavigationPage.SetHasBackButton(this, false);
             SetValue(ViewModelLocator.AutoWireViewModelProperty, true);
-            SetBinding(Page.TitleProperty, "Title");
+            this.SetBinding(Page.TitleProperty, "Title");
 
             var mainGrid = new Grid { RowSpacing = 0, ColumnSpacing = 0 };
             mainGrid.RowDefinitions.Add(new RowDefinition { Height = new GridLength(48) });
@@ -275,6 +275,12 @@ namespace JalvoVan.Views
             mainGrid.Children.Add(productItemsList);
 
             Content = mainGrid;
+        }
+
+        protected override bool OnBackButtonPressed()
+        {
+            (BindingContext as SalesOrderSPSetViewModel)?.OnBackButtonPressed();
+            return true;
         }
 
         async void CollectionView_SelectionChanged(object sender, SelectionChangedEventArgs e)

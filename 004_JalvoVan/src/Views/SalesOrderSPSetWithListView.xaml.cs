@@ -13,6 +13,13 @@ namespace JalvoVan.Views
 		{
             // Builds the XAML-declared controls; named elements stay null until this runs.
             InitializeComponent();
+            SetListView.ItemTemplate = new DataTemplate(LoadSetDetailTemplate);
+        }
+
+        protected override bool OnBackButtonPressed()
+        {
+            (BindingContext as SalesOrderSPSetWithListViewModel)?.OnBackButtonPressed();
+            return true;
         }
     }
 }

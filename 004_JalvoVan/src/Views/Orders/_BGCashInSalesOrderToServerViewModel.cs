@@ -1,9 +1,8 @@
 using Brimera.Objects;
 using Brimera.Services;
 using JalvoVan.Models;
-using JalvoVan.Models.Appx.OpData;
+using static JalvoVan.Models.Appx.OpData;
 using JalvoVan.ViewModels.Base;
-using JalvoVan.Views.Orders.Details;
 using System;
 using System.Threading.Tasks;
 

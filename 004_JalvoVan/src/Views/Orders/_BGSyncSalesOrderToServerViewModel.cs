@@ -2,7 +2,6 @@ using Brimera.Objects;
 using Brimera.Services;
 using JalvoVan.Models;
 using JalvoVan.ViewModels.Base;
-using JalvoVan.Views.Orders.Details;
 using System;
 using System.Threading.Tasks;
 

@@ -1,11 +1,9 @@
 using Brimera.Objects;
 using Brimera.Services;
 using JalvoVan.Models;
-using JalvoVan.Models.Appx.OpData;
-using JalvoVan.Models.Appx.OpNavData;
+using static JalvoVan.Models.Appx.OpData;
 using JalvoVan.ViewModels;
 using JalvoVan.ViewModels.Base;
-using JalvoVan.Views.Orders.Details;
 using Plugin.Permissions;
 using Plugin.Permissions.Abstractions;
 using System;

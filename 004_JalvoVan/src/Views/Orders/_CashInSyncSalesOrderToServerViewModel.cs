@@ -5,7 +5,7 @@ using System.Threading.Tasks;
 using Brimera.Objects;
 using Brimera.Services;
 using JalvoVan.Models;
-using JalvoVan.Models.Appx.OpData;
+using static JalvoVan.Models.Appx.OpData;
 using JalvoVan.ViewModels.Base;
 
 namespace JalvoVan.Views.Orders

@@ -4,7 +4,7 @@ using System.Net.Http;
 using Acr.UserDialogs;
 using Brimera.Objects;
 using JalvoVan.Models;
-using JalvoVan.Models.Appx.OpData;
+using static JalvoVan.Models.Appx.OpData;
 using JalvoVan.ViewModels;
 using JalvoVan.ViewModels.Base;
 using Xamarin.Essentials;
@@ -78,7 +78,7 @@ namespace JalvoVan.Views.Orders
             async (dialogResult, vm) =>
             {
                 // The dialog is closed before any branch, including cancel and a null selection.
-                await NavigationService.CloseDialogAsync(closeAllPops: false);
+                await NavigationService.CloseDialogAsync(false);
                 if (dialogResult == true)
                 {
                     if (vm.OkSalesOrder != null)

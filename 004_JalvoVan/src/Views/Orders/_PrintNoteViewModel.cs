@@ -124,14 +124,14 @@ namespace JalvoVan.Views.Orders
             else if (mode == Models.EReceiptPrinterSelectionMode.Prompt)
             {
                 var choices = Models.ASPrimarySystemConfigurationStateManager.GetSharedPrintersManager().SharedPrinters.AllPrinters.Where(it => !string.IsNullOrEmpty(it.Ip)).Select(it =>
-                    new Services.Navigation.ChoiceItem()
+                    new ChoiceItem()
                     {
                         Value = it.Id,
                         Name = it.Id + " " + it.Name + " (" + it.Ip + ")",
                         Tag = it
                     }).ToList();
 
-                Services.Navigation.ChoiceItem integratedPrinter = new Services.Navigation.ChoiceItem() { Value = "Intégrée", Name = "Intégrée" };
+                ChoiceItem integratedPrinter = new ChoiceItem() { Value = "Intégrée", Name = "Intégrée" };
                 if (SettingsService.UseEmbeddedPrinter)
                 {
                     // The embedded printer entry goes first in the list when it is enabled.

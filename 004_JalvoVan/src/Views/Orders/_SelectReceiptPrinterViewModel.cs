@@ -48,7 +48,7 @@ namespace JalvoVan.Views.Orders
             {
                 // Only printers with an IP address are listed, labelled "Id Name (Ip)".
                 var choices = ASPrimarySystemConfigurationStateManager.GetSharedPrintersManager().SharedPrinters.AllPrinters.Where(it => !string.IsNullOrEmpty(it.Ip)).Select(it =>
-                    new Services.Navigation.ChoiceItem()
+                    new ChoiceItem()
                     {
                         Value = it.Id,
                         Name = it.Id + " " + it.Name + " (" + it.Ip + ")",

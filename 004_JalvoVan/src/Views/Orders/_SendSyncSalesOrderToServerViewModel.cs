@@ -2,7 +2,7 @@ using Brimera.Common;
 using Brimera.Objects;
 using Brimera.Services;
 using JalvoVan.Models;
-using JalvoVan.Models.Appx.OpData;
+using static JalvoVan.Models.Appx.OpData;
 using JalvoVan.ViewModels;
 using JalvoVan.ViewModels.Base;
 using Plugin.Permissions;

@@ -1,7 +1,7 @@
 using Brimera.Common;
 using Brimera.Objects;
 using JalvoVan.Models;
-using JalvoVan.Models.Appx.OpData;
+using static JalvoVan.Models.Appx.OpData;
 using JalvoVan.ViewModels;
 using JalvoVan.ViewModels.Base;
 using System;

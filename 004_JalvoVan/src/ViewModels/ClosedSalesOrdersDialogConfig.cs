@@ -1,0 +1,9 @@
+namespace JalvoVan.ViewModels
+{
+    /// <summary>
+    /// Passed when the closed orders dialog is opened; it carries no setting.
+    /// </summary>
+    public class ClosedSalesOrdersDialogConfig
+    {
+    }
+}
