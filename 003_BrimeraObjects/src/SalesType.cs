@@ -47,6 +47,10 @@ namespace Brimera.Objects
 
         [DataMember]
         public string ProfilId { get; set; }
+
+        [DataMember]
+        public int CashInModeId { get; set; }
+        public CashInMode CashInMode { get { return CashInMode.GetById(CashInModeId); } }
         /// <summary>
         /// Taxe appliquée aux lignes des commandes de ce type.
         /// </summary>

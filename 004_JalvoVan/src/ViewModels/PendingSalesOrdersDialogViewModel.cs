@@ -109,13 +109,13 @@ namespace JalvoVan.ViewModels
         public bool Me
         {
             get { return _Me; }
-            set { SetProperty(ref _Me, value); }
+            set { SetProperty(ref _Me, value, "", RefreshFilteredItems); }
         }
 
         public bool IsOrderedByName
         {
             get { return _IsOrderedByName; }
-            set { SetProperty(ref _IsOrderedByName, value); }
+            set { SetProperty(ref _IsOrderedByName, value, "", RefreshFilteredItems); }
         }
 
         public bool IsNewEnabled
@@ -176,6 +176,10 @@ namespace JalvoVan.ViewModels
             await LoadAsync();
         });
 
+        /// <summary>
+        /// The check boxes' events; the bound properties already refilter when they change, so
+        /// whichever comes first the list ends up filtered.
+        /// </summary>
         public ICommand OrderByNameCheckedChangedCommand => new Command(RefreshFilteredItems);
 
         public ICommand MeCheckedChangedCommand => new Command(RefreshFilteredItems);

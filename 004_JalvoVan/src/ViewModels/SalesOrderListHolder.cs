@@ -183,7 +183,8 @@ namespace JalvoVan.ViewModels
         /// <summary>
         /// The orders of the sales type (any when null) and of the square (any when empty) whose
         /// name starts with the typed value; the current user's orders first when me is set, then
-        /// by name or by creation date.
+        /// by name or by creation date. An order's square is its own Group, else its table's; an
+        /// order in no square (no table) shows whatever the square.
         /// </summary>
         internal static List<SalesOrder> Filter(IEnumerable<SalesOrder> items, SalesType salesType, string group, string value, bool me, bool isOrderedByName)
         {
@@ -192,11 +193,19 @@ namespace JalvoVan.ViewModels
 
             var login = ASUserManager.GetCurrentUserLogin();
             var filtered = items.Where(it => salesType == null || it.SalesTypeName == salesType.Name)
-                .Where(it => string.IsNullOrEmpty(group) || it.Group == group)
+                .Where(it => string.IsNullOrEmpty(group) || string.IsNullOrEmpty(GetGroup(it)) || GetGroup(it) == group)
                 .Where(it => string.IsNullOrEmpty(value) || (it.Name ?? string.Empty).StartsWith(value, StringComparison.OrdinalIgnoreCase))
                 .OrderBy(it => me && it.CreateUserLogin != login);
 
             return (isOrderedByName ? filtered.ThenBy(it => it.Name) : filtered.ThenBy(it => it.CreateDate)).ToList();
+        }
+
+        private static string GetGroup(SalesOrder salesOrder)
+        {
+            if (!string.IsNullOrEmpty(salesOrder.Group) || salesOrder.SalesLocationItemId == null)
+                return salesOrder.Group;
+            var salesLocationItem = Appx.Instance.Ref.SalesLocationItems.SalesLocationItemCache.GetInstance(salesOrder.SalesLocationItemId.Value);
+            return salesLocationItem != null ? salesLocationItem.Group : null;
         }
 
         /// <summary>
