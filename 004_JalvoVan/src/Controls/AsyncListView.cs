@@ -11,9 +11,15 @@ namespace JalvoVan.Controls
     {
         public static readonly BindableProperty OrientationProperty = BindableProperty.Create("Orientation", typeof(StackOrientation), typeof(AsyncListView), StackOrientation.Vertical);
         public static readonly BindableProperty ItemsSafeAreaProperty = BindableProperty.Create("ItemsSafeArea", typeof(Thickness), typeof(AsyncListView), default(Thickness));
+        /// <summary>
+        /// XAML hands CachingStrategy to the constructor of ListView itself only; here it is set
+        /// as a property once the list exists, so the list is built with the strategy the pages
+        /// name (RecycleElement) and keeps it.
+        /// </summary>
+        public static readonly BindableProperty CachingStrategyProperty = BindableProperty.Create("CachingStrategy", typeof(ListViewCachingStrategy), typeof(AsyncListView), ListViewCachingStrategy.RecycleElement);
         public static readonly BindableProperty OwnerTapProperty = BindableProperty.Create("OwnerTap", typeof(ICommand), typeof(AsyncListView), null);
 
-        public AsyncListView() : this(ListViewCachingStrategy.RetainElement)
+        public AsyncListView() : this(ListViewCachingStrategy.RecycleElement)
         {
         }
 

@@ -48,6 +48,7 @@ namespace JalvoVan.Models
                 configurationProduct.ProductConfigurationColorName = productConfiguration.ProductColorName;
                 configurationProduct.ProductConfigurationSizeName = productConfiguration.ProductSizeName;
                 configurationProduct.StandardUnitSellPrice = product.StandardUnitSellPrice;
+                configurationProduct.ProductConfigurationIsCustomStandardUnitSellPrice = productConfiguration.IsCustomStandardUnitSellPrice;
 
                 // Only a configuration flagged as having a custom price keeps its own price. For
                 // example, with a product at 5.00 and a custom configuration at 6.50, the line

@@ -410,21 +410,24 @@ namespace JalvoVan.ViewModels
                         return;
                     }
                     SalesOrder = sodResult.SalesOrder;
-                    Device.BeginInvokeOnMainThread(() => EditAddedSalesOrderDetail(sodResult.SalesOrderDetail, product));
+                    Device.BeginInvokeOnMainThread(() => EditAddedSalesOrderDetail(sodResult.RootSalesOrderDetail, product));
                 });
             });
         }
 
-        private void EditAddedSalesOrderDetail(SalesOrderDetail salesOrderDetail, Product product)
+        /// <summary>
+        /// Required comments come first, then the set, the composition or the side dishes.
+        /// </summary>
+        private void EditAddedSalesOrderDetail(SalesOrderDetail salesOrderDetail, Product product, bool withAdjectives = true)
         {
-            if (product.IsSetRequired)
+            if (withAdjectives && (product.IsAdjectiveRequired || product.IsAdjective2Required))
+                EditAdjectives(salesOrderDetail, product, false);
+            else if (product.IsSetRequired)
                 EditSet(salesOrderDetail, product);
             else if (product.IsCompositionRequired)
                 EditComposition(salesOrderDetail, product);
             else if (product.IsSideDishRequired)
                 EditSideDish(salesOrderDetail, product);
-            else if (product.IsAdjectiveRequired || product.IsAdjective2Required)
-                EditAdjectives(salesOrderDetail, product, false);
             else
                 RefreshSalesOrderItems(salesOrderDetail.SalesOrderDetailId);
         }
@@ -490,7 +493,8 @@ namespace JalvoVan.ViewModels
 
         /// <summary>
         /// Required comments use the product's required categories (free mode when the list ends
-        /// with a comma); editing a line offers all its categories in free mode.
+        /// with a comma), then the added line goes on with what else it requires; editing a line
+        /// offers all its categories in free mode.
         /// </summary>
         private async void EditAdjectives(SalesOrderDetail salesOrderDetail, Product product, bool isEdit)
         {
@@ -504,7 +508,10 @@ namespace JalvoVan.ViewModels
             async (dialogResult, vm) =>
             {
                 await NavigationService.CloseDialogAsync(true);
-                RefreshSalesOrderItems(salesOrderDetail.SalesOrderDetailId);
+                if (isEdit)
+                    RefreshSalesOrderItems(salesOrderDetail.SalesOrderDetailId);
+                else
+                    EditAddedSalesOrderDetail(salesOrderDetail, product, false);
             }, true);
         }
 

@@ -285,6 +285,8 @@ namespace JalvoVan.Views
 
         async void CollectionView_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
+            // Clearing the selection below raises this event again, with nothing selected.
+            if (e.CurrentSelection.Count == 0) return;
             // While the view model is editing, selections are left as they are.
             if(((SalesOrderSPSetViewModel)this.BindingContext).IsEditing) return;
 
