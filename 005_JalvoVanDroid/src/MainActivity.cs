@@ -101,7 +101,7 @@ namespace JalvoVan.Droid
             {
                 // Any intent with extras is treated as a message, even if it has no "message" key.
                 string text = intent.GetStringExtra("message");
-                (Xamarin.Forms.Application.Current.MainPage as Views.SalesOrderMainView)?.AddMessage(text);
+                ((Xamarin.Forms.Application.Current.MainPage as Xamarin.Forms.NavigationPage)?.RootPage as Views.SalesOrderMainView)?.AddMessage(text);
             }
 
             base.OnNewIntent(intent);
