@@ -19,7 +19,8 @@ namespace JalvoVan.Views
         private readonly DataTemplate _productPageTemplate;
 
         /// <summary>
-        /// Templates are built once here.
+        /// Templates are built once here, then given to the order list (one per kind of row,
+        /// SalesOrderItemTemplateSelector) and to the product page strip.
         /// </summary>
         public SalesOrderMainView()
         {
@@ -282,7 +283,8 @@ namespace JalvoVan.Views
         }
 
         /// <summary>
-        /// Each cell built by the template gets a fresh set of seven context actions.
+        /// Row of a plain detail item; each cell built by the template gets a fresh set of seven
+        /// context actions.
         /// </summary>
         private DataTemplate CreateSalesOrderDetailTemplate()
         {
@@ -426,7 +428,7 @@ namespace JalvoVan.Views
         }
 
         /// <summary>
-        /// Builds the cell for one order-detail row; each call of the template factory makes a
+        /// Builds the cell for one course-level row; each call of the template factory makes a
         /// fresh MenuItem, ViewCell and Grid, so no view is shared between rows.
         /// </summary>
         private DataTemplate CreateSalesOrderDetailLevelTemplate()
@@ -495,8 +497,8 @@ namespace JalvoVan.Views
         private DataTemplate SalesOrderDetailItemTemplate => new DataTemplate(CreateSalesOrderDetailItemCell);
 
         /// <summary>
-        /// Builds one order-line row: four columns of 52, star, 80 and 16 units, so the name column
-        /// takes what the fixed 148 units leave.
+        /// Builds one detail-item row (a line inside a line): four columns of 52, star, 80 and 16
+        /// units, so the name column takes what the fixed 148 units leave.
         /// </summary>
         private object CreateSalesOrderDetailItemCell()
         {
