@@ -41,11 +41,30 @@ namespace JalvoVan.Models {
         }
 
         /// <summary>
+        /// Text of the tile: the product's name (empty when the cell shows nothing).
+        /// </summary>
+        public string Name { get; private set; }
+
+        /// <summary>
+        /// Stock badge: what remains of a stock-bound product, nothing otherwise.
+        /// </summary>
+        public string TopLeft {
+            get { return ProductItem?.QtyInStock == null ? null : $"{ProductItem.RemainingQty:0}"; }
+        }
+
+        public EStockLevel StockLevel {
+            get { return ProductItem?.StockLevel ?? EStockLevel.Null; }
+        }
+
+        /// <summary>
         /// Empties the cell.
         /// </summary>
         public void Clear(int priceType) {
             ProductItem = null;
             UnitPrice = decimal.Zero;
+            Name = null;
+            NotifyPropertyChanged(nameof(Name));
+            RefreshStockProperties();
         }
 
         /// <summary>
@@ -58,6 +77,9 @@ namespace JalvoVan.Models {
             if (productItem != null && productItem.ProductId.HasValue)
                 product = Appx.Instance.Ref.Products.ProductCache.GetInstance(productItem.ProductId.Value);
             UnitPrice = product != null ? product.GetUnitPrice(priceType) : decimal.Zero;
+            Name = product?.Name;
+            NotifyPropertyChanged(nameof(Name));
+            RefreshStockProperties();
         }
 
         /// <summary>
@@ -65,6 +87,8 @@ namespace JalvoVan.Models {
         /// </summary>
         public void RefreshStockProperties() {
             NotifyPropertyChanged(nameof(ProductItem));
+            NotifyPropertyChanged(nameof(TopLeft));
+            NotifyPropertyChanged(nameof(StockLevel));
         }
     }
 }
