@@ -3,7 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Input;
-using Android.App;
+using MainLooper = Android.App.MainLooper;
 using JalvoVan.Droid;
 using PosServer;
 using Xamarin.Forms;
@@ -31,8 +31,32 @@ namespace JalvoVan.Tests
             Server = PosServerApp.Start("http://127.0.0.1:0");
             Activity = new MainActivity();
             MainLooper.Invoke(() => Activity.Launch());
-            MainLooper.RunUntil(() => Application.Current?.MainPage != null, TimeSpan.FromSeconds(20));
+            MainLooper.RunUntil(() => Application.Current?.MainPage != null && !(Top?.BindingContext is ViewModels.SalesOrderMainViewModel), TimeSpan.FromSeconds(20));
+            FirstShown = Top;
         }
+
+        /// <summary>The page the app showed first, right after its start.</summary>
+        public Page FirstShown { get; }
+
+        /// <summary>
+        /// The "connect this terminal" job, done once: the server address typed in the init dialog, tested,
+        /// the terminal registered, the dialog closed. Returns the terminal the server registered.
+        /// </summary>
+        public Brimera.Objects.PosMachine Connect()
+        {
+            if (_registered != null) return _registered;
+            var init = WaitForTop<ViewModels.InitDialogViewModel>();
+            MainLooper.Invoke(() => { init.CarrePOSIp.Value = Server.ServerAddress; init.CarrePOSIp.Validate(); });
+            Tap(init.TestCommand);
+            WaitFor(() => init.IsConnexionOK && !init.IsBusy);
+            Tap(init.RegisterCommand);
+            WaitFor(() => init.PosMachine != null && !init.IsBusy);
+            _registered = init.PosMachine;
+            Tap(init.OkCommand);
+            WaitFor(() => !(Top?.BindingContext is ViewModels.InitDialogViewModel));
+            return _registered;
+        }
+        Brimera.Objects.PosMachine _registered;
 
         /// <summary>The page on top of the screen (last modal, else the main page's current page).</summary>
         public static Page Top
@@ -45,6 +69,15 @@ namespace JalvoVan.Tests
                 while (top is NavigationPage nav) top = nav.CurrentPage;
                 return top;
             }
+        }
+
+        /// <summary>The view model of type T among the pages on screen (main page and modal stack), or null.</summary>
+        public static T Shown<T>() where T : class
+        {
+            Page main = Application.Current.MainPage;
+            return main.Navigation.ModalStack.Prepend(main)
+                .Select(p => p is NavigationPage nav ? nav.CurrentPage : p)
+                .Select(p => p.BindingContext as T).LastOrDefault(vm => vm != null);
         }
 
         /// <summary>Pumps the main loop until the condition holds.</summary>
