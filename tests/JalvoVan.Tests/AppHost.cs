@@ -58,6 +58,38 @@ namespace JalvoVan.Tests
         }
         Brimera.Objects.PosMachine _registered;
 
+        /// <summary>
+        /// The home page on top with a user connected (PAUL, the manager of the data file, by default):
+        /// connects the terminal if needed, closes what a previous test left open over the home page,
+        /// and answers the user connection dialogs as a user does.
+        /// </summary>
+        public ViewModels.UserActionViewModel Home(string login = "PAUL", string password = "5678")
+        {
+            Connect();
+            WaitFor(() => Shown<ViewModels.UserActionViewModel>() != null);
+            var home = Shown<ViewModels.UserActionViewModel>();
+            Page main = Application.Current.MainPage;
+            while (!(Top.BindingContext is ViewModels.UserActionViewModel || Top.BindingContext is ViewModels.Dialogs.ChoiceDialogViewModel && !home.IsVisible))
+                Run(async () => await main.Navigation.PopModalAsync(false));
+            if (Models.ASUserManager.CurrentUser?.Login != login)
+            {
+                if (Models.ASUserManager.CurrentUser != null)
+                {
+                    Tap(home.DisconnectCommand);
+                }
+                var choice = WaitForTop<ViewModels.Dialogs.ChoiceDialogViewModel>();
+                Tap(choice.ChoiceSelectedCommand, choice.Choices.Single(c => c.Name == login));
+                if (!string.IsNullOrEmpty(password))
+                {
+                    var input = WaitForTop<ViewModels.Dialogs.InputDialogViewModel>();
+                    MainLooper.Invoke(() => input.Value = password);
+                    Tap(input.OkCommand);
+                }
+            }
+            WaitFor(() => home.IsVisible && Top.BindingContext == home);
+            return home;
+        }
+
         /// <summary>The page on top of the screen (last modal, else the main page's current page).</summary>
         public static Page Top
         {

@@ -38,6 +38,8 @@ namespace JalvoVan.Tests
             Assert.Equal(machine.PosMachineId.ToString(), settings.PosMachineId, ignoreCase: true);
             Assert.Equal(_host.Server.ServerAddress, settings.CarrePOSIp);
             AppHost.WaitFor(() => AppHost.Shown<UserActionViewModel>() != null);
+            Assert.True(_host.Home().IsVisible);
+            Assert.Equal("PAUL", Models.ASUserManager.CurrentUser.Login);
         }
     }
 }
