@@ -66,9 +66,14 @@ namespace JalvoVan.Tests
         public ViewModels.UserActionViewModel Home(string login = "PAUL", string password = "5678")
         {
             Connect();
+            Page main = Application.Current.MainPage;
+            // What a previous test left over the home page is closed; an order left open is abandoned (Quit).
+            while (Shown<ViewModels.UserActionViewModel>() == null && main.Navigation.ModalStack.Count > 0)
+                Run(async () => await main.Navigation.PopModalAsync(false));
+            if (Shown<ViewModels.UserActionViewModel>() == null)
+                Tap(((ViewModels.SalesOrderMainViewModel)((NavigationPage)main).RootPage.BindingContext).Quit);
             WaitFor(() => Shown<ViewModels.UserActionViewModel>() != null);
             var home = Shown<ViewModels.UserActionViewModel>();
-            Page main = Application.Current.MainPage;
             while (!(Top.BindingContext is ViewModels.UserActionViewModel || Top.BindingContext is ViewModels.Dialogs.ChoiceDialogViewModel && !home.IsVisible))
                 Run(async () => await main.Navigation.PopModalAsync(false));
             if (Models.ASUserManager.CurrentUser?.Login != login)
