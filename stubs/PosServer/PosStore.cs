@@ -131,6 +131,9 @@ namespace PosServer
             return posMachine;
         }
 
+        /// <summary>The site's pos id (the config's PosId), the one the web api path serves.</summary>
+        public string PosId => _data.Config.PosId;
+
         /// <summary>
         /// The configuration of the data file with the terminals registered so far and the server's
         /// date; xModifiedDate is the download time (the terminal's expiry check counts from it).
@@ -722,8 +725,8 @@ namespace PosServer
         }
 
         /// <summary>
-        /// Lines not sent yet go to preparation: at once (InPreparation) those of level 0 or of a level up
-        /// to the one requested, the others wait for their level (Requested). Requesting a level starts the
+        /// Lines not sent yet go to preparation (status Processing): at once (InPreparation) those of level 0
+        /// or of a level up to the one requested, the others wait for their level (Requested). Requesting a level starts the
         /// waiting lines up to it. The kitchen ticket of what starts is printed.
         /// </summary>
         void SendToPreparation(OrderRecord rec, int? levelToRequest, string user, string machine, string profilId, string sharedPrinterId)
@@ -736,6 +739,7 @@ namespace PosServer
                 if (d.SendStatus <= 0)
                 {
                     d.SendStatus = (int)(now ? ESendStatus.InPreparation : ESendStatus.Requested);
+                    d.Status = ESalesStatus.Processing;
                     if (now && d.ParentSalesOrderDetailId == null) started.Add(d);
                 }
                 else if (d.SendStatus == (int)ESendStatus.Requested && now)

@@ -1,5 +1,6 @@
 // Stands in for the POS server the terminal talks to over HTTP: an ASP.NET Core app answering the
-// /MobApi routes the app's OrderService, PosMachineService, CartService and config data store call.
+// /MobApi routes the app's OrderService, PosMachineService, CartService and config data store call
+// (also served under /api/v1/mobile/{posId}, the web api path of the terminal's web api mode).
 // JSON in and out through Newtonsoft.Json with its default settings, as the app's RequestProvider.
 using System;
 using System.Collections.Generic;
@@ -86,6 +87,8 @@ namespace PosServer
     {
         public const string DefaultUrl = "http://127.0.0.1:3081";
         public const string BasePath = "/MobApi";
+        /// <summary>The same routes as the terminal builds them in web api mode (UseWebApi): {WebApiBaseAddress1}/api/v1/mobile/{WebApiPosId}.</summary>
+        public const string WebApiBasePath = "/api/v1/mobile/{posId}";
 
         /// <summary>
         /// Every print the server was asked to do (server prints, preparation tickets, notes, receipts,
@@ -166,20 +169,22 @@ namespace PosServer
 
         static void Get(WebApplication app, PosStore s, string route, Func<HttpContext, object> handler)
         {
-            app.MapGet(BasePath + "/" + route, (HttpContext ctx) => Answer(ctx, s, () => handler(ctx)));
+            foreach (var basePath in new[] { BasePath, WebApiBasePath })
+                app.MapGet(basePath + "/" + route, (HttpContext ctx) => Answer(ctx, s, () => handler(ctx)));
         }
 
         static void Post<T>(WebApplication app, PosStore s, string route, Func<T, object> handler)
         {
-            app.MapPost(BasePath + "/" + route, async (HttpContext ctx) =>
-            {
-                string text;
-                using (var reader = new StreamReader(ctx.Request.Body)) text = await reader.ReadToEndAsync();
-                T body;
-                try { body = JsonConvert.DeserializeObject<T>(text); }
-                catch (JsonException e) { await Fail(ctx, 400, e.Message); return; }
-                await Answer(ctx, s, () => handler(body));
-            });
+            foreach (var basePath in new[] { BasePath, WebApiBasePath })
+                app.MapPost(basePath + "/" + route, async (HttpContext ctx) =>
+                {
+                    string text;
+                    using (var reader = new StreamReader(ctx.Request.Body)) text = await reader.ReadToEndAsync();
+                    T body;
+                    try { body = JsonConvert.DeserializeObject<T>(text); }
+                    catch (JsonException e) { await Fail(ctx, 400, e.Message); return; }
+                    await Answer(ctx, s, () => handler(body));
+                });
         }
 
         /// <summary>
@@ -191,7 +196,13 @@ namespace PosServer
             string json;
             try
             {
-                lock (s.Sync) json = JsonConvert.SerializeObject(handler());
+                lock (s.Sync)
+                {
+                    // The web api path serves the site of the server's own pos id only.
+                    if (ctx.Request.RouteValues.TryGetValue("posId", out var posId) && (string)posId != s.PosId)
+                        throw new PosServerException(404, "unknown pos id " + posId);
+                    json = JsonConvert.SerializeObject(handler());
+                }
             }
             catch (PosServerException e)
             {
