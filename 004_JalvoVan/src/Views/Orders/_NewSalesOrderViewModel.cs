@@ -52,6 +52,14 @@ namespace JalvoVan.Views.Orders
                 CancelStep(callback);
                 return;
             }
+            SelectOpSalesOrder(callback);
+        }
+
+        /// <summary>
+        /// The step after the licence check: resume an order kept on the terminal, or create one.
+        /// </summary>
+        public async void SelectOpSalesOrder(Action<bool, OpSalesOrder> callback)
+        {
             var opSalesOrders = ASSalesOrderManager.GetOpSalesOrdersOffline();
 
             // Filtering compares by sales type name, not by id, so orders whose SalesTypeName
