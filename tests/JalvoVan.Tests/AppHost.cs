@@ -120,7 +120,10 @@ namespace JalvoVan.Tests
         /// <summary>Pumps the main loop until the condition holds.</summary>
         public static void WaitFor(Func<bool> condition, int seconds = 20)
         {
-            Assert.True(MainLooper.RunUntil(condition, TimeSpan.FromSeconds(seconds)), "timed out");
+            // In slices, so that a condition changed off the main loop (a background task) is seen too.
+            var end = DateTime.UtcNow.AddSeconds(seconds);
+            while (!MainLooper.RunUntil(condition, TimeSpan.FromMilliseconds(50)))
+                Assert.True(DateTime.UtcNow < end, "timed out");
         }
 
         /// <summary>Waits for a page whose view model is T on top of the screen and returns the view model.</summary>

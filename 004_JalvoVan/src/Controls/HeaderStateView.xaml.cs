@@ -40,6 +40,13 @@ namespace JalvoVan.Controls
                     LabelConnectionStatus.Text = $"{connectionType} OK";
                     LabelConnectionStatus.TextColor = Color.White;
                     Message = ret;
+
+                    // The messages the server keeps for this terminal (not those it sent) are shown
+                    // as notifications.
+                    string posMachineName = Models.ASPosMachineManager.GetCurrentPosMachineName();
+                    foreach (var message in await _PosMachineService.GetNewMessagesAsync(posMachineName) ?? new Brimera.Objects.Message[0])
+                        if (message.SourcePosMachine != posMachineName)
+                            Models.Appx.Instance.Op.NotificationManager.SendNotification(message.ActionLabel, message.Content);
                 }
                 catch (Exception ex)
                 {

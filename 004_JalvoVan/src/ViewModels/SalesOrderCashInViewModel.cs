@@ -17,5 +17,10 @@ namespace JalvoVan.ViewModels
             }
             return base.InitializeAsync(navigationData);
         }
+
+        /// <summary>
+        /// La commande entière est clôturée : les impressions sont demandées.
+        /// </summary>
+        protected override bool IsPrintChoiceAsked => true;
     }
 }

@@ -364,7 +364,7 @@ namespace JalvoVan.ViewModels
             FinalMoneyBackValue = -TotalRemaining;
             IsCloseVisible = true;
 
-            if (Data.IsSplitOperation)
+            if (IsPrintChoiceAsked)
                 await SelectPrintAsync();
 
             if (Callback != null)
@@ -372,6 +372,11 @@ namespace JalvoVan.ViewModels
             else
                 await NavigationService.CloseDialogAsync(true);
         }
+
+        /// <summary>
+        /// Vrai quand les règlements de la boîte clôturent une commande (part d'une séparation).
+        /// </summary>
+        protected virtual bool IsPrintChoiceAsked => Data.IsSplitOperation;
 
         private Task SelectPrintAsync()
         {

@@ -931,6 +931,14 @@ namespace JalvoVan.ViewModels
             {
                 IsBusy = false;
             }
+            SentStep(close);
+        }
+
+        /// <summary>
+        /// The order is on the server: it is left, or kept open as an order the server knows.
+        /// </summary>
+        private void SentStep(bool close)
+        {
             if (close)
             {
                 CloseSalesOrder();

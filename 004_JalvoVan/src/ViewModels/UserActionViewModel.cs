@@ -4,7 +4,9 @@ using JalvoVan.Models;
 using JalvoVan.ViewModels.Base;
 using JalvoVan.Views.Orders;
 using System;
+using System.Collections.Generic;
 using System.Linq;
+using System.Threading.Tasks;
 using System.Windows.Input;
 using Xamarin.Forms;
 
@@ -15,7 +17,8 @@ namespace JalvoVan.ViewModels
     /// sets up the terminal first). A user connects, then the buttons start the workflows (new
     /// order, direct or LIM sale, cash-in, carts, note printing, closed sales). A workflow that
     /// hands back an order makes it the current order and answers true: the order page closes
-    /// the home page and shows that order. Which buttons show comes from the settings
+    /// the home page and shows that order; an order locked by the cash-in is paid and closed from
+    /// here. Which buttons show comes from the settings
     /// (UserActionSettingsDialog).
     /// </summary>
     public class UserActionViewModel : DialogViewModelBase<UserActionViewModel>
@@ -345,8 +348,123 @@ namespace JalvoVan.ViewModels
         public ICommand CashInCommand => new Command(() =>
         {
             if (!BeginTap()) return;
-            new _CashInViewModel().RunWorkFlow(OpenSalesOrderStep);
+            new _CashInViewModel().RunWorkFlow(CashInSalesOrderStep);
         });
+
+        /// <summary>
+        /// The order locked by the cash-in workflow is paid here, whole or split as the settings
+        /// offer it (by items: IsSalesOrderPaymentSplitVisible, by guest share:
+        /// IsSalesOrderSplitVisible), then closed on the server; the home page stays.
+        /// </summary>
+        void CashInSalesOrderStep(bool isOk, Appx.OpData.OpSalesOrder opSalesOrder)
+        {
+            if (!isOk || opSalesOrder == null)
+            {
+                EndTap(false);
+                return;
+            }
+            var choices = new List<ChoiceItem> { new ChoiceItem { Value = "C", Name = "Encaisser" } };
+            if (SettingsService.IsSalesOrderPaymentSplitVisible)
+                choices.Add(new ChoiceItem { Value = "I", Name = "Encaisser par article" });
+            if (SettingsService.IsSalesOrderSplitVisible)
+                choices.Add(new ChoiceItem { Value = "S", Name = "Séparer la note" });
+            if (choices.Count == 1)
+            {
+                CashInWholeStep(opSalesOrder);
+                return;
+            }
+            NavigationService.ShowChoiceDialogAsync("Encaissement", opSalesOrder.SalesOrder.DisplayName, choices, "C", async (dialogResult, choice) =>
+            {
+                await NavigationService.CloseDialogAsync(false);
+                if (dialogResult != true || choice == null)
+                    AbortCashInStep(opSalesOrder);
+                else if (choice.Value == "I")
+                    CashInByItemsStep(opSalesOrder);
+                else if (choice.Value == "S")
+                    SplitStep(opSalesOrder);
+                else
+                    CashInWholeStep(opSalesOrder);
+            }, true);
+        }
+
+        /// <summary>
+        /// The cash-in dialog on the current order for what remains to pay.
+        /// </summary>
+        void CashInWholeStep(Appx.OpData.OpSalesOrder opSalesOrder)
+        {
+            NavigationService.ShowDialogAsync<SalesOrderCashInViewModel>(async (dialogResult, vm) =>
+            {
+                await NavigationService.CloseDialogAsync(false);
+                if (dialogResult == true)
+                    CloseCashInStep(opSalesOrder, vm.SalesOrderPayments, vm.IsPrintReceiptRequested, vm.IsPrintCBTransactionRequested, vm.IsPrintProofRequested);
+                else
+                    AbortCashInStep(opSalesOrder);
+            }, true);
+        }
+
+        void CashInByItemsStep(Appx.OpData.OpSalesOrder opSalesOrder)
+        {
+            var config = new SalesOrderCashInSplitDialogConfig
+            {
+                SalesOrder = opSalesOrder.SalesOrder,
+                TargetTotalPayment = opSalesOrder.SalesOrder.TotalRemainDue,
+                SplitItems = ASSalesOrderDetailManager.GetCashInSplitItems(opSalesOrder.SalesOrderDetails.Values.ToList())
+            };
+            NavigationService.ShowDialogAsync<SalesOrderCashInSplitViewModel>(config, async (dialogResult, vm) =>
+            {
+                await NavigationService.CloseDialogAsync(false);
+                if (dialogResult == true)
+                    CloseCashInStep(opSalesOrder, vm.SalesOrderPayments, false, false, false);
+                else
+                    AbortCashInStep(opSalesOrder);
+            }, true);
+        }
+
+        /// <summary>
+        /// Each part split off is paid and closed by the split dialog; what is left of the order is
+        /// then paid whole.
+        /// </summary>
+        void SplitStep(Appx.OpData.OpSalesOrder opSalesOrder)
+        {
+            var config = new SalesOrderSplitDialogConfig { SalesOrder = opSalesOrder.SalesOrder, SalesOrderDetails = opSalesOrder.SalesOrderDetails.Values.ToList() };
+            NavigationService.ShowDialogAsync<SalesOrderSplitViewModel>(config, async (dialogResult, vm) =>
+            {
+                await NavigationService.CloseDialogAsync(false);
+                if (dialogResult == true)
+                    CashInWholeStep(opSalesOrder);
+                else
+                    AbortCashInStep(opSalesOrder);
+            }, true);
+        }
+
+        async void CloseCashInStep(Appx.OpData.OpSalesOrder opSalesOrder, IEnumerable<SalesOrderPayment> salesOrderPayments, bool printReceipt, bool printCBTransaction, bool printProof)
+        {
+            opSalesOrder.SalesOrderPayments.AddRange(salesOrderPayments);
+            string sharedPrinterId = null;
+            if (printReceipt || printCBTransaction || printProof)
+            {
+                var printer = new _SelectReceiptPrinterViewModel();
+                var selected = new TaskCompletionSource<bool>();
+                printer.RunWorkFlow(result => selected.TrySetResult(result));
+                await selected.Task;
+                sharedPrinterId = printer.SharedPrinterId;
+            }
+            await new _CashInSyncSalesOrderToServerViewModel(opSalesOrder, opSalesOrder.MergeMode, printReceipt, printCBTransaction, sharedPrinterId,
+                this, SettingsService.UseDirectSyncMode, printProof).RunAsync();
+            // Not closed: the order stays in the offline cache with its payments.
+            Appx.CurrentOpSalesOrder = null;
+            EndTap(true);
+        }
+
+        /// <summary>
+        /// Nothing paid: the order is left to the server again.
+        /// </summary>
+        async void AbortCashInStep(Appx.OpData.OpSalesOrder opSalesOrder)
+        {
+            await new _BGAbortLocalSalesOrderViewModel(opSalesOrder.SalesOrder, this).RunAsync();
+            Appx.CurrentOpSalesOrder = null;
+            EndTap(false);
+        }
 
         public ICommand CartManagementCommand => new Command(() =>
         {

@@ -1,13 +1,16 @@
 using System.Threading.Tasks;
 using Brimera.Objects;
 using JalvoVan.Models;
+using Newtonsoft.Json;
 
 namespace Brimera.Services
 {
     /// <summary>
     /// A job run by BGTaskManager. The data to send is taken when the task is created, since the
-    /// order may leave the offline cache before the task runs.
+    /// order may leave the offline cache before the task runs. Kept by BGTaskManager as JSON (its
+    /// fields, read back without running a constructor).
     /// </summary>
+    [JsonObject(MemberSerialization.Fields)]
     public abstract class BGTask
     {
         public abstract string Name { get; }
@@ -122,7 +125,7 @@ namespace Brimera.Services
     /// </summary>
     public class BGTask_AbortEditOrder : BGTask
     {
-        private readonly SalesOrderMobileObject _SalesOrderMobileObject;
+        private SalesOrderMobileObject _SalesOrderMobileObject;
 
         public BGTask_AbortEditOrder(SalesOrder salesOrder)
         {
@@ -148,9 +151,9 @@ namespace Brimera.Services
     /// </summary>
     public class BGTask_PrintNoteOrder : BGTask
     {
-        private readonly SalesOrder _SalesOrder;
-        private readonly string _ProfilId;
-        private readonly string _SharedPrinterId;
+        private SalesOrder _SalesOrder;
+        private string _ProfilId;
+        private string _SharedPrinterId;
 
         public BGTask_PrintNoteOrder(SalesOrder salesOrder, string profilId, string sharedPrinterId)
         {

@@ -96,7 +96,14 @@ namespace JalvoVan.Views.Orders
                 await DialogService.ShowNotificationAsync("Veuillez activer cette machine sur le serveur");
                 return false;
             }
+            return await SyncStepAsync();
+        }
 
+        /// <summary>
+        /// The close itself, once the machine is known to be activated.
+        /// </summary>
+        public async Task<bool?> SyncStepAsync()
+        {
             // Every post asks the server to close the order and send it to preparation; merge mode
             // comes from the mode given to the constructor.
             LocalSalesOrderMobileObject = ASSyncManager.GetSalesOrderMobileObject(OpSalesOrder.SalesOrder.SalesOrderId);

@@ -45,8 +45,17 @@ namespace JalvoVan.Views.Orders
             if (!ASPosMachineManager.IsValid())
             {
                 this.CancelStep(callback, ("Licence invalide"));
+                return;
             }
-            else if (ASUserManager.CurrentUser != null && !ASUserManager.CurrentUser.SalesManagement)
+            UserRightsStep(callback);
+        }
+
+        /// <summary>
+        /// The step after the licence checks: the user's right to cash in, then the order.
+        /// </summary>
+        public void UserRightsStep(Action<bool, OpSalesOrder> callback)
+        {
+            if (ASUserManager.CurrentUser != null && !ASUserManager.CurrentUser.SalesManagement)
             {
                 // A null CurrentUser is not refused here; only a user whose SalesManagement is
                 // false is blocked.

@@ -67,7 +67,14 @@ namespace JalvoVan.Views.Orders
                 await DialogService.ShowNotificationAsync("Veuillez activer cette machine sur le serveur");
                 return false;
             }
+            return await SendStepAsync();
+        }
 
+        /// <summary>
+        /// The step after the machine check: the order is posted (or queued) as asked.
+        /// </summary>
+        public async Task<bool?> SendStepAsync()
+        {
             LocalSalesOrderMobileObject = ASSyncManager.GetSalesOrderMobileObject(OpSalesOrder.SalesOrder.SalesOrderId);
             LocalSalesOrderMobileObject.MasterPosMachineName = ASPosMachineManager.GetMasterMachineName();
             LocalSalesOrderMobileObject.SendToPreparation = SendToPreparation;

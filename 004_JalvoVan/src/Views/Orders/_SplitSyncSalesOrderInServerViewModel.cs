@@ -56,7 +56,14 @@ namespace JalvoVan.Views.Orders
                 await DialogService.ShowNotificationAsync("Veuillez activer cette machine sur le serveur");
                 return false;
             }
+            return await SplitStepAsync();
+        }
 
+        /// <summary>
+        /// The split itself, once the machine is known to be activated.
+        /// </summary>
+        public async Task<bool?> SplitStepAsync()
+        {
             // The source object is rebuilt from the local order on each run. Preparation, level
             // and all printing are turned off, so the split never sends to the kitchen or prints.
             LocalSalesOrderMobileSplitObject = new SalesOrderMobileSplitObject();

@@ -127,7 +127,14 @@ namespace JalvoVan.Views.Orders
                 await DialogService.ShowNotificationAsync("Veuillez activer cette machine sur le serveur");
                 return false;
             }
+            return await SyncStepAsync();
+        }
 
+        /// <summary>
+        /// The step after the machine check: the post, retried as long as the user accepts.
+        /// </summary>
+        public async Task<bool?> SyncStepAsync()
+        {
             bool retry;
             do
             {

@@ -1,0 +1,268 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using Acr.UserDialogs;
+using Brimera.Objects;
+using Brimera.Services;
+using JalvoVan.Models;
+using JalvoVan.Services;
+using JalvoVan.Services.Settings;
+using JalvoVan.ViewModels;
+using JalvoVan.ViewModels.Base;
+using JalvoVan.ViewModels.Dialogs;
+using JalvoVan.Views.Orders;
+using Xamarin.Forms;
+using Xunit;
+using MainLooper = Android.App.MainLooper;
+
+namespace JalvoVan.Tests
+{
+    /// <summary>
+    /// Users (Quitter, password, code), messages and notifications, background tasks.
+    /// </summary>
+    [Collection("app")]
+    public class UserMessageTaskTests
+    {
+        readonly AppHost _host;
+        public UserMessageTaskTests(AppHost host) { _host = host; }
+
+        static ISettingsService Settings => ViewModelLocator.Resolve<ISettingsService>();
+
+        static Android.App.NotificationManager Notifications =>
+            (Android.App.NotificationManager)Android.App.Application.Context.GetSystemService(Android.Content.Context.NotificationService);
+
+        static IEnumerable<string> Texts(Element element)
+        {
+            if (element is Label label) yield return label.Text;
+            foreach (var child in ((IElementController)element).LogicalChildren)
+                foreach (var text in Texts(child)) yield return text;
+        }
+
+        static void Type(InputDialogViewModel input, string value)
+        {
+            MainLooper.Invoke(() => input.Value = value);
+            AppHost.Tap(input.OkCommand);
+        }
+
+        [Fact]
+        public void QuitThenAWrongPasswordIsRefusedAndTheRightOneConnects()
+        {
+            var home = _host.Home();
+            UserDialogs.Answer = d => false;
+            AppHost.Tap(home.DisconnectCommand);
+            UserDialogs.Answer = null;
+            Assert.Equal("Se déconnecter ?", UserDialogs.LastConfirm.Message);
+            Assert.Equal("PAUL", ASUserManager.CurrentUser.Login);
+
+            AppHost.Tap(home.DisconnectCommand);
+            Assert.Null(ASUserManager.CurrentUser);
+            var choice = AppHost.WaitForTop<ChoiceDialogViewModel>();
+            AppHost.Tap(choice.ChoiceSelectedCommand, choice.Choices.Single(c => c.Name == "MARIE"));
+            Type(AppHost.WaitForTop<InputDialogViewModel>(), "5678");
+            Assert.Equal("Mot de passe incorrect", UserDialogs.LastAlert.Message);
+            Assert.Null(ASUserManager.CurrentUser);
+
+            choice = AppHost.WaitForTop<ChoiceDialogViewModel>();
+            AppHost.Tap(choice.ChoiceSelectedCommand, choice.Choices.Single(c => c.Name == "MARIE"));
+            Type(AppHost.WaitForTop<InputDialogViewModel>(), "1234");
+            AppHost.WaitFor(() => home.IsVisible && AppHost.Top.BindingContext == home);
+            Assert.Equal("MARIE", ASUserManager.CurrentUser.Login);
+            Assert.Contains("MARIE", Texts(AppHost.Top));
+            Assert.Equal("MARIE", Settings.LastSelectedUserLogin);
+            _host.Home();
+        }
+
+        [Fact]
+        public void ConnectionByCodeRefusesAnUnknownCode()
+        {
+            var home = _host.Home();
+            Settings.IsUserConnectionByCode = true;
+            try
+            {
+                AppHost.Tap(home.DisconnectCommand);
+                Type(AppHost.WaitForTop<InputDialogViewModel>(), "9999");
+                Assert.Equal("Code inconnu", UserDialogs.LastAlert.Message);
+                Assert.Null(ASUserManager.CurrentUser);
+                Type(AppHost.WaitForTop<InputDialogViewModel>(), "1234");
+                AppHost.WaitFor(() => home.IsVisible && AppHost.Top.BindingContext == home);
+                Assert.Equal("MARIE", ASUserManager.CurrentUser.Login);
+            }
+            finally
+            {
+                Settings.IsUserConnectionByCode = false;
+            }
+            _host.Home();
+        }
+
+        /// <summary>An order another terminal opened on the server.</summary>
+        SalesOrder ServerOrder(string name)
+        {
+            var order = new SalesOrder { SalesOrderId = Guid.NewGuid(), Name = name, SalesTypeCode = "DIR", SalesTypeName = "DIR" };
+            lock (_host.Server.Store.Sync) _host.Server.Store.NewSalesOrder(order);
+            return order;
+        }
+
+        /// <summary>
+        /// The print-note workflow from the step after its licence check (the licence stand-in refuses
+        /// every key): the pending orders dialog, listing the order.
+        /// </summary>
+        PendingSalesOrdersDialogViewModel PrintNoteBehindTheCheck(UserActionViewModel home, SalesOrder order, Action<bool> callback)
+        {
+            MainLooper.Invoke(() => typeof(_PrintNoteViewModel).GetMethod("DefineSalesOrderLocationItem", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(new _PrintNoteViewModel(home), new object[] { callback }));
+            var pending = AppHost.WaitForTop<PendingSalesOrdersDialogViewModel>();
+            AppHost.WaitFor(() => pending.FilteredItems.Any(o => o.SalesOrderId == order.SalesOrderId));
+            return pending;
+        }
+
+        /// <summary>A row tapped in the list: selected, which answers OK (ItemSelected).</summary>
+        static void TapOrder(PendingSalesOrdersDialogViewModel pending, SalesOrder order)
+        {
+            MainLooper.Invoke(() => pending.SelectedSalesOrder = pending.FilteredItems.Single(o => o.SalesOrderId == order.SalesOrderId));
+            MainLooper.RunUntilIdle();
+        }
+
+        Message[] MessagesFor(string machine)
+        {
+            lock (_host.Server.Store.Sync) return _host.Server.Store.GetNewMessages(machine);
+        }
+
+        [Fact]
+        public void PrintNoteInBackgroundPostsAPrintNoteMessageForTheServer()
+        {
+            var home = _host.Home();
+            System.Console.Error.WriteLine("STEP 1 " + System.DateTime.Now.ToString("HH:mm:ss.fff"));
+            AppHost.WaitFor(() => BGTaskManager.Instance.PendingCount == 0, 30);
+            System.Console.Error.WriteLine("STEP 2 " + System.DateTime.Now.ToString("HH:mm:ss.fff"));
+            AppHost.Tap(home.PrintNoteCommand);
+            System.Console.Error.WriteLine("STEP 3 " + System.DateTime.Now.ToString("HH:mm:ss.fff"));
+            Assert.Equal("Licence invalide", UserDialogs.LastAlert.Message);
+            System.Console.Error.WriteLine("STEP 4 " + System.DateTime.Now.ToString("HH:mm:ss.fff"));
+
+            var order = ServerOrder("T41");
+            System.Console.Error.WriteLine("STEP 5 " + System.DateTime.Now.ToString("HH:mm:ss.fff"));
+            Settings.UseDirectSyncMode = false;
+            System.Console.Error.WriteLine("STEP 6 " + System.DateTime.Now.ToString("HH:mm:ss.fff"));
+            try
+            {
+                bool? result = null;
+            System.Console.Error.WriteLine("STEP 7 " + System.DateTime.Now.ToString("HH:mm:ss.fff"));
+                TapOrder(PrintNoteBehindTheCheck(home, order, ok => result = ok), order);
+            System.Console.Error.WriteLine("STEP 8 " + System.DateTime.Now.ToString("HH:mm:ss.fff"));
+                Assert.True(result);
+            System.Console.Error.WriteLine("STEP 9 " + System.DateTime.Now.ToString("HH:mm:ss.fff"));
+                Assert.Equal("L'impression de la note est envoyée pour " + order.DisplayName, UserDialogs.LastToast.Message);
+            System.Console.Error.WriteLine("STEP 10 " + System.DateTime.Now.ToString("HH:mm:ss.fff"));
+                AppHost.WaitFor(() => BGTaskManager.Instance.PendingCount == 0);
+            System.Console.Error.WriteLine("STEP 11 " + System.DateTime.Now.ToString("HH:mm:ss.fff"));
+            }
+            finally
+            {
+                Settings.UseDirectSyncMode = true;
+            System.Console.Error.WriteLine("STEP 12 " + System.DateTime.Now.ToString("HH:mm:ss.fff"));
+            }
+
+            var message = Assert.Single(MessagesFor("CAISSE-2"), m => m.Action == "PrintNoteAdvanced" && m.Content.Contains(order.SalesOrderId.ToString()));
+            Assert.Equal(ASPosMachineManager.GetCurrentPosMachineName(), message.SourcePosMachine);
+            System.Console.Error.WriteLine("STEP 13 " + System.DateTime.Now.ToString("HH:mm:ss.fff"));
+            Assert.Equal("PAUL", message.SourceUserLogin);
+            System.Console.Error.WriteLine("STEP 14 " + System.DateTime.Now.ToString("HH:mm:ss.fff"));
+            Assert.Equal("OnlyOnce", message.Type);
+            System.Console.Error.WriteLine("STEP 15 " + System.DateTime.Now.ToString("HH:mm:ss.fff"));
+            Assert.Equal(order.SalesOrderId, PrintNoteAdvancedContent.Deserialize(message.Content).SalesOrderId);
+            System.Console.Error.WriteLine("STEP 16 " + System.DateTime.Now.ToString("HH:mm:ss.fff"));
+            AppHost.WaitFor(() => home.IsVisible && AppHost.Top.BindingContext == home);
+            System.Console.Error.WriteLine("STEP 17 " + System.DateTime.Now.ToString("HH:mm:ss.fff"));
+        }
+
+        [Fact]
+        public void NewMessageForThisTerminalIsNotifiedAndItsTapShowsOnTheOrderPage()
+        {
+            var home = _host.Home();
+            string machine = ASPosMachineManager.GetCurrentPosMachineName();
+            int before = Notifications.Posted.Count;
+            lock (_host.Server.Store.Sync)
+                _host.Server.Store.PostMessage(new Message { Action = "SimpleMessage", Content = "Table 12 prête", Type = "OnlyOnce", SourcePosMachine = "CUISINE", TargetPosMachine = machine });
+            lock (_host.Server.Store.Sync)
+                _host.Server.Store.PostMessage(new Message { Action = "SimpleMessage", Content = "Pour une autre", Type = "OnlyOnce", SourcePosMachine = "CUISINE", TargetPosMachine = "CAISSE-2" });
+
+            // What the header's timer does every 25 s while the home page shows.
+            var header = ((Page)AppHost.Top).FindByName<Controls.HeaderStateView>("HeaderStateView");
+            MainLooper.Invoke(() => header.RefreshInfos(true));
+            AppHost.WaitFor(() => Notifications.Posted.Count > before);
+            MainLooper.Invoke(() => header.RefreshInfos(true));
+            MainLooper.RunUntilIdle();
+            var notification = Assert.Single(Notifications.Posted.Skip(before)).Value;
+            Assert.Equal("Table 12 prête", notification.ContentText);
+
+            UserDialogs.ClearShown();
+            notification.ContentIntent.Send();
+            AppHost.WaitFor(() => UserDialogs.LastToast != null);
+            Assert.Equal("Table 12 prête", UserDialogs.LastToast.Message);
+            Assert.Same(home, AppHost.Top.BindingContext);
+        }
+
+        [Fact]
+        public void ScheduledNotificationFiresAtItsTimeAndItsTapShowsOnTheOrderPage()
+        {
+            _host.Home();
+            var alarms = (Android.App.AlarmManager)Android.App.Application.Context.GetSystemService(Android.Content.Context.AlarmService);
+            int scheduled = alarms.Scheduled.Count, posted = Notifications.Posted.Count;
+            var at = DateTime.Now.AddSeconds(1);
+
+            DependencyService.Get<INotificationManager>().SendNotification("Rappel", "Dessert table 5", at);
+            var alarm = alarms.Scheduled.Skip(scheduled).Single();
+            Assert.Equal(new DateTimeOffset(at).ToUnixTimeMilliseconds(), alarm.triggerAtMillis);
+            Assert.Equal(posted, Notifications.Posted.Count);
+
+            AppHost.WaitFor(() => Notifications.Posted.Count > posted);
+            Assert.True(DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() >= alarm.triggerAtMillis);
+            var notification = Notifications.Posted.Skip(posted).Single().Value;
+            Assert.Equal("Rappel", notification.ContentTitle);
+
+            UserDialogs.ClearShown();
+            notification.ContentIntent.Send();
+            AppHost.WaitFor(() => UserDialogs.LastToast != null);
+            Assert.Equal("Dessert table 5", UserDialogs.LastToast.Message);
+        }
+
+        [Fact]
+        public void TasksQueuedWhileTheServerIsDownSurviveARestartAndRunOnceItAnswers()
+        {
+            var home = _host.Home();
+            AppHost.WaitFor(() => BGTaskManager.Instance.PendingCount == 0, 30);
+            var order = ServerOrder("T42");
+            string address = Settings.CarrePOSIp;
+            Settings.UseDirectSyncMode = false;
+            try
+            {
+                var pending = PrintNoteBehindTheCheck(home, order, ok => { });
+                // The server stops answering (nothing listens at that port).
+                Settings.CarrePOSIp = "127.0.0.1:1";
+                TapOrder(pending, order);
+                AppHost.WaitFor(() => BGTaskManager.Instance.LastError?.Contains(order.DisplayName) == true);
+
+                UserDialogs.ClearShown();
+                AppHost.Tap(home.ManagePendingBGTaskCommand);
+                Assert.Equal(1, home.PendingBGTaskCount);
+                Assert.StartsWith("1 tâche(s) en cours", UserDialogs.LastAlert.Message);
+
+                // A restart of the app reads the queue back from where it keeps it.
+                Assert.Equal(1, new BGTaskManager().PendingCount);
+                Assert.DoesNotContain(MessagesFor("CAISSE-3"), m => m.Content.Contains(order.SalesOrderId.ToString()));
+            }
+            finally
+            {
+                Settings.CarrePOSIp = address;
+                Settings.UseDirectSyncMode = true;
+            }
+
+            AppHost.WaitFor(() => BGTaskManager.Instance.PendingCount == 0);
+            Assert.Single(MessagesFor("CAISSE-3"), m => m.Action == "PrintNoteAdvanced" && m.Content.Contains(order.SalesOrderId.ToString()));
+            Assert.Equal(0, new BGTaskManager().PendingCount);
+            AppHost.Tap(home.ManagePendingBGTaskCommand);
+            Assert.Equal(0, home.PendingBGTaskCount);
+        }
+    }
+}
