@@ -132,48 +132,31 @@ namespace JalvoVan.Tests
         public void PrintNoteInBackgroundPostsAPrintNoteMessageForTheServer()
         {
             var home = _host.Home();
-            System.Console.Error.WriteLine("STEP 1 " + System.DateTime.Now.ToString("HH:mm:ss.fff"));
             AppHost.WaitFor(() => BGTaskManager.Instance.PendingCount == 0, 30);
-            System.Console.Error.WriteLine("STEP 2 " + System.DateTime.Now.ToString("HH:mm:ss.fff"));
             AppHost.Tap(home.PrintNoteCommand);
-            System.Console.Error.WriteLine("STEP 3 " + System.DateTime.Now.ToString("HH:mm:ss.fff"));
             Assert.Equal("Licence invalide", UserDialogs.LastAlert.Message);
-            System.Console.Error.WriteLine("STEP 4 " + System.DateTime.Now.ToString("HH:mm:ss.fff"));
 
             var order = ServerOrder("T41");
-            System.Console.Error.WriteLine("STEP 5 " + System.DateTime.Now.ToString("HH:mm:ss.fff"));
             Settings.UseDirectSyncMode = false;
-            System.Console.Error.WriteLine("STEP 6 " + System.DateTime.Now.ToString("HH:mm:ss.fff"));
             try
             {
                 bool? result = null;
-            System.Console.Error.WriteLine("STEP 7 " + System.DateTime.Now.ToString("HH:mm:ss.fff"));
                 TapOrder(PrintNoteBehindTheCheck(home, order, ok => result = ok), order);
-            System.Console.Error.WriteLine("STEP 8 " + System.DateTime.Now.ToString("HH:mm:ss.fff"));
                 Assert.True(result);
-            System.Console.Error.WriteLine("STEP 9 " + System.DateTime.Now.ToString("HH:mm:ss.fff"));
                 Assert.Equal("L'impression de la note est envoyée pour " + order.DisplayName, UserDialogs.LastToast.Message);
-            System.Console.Error.WriteLine("STEP 10 " + System.DateTime.Now.ToString("HH:mm:ss.fff"));
                 AppHost.WaitFor(() => BGTaskManager.Instance.PendingCount == 0);
-            System.Console.Error.WriteLine("STEP 11 " + System.DateTime.Now.ToString("HH:mm:ss.fff"));
             }
             finally
             {
                 Settings.UseDirectSyncMode = true;
-            System.Console.Error.WriteLine("STEP 12 " + System.DateTime.Now.ToString("HH:mm:ss.fff"));
             }
 
             var message = Assert.Single(MessagesFor("CAISSE-2"), m => m.Action == "PrintNoteAdvanced" && m.Content.Contains(order.SalesOrderId.ToString()));
             Assert.Equal(ASPosMachineManager.GetCurrentPosMachineName(), message.SourcePosMachine);
-            System.Console.Error.WriteLine("STEP 13 " + System.DateTime.Now.ToString("HH:mm:ss.fff"));
             Assert.Equal("PAUL", message.SourceUserLogin);
-            System.Console.Error.WriteLine("STEP 14 " + System.DateTime.Now.ToString("HH:mm:ss.fff"));
             Assert.Equal("OnlyOnce", message.Type);
-            System.Console.Error.WriteLine("STEP 15 " + System.DateTime.Now.ToString("HH:mm:ss.fff"));
             Assert.Equal(order.SalesOrderId, PrintNoteAdvancedContent.Deserialize(message.Content).SalesOrderId);
-            System.Console.Error.WriteLine("STEP 16 " + System.DateTime.Now.ToString("HH:mm:ss.fff"));
             AppHost.WaitFor(() => home.IsVisible && AppHost.Top.BindingContext == home);
-            System.Console.Error.WriteLine("STEP 17 " + System.DateTime.Now.ToString("HH:mm:ss.fff"));
         }
 
         [Fact]

@@ -41,7 +41,8 @@ namespace JalvoVan.Models {
         }
 
         /// <summary>
-        /// Text of the tile: the product's name (empty when the cell shows nothing).
+        /// Text of the tile: the product's name, or the linked page's name (empty when the cell
+        /// shows nothing).
         /// </summary>
         public string Name { get; private set; }
 
@@ -78,6 +79,8 @@ namespace JalvoVan.Models {
                 product = Appx.Instance.Ref.Products.ProductCache.GetInstance(productItem.ProductId.Value);
             UnitPrice = product != null ? product.GetUnitPrice(priceType) : decimal.Zero;
             Name = product?.Name;
+            if (productItem?.LinkedProductPageId != null)
+                Name = ASProductPageManager.GetProductPage(productItem.LinkedProductPageId.Value)?.Name;
             NotifyPropertyChanged(nameof(Name));
             RefreshStockProperties();
         }

@@ -368,6 +368,12 @@ namespace JalvoVan.ViewModels
         {
             get => new Command<ProductItemHolder>(async (productItemHolder) =>
             {
+                // A tile linked to another page shows that page.
+                if (productItemHolder?.ProductItem?.LinkedProductPageId != null)
+                {
+                    CurrentProductPage = ASProductPageManager.GetProductPage(productItemHolder.ProductItem.LinkedProductPageId.Value) ?? CurrentProductPage;
+                    return;
+                }
                 if (SalesOrder == null || !IsCommandEnabled || productItemHolder?.ProductItem?.ProductId == null)
                     return;
                 if (OpSalesOrder.IsReadMode)
@@ -432,8 +438,27 @@ namespace JalvoVan.ViewModels
                 RefreshSalesOrderItems(salesOrderDetail.SalesOrderDetailId);
         }
 
+        /// <summary>
+        /// In auto set selection mode the order's sets are filled together (set list); otherwise
+        /// this line's set alone.
+        /// </summary>
         private async void EditSet(SalesOrderDetail salesOrderDetail, Product product)
         {
+            if (SalesOrderSPSetWithListViewModel.GetSetMode() == ESetMode.AutoSetSelection)
+            {
+                await NavigationService.ShowDialogAsync<SalesOrderSPSetWithListViewModel>(new SalesOrderSPSetWithListDialogConfig
+                {
+                    SalesOrder = SalesOrder,
+                    ParentSalesOrderDetail = salesOrderDetail,
+                    Product = product
+                },
+                async (dialogResult, vm) =>
+                {
+                    await NavigationService.CloseDialogAsync(true);
+                    RefreshSalesOrderItems(salesOrderDetail.SalesOrderDetailId);
+                }, true);
+                return;
+            }
             await NavigationService.ShowDialogAsync<SalesOrderSPSetViewModel>(new SalesOrderSPSetDialogConfig
             {
                 SalesOrder = SalesOrder,

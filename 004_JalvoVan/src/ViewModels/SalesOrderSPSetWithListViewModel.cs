@@ -1502,9 +1502,9 @@ namespace JalvoVan.ViewModels
         /// Local setting first. If that is unspecified, the server value is used, and an
         /// unspecified server value means auto selection.
         /// </summary>
-        private ESetMode GetSetMode()
+        internal static ESetMode GetSetMode()
         {
-            ESetMode setMode = (ESetMode)SettingsService.SetMode;
+            ESetMode setMode = (ESetMode)ViewModelLocator.Resolve<Services.Settings.ISettingsService>().SetMode;
             if (setMode == ESetMode.NotSpecified)
             {
                 ESetMode setModeFromServer = (ESetMode)ASPrimarySystemConfigurationStateManager.GetSalesTypeOptionsManager().SalesTypeOptions.SetMode;

@@ -1,0 +1,173 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Acr.UserDialogs;
+using Brimera.Objects;
+using JalvoVan.Models;
+using JalvoVan.Services.Settings;
+using JalvoVan.ViewModels;
+using JalvoVan.ViewModels.Base;
+using JalvoVan.ViewModels.Dialogs;
+using JalvoVan.Views.Orders;
+using Xunit;
+using MainLooper = Android.App.MainLooper;
+using OpSalesOrder = JalvoVan.Models.Appx.OpData.OpSalesOrder;
+
+namespace JalvoVan.Tests
+{
+    /// <summary>
+    /// Adding products beyond the plain tile: a set filled in the set list with a product's options,
+    /// a tile opening a sub page, a weighed product, a comment with a [param]. Orders begin behind
+    /// the licence check, as in NewOrderTests.
+    /// </summary>
+    [Collection("app")]
+    public class SetListModifierTests
+    {
+        readonly AppHost _host;
+        public SetListModifierTests(AppHost host) { _host = host; }
+
+        static ISettingsService Settings => ViewModelLocator.Resolve<ISettingsService>();
+
+        /// <summary>A direct sale begun at the new-order workflow's step after the licence check.</summary>
+        SalesOrderMainViewModel NewDirectSale()
+        {
+            var home = _host.Home();
+            var answer = (Action<bool, OpSalesOrder>)Delegate.CreateDelegate(typeof(Action<bool, OpSalesOrder>), home, "OpenSalesOrderStep");
+            var dir = Appx.Instance.Ref.SalesTypes.SalesTypeCacheByName.GetInstance("DIR");
+            MainLooper.Invoke(() => new _NewSalesOrderViewModel { SalesType = dir }.SelectOpSalesOrder(answer));
+            MainLooper.RunUntilIdle();
+            if (AppHost.Top.BindingContext is ChoiceDialogViewModel choice && choice.Title == "NOUVELLE COMMANDE")
+                AppHost.Tap(choice.ChoiceSelectedCommand, choice.Choices.Single(c => c.Tag == null));
+            Func<bool> shown = () => AppHost.Top?.BindingContext is SalesOrderMainViewModel vm && vm.SalesOrder != null;
+            MainLooper.RunUntil(shown, TimeSpan.FromSeconds(10));
+            Assert.True(shown(), $"on top: {AppHost.Top.BindingContext}, last toast: {UserDialogs.LastToast?.Message}");
+            return (SalesOrderMainViewModel)AppHost.Top.BindingContext;
+        }
+
+        static ProductItemHolder Tile(IEnumerable<ProductItemHolder> holders, string name) => holders.First(h => h.Name == name);
+
+        static void TapTile(SalesOrderMainViewModel page, string name) => AppHost.Tap(page.ProductItemHolderSelectedCommand, Tile(page.ProductPageHolder.ProductItemHolders, name));
+
+        static void Type(InputDialogViewModel input, string value)
+        {
+            MainLooper.Invoke(() => input.Value = value);
+            AppHost.Tap(input.OkCommand);
+        }
+
+        static SalesOrderDetail[] Lines => Appx.Instance.CurrentOpSalesOrder?.SalesOrderDetails.Values.ToArray() ?? new SalesOrderDetail[0];
+
+        static SalesOrderDetail Line(string name)
+        {
+            MainLooper.RunUntil(() => Lines.Any(d => d.Name == name), TimeSpan.FromSeconds(10));
+            Assert.True(Lines.Any(d => d.Name == name), $"on top: {AppHost.Top.BindingContext}, last toast: {UserDialogs.LastToast?.Message}, lines: {string.Join(", ", Lines.Select(l => l.Name))}");
+            return Lines.Single(d => d.Name == name);
+        }
+
+        /// <summary>Leaves the order without keeping it (confirmed), back to the home page.</summary>
+        static void Leave()
+        {
+            var main = Xamarin.Forms.Application.Current.MainPage;
+            var page = AppHost.Shown<SalesOrderMainViewModel>();
+            if (page?.SalesOrder == null)
+                return;
+            while (main.Navigation.ModalStack.Count > 0)
+                AppHost.Run(async () => { await main.Navigation.PopModalAsync(false); return true; });
+            UserDialogs.Answer = d => true;
+            try { AppHost.Tap(page.Quit); } finally { UserDialogs.Answer = null; }
+            AppHost.WaitFor(() => AppHost.Top.BindingContext is UserActionViewModel);
+        }
+
+        [Fact]
+        public void InAllSetsAtOnceModeASetIsFilledInTheSetListWithTheBurgerOptions()
+        {
+            // The terminal's setting first (the server's data file says one set at a time).
+            int setMode = Settings.SetMode;
+            Settings.SetMode = (int)ESetMode.AllSameTime;
+            try
+            {
+                var page = NewDirectSale();
+                AppHost.Tap(page.ProductPageTouchedCommand, page.ProductPages.Single(p => p.Name == "CUISINE"));
+                TapTile(page, "MENU DU JOUR");
+                var set = AppHost.WaitForTop<SalesOrderSPSetWithListViewModel>();
+                Assert.Equal("MENU DU JOUR", set.SelectedSetSalesOrderDetail.Name);
+
+                MainLooper.Invoke(() => set.CurrentProductPage = set.ProductPages.Single(p => p.Name == "MENU - PLAT"));
+                MainLooper.Invoke(() => set.SelectedProductItemHolder = Tile(set.ProductItemHolders, "BURGER MAISON"));
+                AppHost.Tap(set.ProductItemHolderSelectedCommand);
+                var options = AppHost.WaitForTop<SalesOrderDetailModifierViewModel>();
+                Assert.Equal("SUPPLEMENTS", options.SelectedProductModifierModel.ProductModifier.PageName);
+                AppHost.Tap(options.PlusSalesOrderDetailQtyCommand, options.SelectedProductModifierModel.ModifierSalesOrderDetailModels.Single(m => m.Name == "BACON"));
+                AppHost.Tap(options.NextStepCommand);
+                AppHost.WaitForTop<SalesOrderSPSetWithListViewModel>();
+
+                // The dessert page is optional: the starter completes the set, which closes the list.
+                MainLooper.Invoke(() => set.CurrentProductPage = set.ProductPages.Single(p => p.Name == "MENU - ENTREE"));
+                MainLooper.Invoke(() => set.SelectedProductItemHolder = Tile(set.ProductItemHolders, "SOUPE DU JOUR"));
+                AppHost.Tap(set.ProductItemHolderSelectedCommand);
+
+                AppHost.WaitForTop<SalesOrderMainViewModel>();
+                var menu = Line("MENU DU JOUR");
+                Assert.Equal(new[] { "BURGER MAISON", "SOUPE DU JOUR" }, menu.SalesOrderDetails.Select(d => d.Name).OrderBy(n => n));
+                Assert.Equal(new[] { "BACON" }, menu.SalesOrderDetails.Single(d => d.Name == "BURGER MAISON").SalesOrderDetails.Select(d => d.Name));
+            }
+            finally { Settings.SetMode = setMode; Leave(); }
+        }
+
+        [Fact]
+        public void ATileLinkedToAPageShowsThatPage()
+        {
+            var page = NewDirectSale();
+            try
+            {
+                AppHost.Tap(page.ProductPageTouchedCommand, page.ProductPages.Single(p => p.Name == "CUISINE"));
+                TapTile(page, "ENTREES");
+                Assert.Equal("ENTREES", page.CurrentProductPage.Name);
+                TapTile(page, "SOUPE DU JOUR");
+                Assert.Equal(6.5m, Line("SOUPE DU JOUR").UnitPrice);
+            }
+            finally { Leave(); }
+        }
+
+        [Fact]
+        public void AWeighedProductTakesTheTypedWeightAsQuantity()
+        {
+            var page = NewDirectSale();
+            try
+            {
+                AppHost.Tap(page.ProductPageTouchedCommand, page.ProductPages.Single(p => p.Name == "CUISINE"));
+                TapTile(page, "PLATS");
+                TapTile(page, "COTE DE BOEUF AU KG");
+                Type(AppHost.WaitForTop<InputDialogViewModel>(), "1,25");
+                var line = Line("COTE DE BOEUF AU KG");
+                Assert.Equal(1.25, line.Qty);
+                Assert.Equal(65m, line.UnitPrice);
+            }
+            finally { Leave(); }
+        }
+
+        [Fact]
+        public void ACommentWithAParamAsksItsValue()
+        {
+            var page = NewDirectSale();
+            try
+            {
+                AppHost.Tap(page.ProductPageTouchedCommand, page.ProductPages.Single(p => p.Name == "BOISSONS"));
+                TapTile(page, "CAFE");
+                Line("CAFE");
+                AppHost.Tap(page.EditAdjectivesCommand, page.SalesOrderDetails.First(i => i.IsSalesOrderLine));
+                var comments = AppHost.WaitForTop<SalesOrderAdjectiveDialogViewModel>();
+                Assert.Equal("AUTRES", comments.CurrentAdjectiveCategory.Category);
+                MainLooper.Invoke(() => comments.SelectedAdjective = comments.CurrentAdjectiveCategory.Adjectives.Single(a => a.Name == "SERVIR A [HEURE]"));
+                AppHost.Tap(comments.AdjectiveSelectedCommand);
+                var input = AppHost.WaitForTop<InputDialogViewModel>();
+                Type(input, "20H");
+                AppHost.WaitForTop<SalesOrderAdjectiveDialogViewModel>();
+                AppHost.Tap(comments.OkCommand);
+
+                AppHost.WaitForTop<SalesOrderMainViewModel>();
+                Assert.Equal(new[] { "SERVIR A 20H" }, Line("CAFE").SalesOrderDetailAdjectives.Select(a => a.Name));
+            }
+            finally { Leave(); }
+        }
+    }
+}
