@@ -44,6 +44,15 @@ namespace JalvoVan.Tests
             return (SalesOrderMainViewModel)AppHost.Top.BindingContext;
         }
 
+        /// <summary>Waits for the page of T on top; on a time-out says what is shown instead.</summary>
+        static T Top<T>() where T : class
+        {
+            Func<bool> shown = () => AppHost.Top?.BindingContext is T;
+            MainLooper.RunUntil(shown, TimeSpan.FromSeconds(10));
+            Assert.True(shown(), $"on top: {AppHost.Top.BindingContext}, last toast: {UserDialogs.LastToast?.Message}, last alert: {UserDialogs.LastAlert?.Message}");
+            return (T)AppHost.Top.BindingContext;
+        }
+
         static ProductItemHolder Tile(IEnumerable<ProductItemHolder> holders, string name) => holders.First(h => h.Name == name);
 
         static void TapTile(SalesOrderMainViewModel page, string name) => AppHost.Tap(page.ProductItemHolderSelectedCommand, Tile(page.ProductPageHolder.ProductItemHolders, name));
@@ -77,6 +86,9 @@ namespace JalvoVan.Tests
             AppHost.WaitFor(() => AppHost.Top.BindingContext is UserActionViewModel);
         }
 
+        // Selecting an item in a list (SelectedItem two-way) is the tap: the list's
+        // SelectionChangedCommand runs the add.
+
         [Fact]
         public void InAllSetsAtOnceModeASetIsFilledInTheSetListWithTheBurgerOptions()
         {
@@ -88,24 +100,26 @@ namespace JalvoVan.Tests
                 var page = NewDirectSale();
                 AppHost.Tap(page.ProductPageTouchedCommand, page.ProductPages.Single(p => p.Name == "CUISINE"));
                 TapTile(page, "MENU DU JOUR");
-                var set = AppHost.WaitForTop<SalesOrderSPSetWithListViewModel>();
+                var set = Top<SalesOrderSPSetWithListViewModel>();
                 Assert.Equal("MENU DU JOUR", set.SelectedSetSalesOrderDetail.Name);
 
                 MainLooper.Invoke(() => set.CurrentProductPage = set.ProductPages.Single(p => p.Name == "MENU - PLAT"));
                 MainLooper.Invoke(() => set.SelectedProductItemHolder = Tile(set.ProductItemHolders, "BURGER MAISON"));
-                AppHost.Tap(set.ProductItemHolderSelectedCommand);
-                var options = AppHost.WaitForTop<SalesOrderDetailModifierViewModel>();
+                MainLooper.RunUntilIdle();
+                var options = Top<SalesOrderDetailModifierViewModel>();
                 Assert.Equal("SUPPLEMENTS", options.SelectedProductModifierModel.ProductModifier.PageName);
                 AppHost.Tap(options.PlusSalesOrderDetailQtyCommand, options.SelectedProductModifierModel.ModifierSalesOrderDetailModels.Single(m => m.Name == "BACON"));
                 AppHost.Tap(options.NextStepCommand);
-                AppHost.WaitForTop<SalesOrderSPSetWithListViewModel>();
+                Top<SalesOrderSPSetWithListViewModel>();
 
-                // The dessert page is optional: the starter completes the set, which closes the list.
+                // The dessert page is optional: once the starter is in, the set can be validated.
                 MainLooper.Invoke(() => set.CurrentProductPage = set.ProductPages.Single(p => p.Name == "MENU - ENTREE"));
                 MainLooper.Invoke(() => set.SelectedProductItemHolder = Tile(set.ProductItemHolders, "SOUPE DU JOUR"));
-                AppHost.Tap(set.ProductItemHolderSelectedCommand);
+                MainLooper.RunUntilIdle();
+                Assert.Equal("VALIDATION POSSIBLE", set.ValidationMessage);
+                AppHost.Tap(set.OkCommand);
 
-                AppHost.WaitForTop<SalesOrderMainViewModel>();
+                Top<SalesOrderMainViewModel>();
                 var menu = Line("MENU DU JOUR");
                 Assert.Equal(new[] { "BURGER MAISON", "SOUPE DU JOUR" }, menu.SalesOrderDetails.Select(d => d.Name).OrderBy(n => n));
                 Assert.Equal(new[] { "BACON" }, menu.SalesOrderDetails.Single(d => d.Name == "BURGER MAISON").SalesOrderDetails.Select(d => d.Name));
@@ -137,7 +151,7 @@ namespace JalvoVan.Tests
                 AppHost.Tap(page.ProductPageTouchedCommand, page.ProductPages.Single(p => p.Name == "CUISINE"));
                 TapTile(page, "PLATS");
                 TapTile(page, "COTE DE BOEUF AU KG");
-                Type(AppHost.WaitForTop<InputDialogViewModel>(), "1,25");
+                Type(Top<InputDialogViewModel>(), "1,25");
                 var line = Line("COTE DE BOEUF AU KG");
                 Assert.Equal(1.25, line.Qty);
                 Assert.Equal(65m, line.UnitPrice);
@@ -155,16 +169,16 @@ namespace JalvoVan.Tests
                 TapTile(page, "CAFE");
                 Line("CAFE");
                 AppHost.Tap(page.EditAdjectivesCommand, page.SalesOrderDetails.First(i => i.IsSalesOrderLine));
-                var comments = AppHost.WaitForTop<SalesOrderAdjectiveDialogViewModel>();
+                var comments = Top<SalesOrderAdjectiveDialogViewModel>();
                 Assert.Equal("AUTRES", comments.CurrentAdjectiveCategory.Category);
                 MainLooper.Invoke(() => comments.SelectedAdjective = comments.CurrentAdjectiveCategory.Adjectives.Single(a => a.Name == "SERVIR A [HEURE]"));
-                AppHost.Tap(comments.AdjectiveSelectedCommand);
-                var input = AppHost.WaitForTop<InputDialogViewModel>();
+                MainLooper.RunUntilIdle();
+                var input = Top<InputDialogViewModel>();
                 Type(input, "20H");
-                AppHost.WaitForTop<SalesOrderAdjectiveDialogViewModel>();
+                Top<SalesOrderAdjectiveDialogViewModel>();
                 AppHost.Tap(comments.OkCommand);
 
-                AppHost.WaitForTop<SalesOrderMainViewModel>();
+                Top<SalesOrderMainViewModel>();
                 Assert.Equal(new[] { "SERVIR A 20H" }, Line("CAFE").SalesOrderDetailAdjectives.Select(a => a.Name));
             }
             finally { Leave(); }
