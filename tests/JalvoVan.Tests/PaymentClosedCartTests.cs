@@ -36,11 +36,18 @@ namespace JalvoVan.Tests
             return intent;
         }
 
-        /// <summary>An order made on the server by the app's own call, for the cash-in dialog.</summary>
+        static SalesType Direct => Appx.Instance.Ref.SalesTypes.SalesTypeCacheByName.GetInstance("DIR");
+
+        /// <summary>An order made on the server by the app's own call.</summary>
         static SalesOrder NewServerOrder(string name)
         {
-            var salesType = Appx.Instance.Ref.SalesTypes.SalesTypeCacheByName.GetInstance("DIR");
-            return AppHost.Run(() => ASSalesOrderManager.NewSalesOrderAsync(salesType, null, null, null, name)).SalesOrder;
+            return AppHost.Run(() => ASSalesOrderManager.NewSalesOrderAsync(Direct, null, null, null, name)).SalesOrder;
+        }
+
+        /// <summary>An order of the terminal, for the cash-in dialog.</summary>
+        static SalesOrder NewOrder(string name)
+        {
+            return ASSalesOrderManager.NewSalesOrderOffline(Direct, null, null, null, name);
         }
 
         /// <summary>The payment service chosen in the settings (Paramètres, Service de paiement).</summary>
@@ -98,7 +105,7 @@ namespace JalvoVan.Tests
                     code == 8888 ? (Result.Ok, Answer(("GLOBAL_STATUS", "1"), ("TOKEN", "TK-1"), ("MERCHANT_LABEL", Appx.Instance.ConfigBusinessName)))
                     : code == 8890 ? (Result.Ok, Answer(("GLOBAL_STATUS", "1"), ("AUTHORIZATION_NUMBER", "A" + intent.GetStringExtra("AMOUNT")), ("MERCHANT_TRS_ID", intent.GetStringExtra("MERCHANT_TRS_ID"))))
                     : (Result.Canceled, null);
-                var order = NewServerOrder("CB-N");
+                var order = NewOrder("CB-N");
                 bool? result = null;
                 SalesOrderCashInPartialViewModel answered = null;
                 var started = _host.Activity.StartedForResult.Count;
@@ -132,7 +139,7 @@ namespace JalvoVan.Tests
                 Activity.ResultFor = (intent, code) => code == 2222
                     ? (Result.Ok, Answer(("status", "ok"), ("transactionId", "YV-77"), ("amount", intent.GetStringExtra("amount")), ("cartId", intent.GetStringExtra("cartId"))))
                     : (Result.Canceled, null);
-                var order = NewServerOrder("CB-Y");
+                var order = NewOrder("CB-Y");
                 bool? result = null;
                 SalesOrderCashInPartialViewModel answered = null;
                 var started = _host.Activity.StartedForResult.Count;
@@ -167,7 +174,7 @@ namespace JalvoVan.Tests
                     : (Result.Ok, Answer(("GLOBAL_STATUS", "0"), ("EXTENDED_RESULT_TEXT", "CARTE REFUSEE")));
                 UserDialogs.ClearShown();
                 bool? result = null;
-                var cashIn = PayByCard(NewServerOrder("CB-R"), 9m, (ok, vm) => result = ok);
+                var cashIn = PayByCard(NewOrder("CB-R"), 9m, (ok, vm) => result = ok);
                 AppHost.WaitFor(() => UserDialogs.LastAlert != null);
                 Assert.Contains("CARTE REFUSEE", UserDialogs.LastAlert.Message);
                 Assert.Empty(cashIn.SalesOrderPayments);
@@ -182,7 +189,7 @@ namespace JalvoVan.Tests
                 Activity.ResultFor = null;
                 UserDialogs.ClearShown();
                 result = null;
-                cashIn = PayByCard(NewServerOrder("CB-C"), 9m, (ok, vm) => result = ok);
+                cashIn = PayByCard(NewOrder("CB-C"), 9m, (ok, vm) => result = ok);
                 AppHost.WaitFor(() => UserDialogs.LastAlert != null);
                 Assert.StartsWith("Paiement non abouti", UserDialogs.LastAlert.Message);
                 Assert.Empty(cashIn.SalesOrderPayments);
@@ -209,7 +216,7 @@ namespace JalvoVan.Tests
                 UserDialogs.ClearShown();
                 var started = _host.Activity.StartedForResult.Count;
                 bool? result = null;
-                var cashIn = PayByCard(NewServerOrder("CB-M"), 5m, (ok, vm) => result = ok);
+                var cashIn = PayByCard(NewOrder("CB-M"), 5m, (ok, vm) => result = ok);
                 AppHost.WaitFor(() => UserDialogs.LastAlert != null);
 
                 Assert.Contains("AUTRE COMMERCE", UserDialogs.LastAlert.Message);
