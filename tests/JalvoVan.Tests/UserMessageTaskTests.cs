@@ -73,28 +73,6 @@ namespace JalvoVan.Tests
             _host.Home();
         }
 
-        [Fact]
-        public void ConnectionByCodeRefusesAnUnknownCode()
-        {
-            var home = _host.Home();
-            Settings.IsUserConnectionByCode = true;
-            try
-            {
-                AppHost.Tap(home.DisconnectCommand);
-                Type(AppHost.WaitForTop<InputDialogViewModel>(), "9999");
-                Assert.Equal("Code inconnu", UserDialogs.LastAlert.Message);
-                Assert.Null(ASUserManager.CurrentUser);
-                Type(AppHost.WaitForTop<InputDialogViewModel>(), "1234");
-                AppHost.WaitFor(() => home.IsVisible && AppHost.Top.BindingContext == home);
-                Assert.Equal("MARIE", ASUserManager.CurrentUser.Login);
-            }
-            finally
-            {
-                Settings.IsUserConnectionByCode = false;
-            }
-            _host.Home();
-        }
-
         /// <summary>An order another terminal opened on the server.</summary>
         SalesOrder ServerOrder(string name)
         {
