@@ -18,7 +18,7 @@ namespace JalvoVan.Tests
     /// started as Android starts it (MainActivity), its settings in a fresh folder. The app's state is
     /// static (Appx, the managers), so one app serves every test of the collection.
     /// </summary>
-    public sealed class AppHost : IDisposable
+    public sealed partial class AppHost : IDisposable
     {
         public PosServerHost Server { get; }
         public MainActivity Activity { get; }

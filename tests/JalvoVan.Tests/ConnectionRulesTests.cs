@@ -11,11 +11,9 @@ using JalvoVan.Services.Settings;
 using JalvoVan.ViewModels;
 using JalvoVan.ViewModels.Base;
 using JalvoVan.ViewModels.Dialogs;
-using JalvoVan.Views.Orders;
 using Xamarin.Forms;
 using Xunit;
 using MainLooper = Android.App.MainLooper;
-using OpSalesOrder = JalvoVan.Models.Appx.OpData.OpSalesOrder;
 
 namespace JalvoVan.Tests
 {
@@ -136,14 +134,8 @@ namespace JalvoVan.Tests
         /// </summary>
         static void OpenThenQuitAnOrder(UserActionViewModel home)
         {
-            var answer = (Action<bool, OpSalesOrder>)Delegate.CreateDelegate(typeof(Action<bool, OpSalesOrder>), home, "OpenSalesOrderStep");
-            var direct = Appx.Instance.Ref.SalesTypes.SalesTypeCacheByName.GetInstance("DIR");
-            MainLooper.Invoke(() => new _NewSalesOrderViewModel { SalesType = direct }.SelectOpSalesOrder(answer));
-            MainLooper.RunUntilIdle();
-            if (AppHost.Top.BindingContext is ChoiceDialogViewModel choice && choice.Title == "NOUVELLE COMMANDE")
-                AppHost.Tap(choice.ChoiceSelectedCommand, choice.Choices.Single(c => c.Tag == null));
-            AppHost.WaitFor(() => AppHost.Top?.BindingContext is SalesOrderMainViewModel vm && vm.SalesOrder != null);
-            var page = (SalesOrderMainViewModel)AppHost.Top.BindingContext;
+            AppHost.StartBehindLicence(home, AppHost.SalesTypeNamed("DIR"));
+            var page = AppHost.OrderPage();
             UserDialogs.Answer = d => true;
             try { AppHost.Tap(page.Quit); } finally { UserDialogs.Answer = null; }
             AppHost.WaitForTop<UserActionViewModel>();

@@ -8,10 +8,9 @@ using JalvoVan.Services.Settings;
 using JalvoVan.ViewModels;
 using JalvoVan.ViewModels.Base;
 using JalvoVan.ViewModels.Dialogs;
-using JalvoVan.Views.Orders;
 using Xunit;
+using static JalvoVan.Tests.AppHost;
 using MainLooper = Android.App.MainLooper;
-using OpSalesOrder = JalvoVan.Models.Appx.OpData.OpSalesOrder;
 
 namespace JalvoVan.Tests
 {
@@ -27,37 +26,6 @@ namespace JalvoVan.Tests
 
         static ISettingsService Settings => ViewModelLocator.Resolve<ISettingsService>();
 
-        static SalesType SalesTypeNamed(string name) => Appx.Instance.Ref.SalesTypes.SalesTypeCacheByName.GetInstance(name);
-
-        /// <summary>
-        /// What the home page does once the licence check passes: the workflow's next step, answering
-        /// the home page's own step (the order becomes current, the home page closes).
-        /// </summary>
-        static void StartBehindLicence(UserActionViewModel home, SalesType salesType, bool resume = false)
-        {
-            var answer = (Action<bool, OpSalesOrder>)Delegate.CreateDelegate(typeof(Action<bool, OpSalesOrder>), home, "OpenSalesOrderStep");
-            MainLooper.Invoke(() => new _NewSalesOrderViewModel { SalesType = salesType }.SelectOpSalesOrder(answer));
-            MainLooper.RunUntilIdle();
-            // Orders kept on the terminal are offered first; a new one is asked for unless resuming.
-            if (!resume && AppHost.Top.BindingContext is ChoiceDialogViewModel choice && choice.Title == "NOUVELLE COMMANDE")
-                AppHost.Tap(choice.ChoiceSelectedCommand, choice.Choices.Single(c => c.Tag == null));
-        }
-
-        /// <summary>A direct sale (no table, no guests): the order page with an empty order.</summary>
-        SalesOrderMainViewModel NewDirectSale()
-        {
-            StartBehindLicence(_host.Home(), SalesTypeNamed("DIR"));
-            return OrderPage();
-        }
-
-        static SalesOrderMainViewModel OrderPage()
-        {
-            Func<bool> shown = () => AppHost.Top?.BindingContext is SalesOrderMainViewModel vm && vm.SalesOrder != null;
-            MainLooper.RunUntil(shown, TimeSpan.FromSeconds(10));
-            Assert.True(shown(), $"on top: {AppHost.Top.BindingContext}, last toast: {UserDialogs.LastToast?.Message}");
-            return (SalesOrderMainViewModel)AppHost.Top.BindingContext;
-        }
-
         static ProductItemHolder Tile(ProductPageHolder holder, string name) => holder.ProductItemHolders.First(h => h.Name == name);
 
         static ProductItemHolder Tile(IEnumerable<ProductItemHolder> holders, string name) => holders.First(h => h.Name == name);
@@ -66,36 +34,6 @@ namespace JalvoVan.Tests
         {
             AppHost.Tap(page.ProductPageTouchedCommand, page.ProductPages.Single(p => p.Name == pageName));
             AppHost.Tap(page.ProductItemHolderSelectedCommand, Tile(page.ProductPageHolder, name));
-        }
-
-        static void Type(InputDialogViewModel input, string value)
-        {
-            MainLooper.Invoke(() => input.Value = value);
-            AppHost.Tap(input.OkCommand);
-        }
-
-        /// <summary>The root lines of the current order.</summary>
-        static SalesOrderDetail[] Lines => Appx.Instance.CurrentOpSalesOrder?.SalesOrderDetails.Values.ToArray() ?? new SalesOrderDetail[0];
-
-        static SalesOrderDetail Line(string name)
-        {
-            MainLooper.RunUntil(() => Lines.Any(d => d.Name == name), TimeSpan.FromSeconds(10));
-            Assert.True(Lines.Any(d => d.Name == name), $"on top: {AppHost.Top.BindingContext}, last toast: {UserDialogs.LastToast?.Message}, lines: {string.Join(", ", Lines.Select(l => l.Name))}");
-            return Lines.Single(d => d.Name == name);
-        }
-
-        /// <summary>Leaves the order without keeping it (confirmed), back to the home page.</summary>
-        static void Leave()
-        {
-            var main = Xamarin.Forms.Application.Current.MainPage;
-            var page = AppHost.Shown<SalesOrderMainViewModel>();
-            if (page?.SalesOrder == null)
-                return;
-            while (main.Navigation.ModalStack.Count > 0)
-                AppHost.Run(async () => { await main.Navigation.PopModalAsync(false); return true; });
-            UserDialogs.Answer = d => true;
-            try { AppHost.Tap(page.Quit); } finally { UserDialogs.Answer = null; }
-            AppHost.WaitFor(() => AppHost.Top.BindingContext is UserActionViewModel);
         }
 
         [Fact]
@@ -171,7 +109,7 @@ namespace JalvoVan.Tests
         [Fact]
         public void AnOrderKeptOnTheTerminalIsResumedWithItsLines()
         {
-            var page = NewDirectSale();
+            var page = _host.NewDirectSale();
             try
             {
                 TapProduct(page, "BOISSONS", "CAFE");
@@ -196,7 +134,7 @@ namespace JalvoVan.Tests
         [Fact]
         public void ProductsAskingTheirConfigurationOrPriceGetTheChosenOne()
         {
-            var page = NewDirectSale();
+            var page = _host.NewDirectSale();
             try
             {
                 Assert.Equal("DIR", page.SalesOrder.SalesTypeName);
@@ -218,7 +156,7 @@ namespace JalvoVan.Tests
         [Fact]
         public void ASetIsFilledPageByPage()
         {
-            var page = NewDirectSale();
+            var page = _host.NewDirectSale();
             try
             {
                 TapProduct(page, "CUISINE", "MENU DU JOUR");
@@ -248,7 +186,7 @@ namespace JalvoVan.Tests
         [Fact]
         public void ASetDishAsksItsRequiredCommentAndTakesASideDish()
         {
-            var page = NewDirectSale();
+            var page = _host.NewDirectSale();
             try
             {
                 TapProduct(page, "CUISINE", "MENU DU JOUR");
@@ -281,7 +219,7 @@ namespace JalvoVan.Tests
         [Fact]
         public void ACompositionTakesItsElements()
         {
-            var page = NewDirectSale();
+            var page = _host.NewDirectSale();
             try
             {
                 TapProduct(page, "CUISINE", "SALADE COMPOSEE");
@@ -302,7 +240,7 @@ namespace JalvoVan.Tests
         [Fact]
         public void CommentsAreAddedToALineWithPrefixAndFreeText()
         {
-            var page = NewDirectSale();
+            var page = _host.NewDirectSale();
             try
             {
                 TapProduct(page, "BOISSONS", "COCA-COLA 33CL");

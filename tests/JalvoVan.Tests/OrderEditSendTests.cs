@@ -9,7 +9,6 @@ using JalvoVan.Views.Orders;
 using Brimera.Services;
 using Xunit;
 using MainLooper = Android.App.MainLooper;
-using OpSalesOrder = JalvoVan.Models.Appx.OpData.OpSalesOrder;
 
 namespace JalvoVan.Tests
 {
@@ -41,14 +40,8 @@ namespace JalvoVan.Tests
         /// </summary>
         static SalesOrderMainViewModel OpenOrder(UserActionViewModel home, params string[] products)
         {
-            var answer = (Action<bool, OpSalesOrder>)Delegate.CreateDelegate(typeof(Action<bool, OpSalesOrder>), home, "OpenSalesOrderStep");
-            var dir = Appx.Instance.Ref.SalesTypes.SalesTypeCacheByName.GetInstance("DIR");
-            AppHost.Run(async () => { new _NewSalesOrderViewModel { SalesType = dir }.SelectOpSalesOrder(answer); return true; });
-            var choice = AppHost.Top?.BindingContext as ChoiceDialogViewModel;
-            if (choice != null)
-                AppHost.Tap(choice.ChoiceSelectedCommand, choice.Choices.Single(c => c.Tag == null));
-            AppHost.WaitFor(() => AppHost.Top?.BindingContext is SalesOrderMainViewModel vm && vm.SalesOrder != null);
-            var page = (SalesOrderMainViewModel)AppHost.Top.BindingContext;
+            AppHost.StartBehindLicence(home, AppHost.SalesTypeNamed("DIR"));
+            var page = AppHost.OrderPage();
             foreach (var name in products)
             {
                 int count = Lines(page).Length;

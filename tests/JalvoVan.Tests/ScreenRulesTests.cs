@@ -141,12 +141,7 @@ namespace JalvoVan.Tests
         public void ACompositionIsNotValidatedUntilItHasItsCountOfElements()
         {
             var home = _host.Home();
-            var answer = (Action<bool, OpSalesOrder>)Delegate.CreateDelegate(typeof(Action<bool, OpSalesOrder>), home, "OpenSalesOrderStep");
-            var dir = Appx.Instance.Ref.SalesTypes.SalesTypeCacheByName.GetInstance("DIR");
-            MainLooper.Invoke(() => new _NewSalesOrderViewModel { SalesType = dir }.SelectOpSalesOrder(answer));
-            MainLooper.RunUntilIdle();
-            if (AppHost.Top.BindingContext is ChoiceDialogViewModel choice && choice.Title == "NOUVELLE COMMANDE")
-                AppHost.Tap(choice.ChoiceSelectedCommand, choice.Choices.Single(c => c.Tag == null));
+            AppHost.StartBehindLicence(home, AppHost.SalesTypeNamed("DIR"));
             var page = AppHost.WaitForTop<SalesOrderMainViewModel>();
             try
             {

@@ -8,10 +8,9 @@ using JalvoVan.Services.Settings;
 using JalvoVan.ViewModels;
 using JalvoVan.ViewModels.Base;
 using JalvoVan.ViewModels.Dialogs;
-using JalvoVan.Views.Orders;
 using Xunit;
+using static JalvoVan.Tests.AppHost;
 using MainLooper = Android.App.MainLooper;
-using OpSalesOrder = JalvoVan.Models.Appx.OpData.OpSalesOrder;
 
 namespace JalvoVan.Tests
 {
@@ -28,22 +27,6 @@ namespace JalvoVan.Tests
 
         static ISettingsService Settings => ViewModelLocator.Resolve<ISettingsService>();
 
-        /// <summary>A direct sale begun at the new-order workflow's step after the licence check.</summary>
-        SalesOrderMainViewModel NewDirectSale()
-        {
-            var home = _host.Home();
-            var answer = (Action<bool, OpSalesOrder>)Delegate.CreateDelegate(typeof(Action<bool, OpSalesOrder>), home, "OpenSalesOrderStep");
-            var dir = Appx.Instance.Ref.SalesTypes.SalesTypeCacheByName.GetInstance("DIR");
-            MainLooper.Invoke(() => new _NewSalesOrderViewModel { SalesType = dir }.SelectOpSalesOrder(answer));
-            MainLooper.RunUntilIdle();
-            if (AppHost.Top.BindingContext is ChoiceDialogViewModel choice && choice.Title == "NOUVELLE COMMANDE")
-                AppHost.Tap(choice.ChoiceSelectedCommand, choice.Choices.Single(c => c.Tag == null));
-            Func<bool> shown = () => AppHost.Top?.BindingContext is SalesOrderMainViewModel vm && vm.SalesOrder != null;
-            MainLooper.RunUntil(shown, TimeSpan.FromSeconds(10));
-            Assert.True(shown(), $"on top: {AppHost.Top.BindingContext}, last toast: {UserDialogs.LastToast?.Message}");
-            return (SalesOrderMainViewModel)AppHost.Top.BindingContext;
-        }
-
         /// <summary>Waits for the page of T on top; on a time-out says what is shown instead.</summary>
         static T Top<T>() where T : class
         {
@@ -57,35 +40,6 @@ namespace JalvoVan.Tests
 
         static void TapTile(SalesOrderMainViewModel page, string name) => AppHost.Tap(page.ProductItemHolderSelectedCommand, Tile(page.ProductPageHolder.ProductItemHolders, name));
 
-        static void Type(InputDialogViewModel input, string value)
-        {
-            MainLooper.Invoke(() => input.Value = value);
-            AppHost.Tap(input.OkCommand);
-        }
-
-        static SalesOrderDetail[] Lines => Appx.Instance.CurrentOpSalesOrder?.SalesOrderDetails.Values.ToArray() ?? new SalesOrderDetail[0];
-
-        static SalesOrderDetail Line(string name)
-        {
-            MainLooper.RunUntil(() => Lines.Any(d => d.Name == name), TimeSpan.FromSeconds(10));
-            Assert.True(Lines.Any(d => d.Name == name), $"on top: {AppHost.Top.BindingContext}, last toast: {UserDialogs.LastToast?.Message}, lines: {string.Join(", ", Lines.Select(l => l.Name))}");
-            return Lines.Single(d => d.Name == name);
-        }
-
-        /// <summary>Leaves the order without keeping it (confirmed), back to the home page.</summary>
-        static void Leave()
-        {
-            var main = Xamarin.Forms.Application.Current.MainPage;
-            var page = AppHost.Shown<SalesOrderMainViewModel>();
-            if (page?.SalesOrder == null)
-                return;
-            while (main.Navigation.ModalStack.Count > 0)
-                AppHost.Run(async () => { await main.Navigation.PopModalAsync(false); return true; });
-            UserDialogs.Answer = d => true;
-            try { AppHost.Tap(page.Quit); } finally { UserDialogs.Answer = null; }
-            AppHost.WaitFor(() => AppHost.Top.BindingContext is UserActionViewModel);
-        }
-
         // Selecting an item in a list (SelectedItem two-way) is the tap: the list's
         // SelectionChangedCommand runs the add.
 
@@ -97,7 +51,7 @@ namespace JalvoVan.Tests
             Settings.SetMode = (int)ESetMode.AllSameTime;
             try
             {
-                var page = NewDirectSale();
+                var page = _host.NewDirectSale();
                 AppHost.Tap(page.ProductPageTouchedCommand, page.ProductPages.Single(p => p.Name == "CUISINE"));
                 TapTile(page, "MENU DU JOUR");
                 var set = Top<SalesOrderSPSetWithListViewModel>();
@@ -130,7 +84,7 @@ namespace JalvoVan.Tests
         [Fact]
         public void ATileLinkedToAPageShowsThatPage()
         {
-            var page = NewDirectSale();
+            var page = _host.NewDirectSale();
             try
             {
                 AppHost.Tap(page.ProductPageTouchedCommand, page.ProductPages.Single(p => p.Name == "CUISINE"));
@@ -145,7 +99,7 @@ namespace JalvoVan.Tests
         [Fact]
         public void AWeighedProductTakesTheTypedWeightAsQuantity()
         {
-            var page = NewDirectSale();
+            var page = _host.NewDirectSale();
             try
             {
                 AppHost.Tap(page.ProductPageTouchedCommand, page.ProductPages.Single(p => p.Name == "CUISINE"));
@@ -162,7 +116,7 @@ namespace JalvoVan.Tests
         [Fact]
         public void ACommentWithAParamAsksItsValue()
         {
-            var page = NewDirectSale();
+            var page = _host.NewDirectSale();
             try
             {
                 AppHost.Tap(page.ProductPageTouchedCommand, page.ProductPages.Single(p => p.Name == "BOISSONS"));

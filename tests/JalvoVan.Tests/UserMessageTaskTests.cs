@@ -14,6 +14,7 @@ using JalvoVan.ViewModels.Dialogs;
 using JalvoVan.Views.Orders;
 using Xamarin.Forms;
 using Xunit;
+using static JalvoVan.Tests.AppHost;
 using MainLooper = Android.App.MainLooper;
 
 namespace JalvoVan.Tests
@@ -37,12 +38,6 @@ namespace JalvoVan.Tests
             if (element is Label label) yield return label.Text;
             foreach (var child in ((IElementController)element).LogicalChildren)
                 foreach (var text in Texts(child)) yield return text;
-        }
-
-        static void Type(InputDialogViewModel input, string value)
-        {
-            MainLooper.Invoke(() => input.Value = value);
-            AppHost.Tap(input.OkCommand);
         }
 
         [Fact]
