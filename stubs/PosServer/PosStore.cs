@@ -509,29 +509,29 @@ namespace PosServer
         }
 
         /// <summary>
-        /// Prints the receipt of a closed order again on the server's printer. The action object has no
-        /// member to carry text items back, so a terminal asking for them (WithMobileReceiptTextItems)
-        /// gets nothing printed.
+        /// Prints the receipt of a closed order again on the server's printer, or sends its text items
+        /// back to a terminal asking for them (WithMobileReceiptTextItems).
         /// </summary>
         public SalesOrderMobileActionObject SalesOrderAction(SalesOrderMobileActionObject action)
         {
             var rec = Find(action.SalesOrderId);
-            if (action.PrintReceipt && !action.WithMobileReceiptTextItems)
+            if (action.PrintReceipt)
             {
                 var receipt = Document(rec, "DUPLICATA TICKET " + rec.SalesOrder.ReceiptNumber, true);
                 rec.SalesOrder.SalesOrderReceiptPrintCount = (rec.SalesOrder.SalesOrderReceiptPrintCount ?? 0) + 1;
-                Print("Receipt", rec, action.PosMachineName, action.UserLogin, action.SharedPrinterId, action.ProfilId, receipt);
+                if (action.WithMobileReceiptTextItems) action.ResultReceiptTextItems = receipt;
+                else Print("Receipt", rec, action.PosMachineName, action.UserLogin, action.SharedPrinterId, action.ProfilId, receipt);
             }
             return action;
         }
 
         /// <summary>
         /// Prints on the server the report of the closed orders the filter selects: count, total and
-        /// total per payment type (as for the receipt, no text items go back to the terminal).
+        /// total per payment type; its text items go back instead to a terminal asking for them.
         /// </summary>
         public ClosedReportMobileActionObject ClosedReportAction(ClosedReportMobileActionObject action)
         {
-            if (!action.PrintReport || action.WithReportTextItems) return action;
+            if (!action.PrintReport) return action;
             var records = ClosedRecords(action.Filter).ToList();
             var items = new List<TextItem>();
             Line(items, _data.Config.BusinessEntities?.FirstOrDefault()?.Name, ETextAlignment.Center, EFontSize.Title);
@@ -541,7 +541,8 @@ namespace PosServer
             Line(items, $"TOTAL : {records.Sum(it => it.SalesOrder.TotalDueWithTax):0.00}");
             foreach (var g in records.SelectMany(it => it.Payments).GroupBy(it => it.Type).OrderBy(g => g.Key))
                 Line(items, $"{g.Key} : {g.Sum(it => it.TotalValue):0.00}");
-            Print("Report", null, action.PosMachineName, action.UserLogin, action.SharedPrinterId, null, items);
+            if (action.WithReportTextItems) action.ResultReportTextItems = items;
+            else Print("Report", null, action.PosMachineName, action.UserLogin, action.SharedPrinterId, null, items);
             return action;
         }
 

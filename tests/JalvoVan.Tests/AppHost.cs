@@ -117,6 +117,14 @@ namespace JalvoVan.Tests
                 .Select(p => p.BindingContext as T).LastOrDefault(vm => vm != null);
         }
 
+        /// <summary>The element and all the elements it holds.</summary>
+        public static System.Collections.Generic.IEnumerable<Element> All(Element e)
+        {
+            yield return e;
+            foreach (var c in ((IElementController)e).LogicalChildren)
+                foreach (var d in All(c)) yield return d;
+        }
+
         /// <summary>Pumps the main loop until the condition holds.</summary>
         public static void WaitFor(Func<bool> condition, int seconds = 20)
         {

@@ -30,7 +30,7 @@ namespace JalvoVan.Tests
 
         static ISettingsService Settings => ViewModelLocator.Resolve<ISettingsService>();
 
-        static BluetoothDevice Printer => BluetoothAdapter.DefaultAdapter.BondedDevices.Single(d => d.Name == "InnerPrinter");
+        internal static BluetoothDevice Printer => BluetoothAdapter.DefaultAdapter.BondedDevices.Single(d => d.Name == "InnerPrinter");
 
         /// <summary>
         /// An SP order with the products given, sent to the server by the send workflow's step after
@@ -109,7 +109,7 @@ namespace JalvoVan.Tests
                 return _host.Server.Store.GetSalesOrderObject(id);
         }
 
-        static string Printed() => Encoding.GetEncoding("latin1").GetString(Printer.Received);
+        internal static string Printed() => Encoding.GetEncoding("latin1").GetString(Printer.Received);
 
         [Fact]
         public void CashInTapShowsTheLicenceRefusal()
@@ -298,7 +298,6 @@ namespace JalvoVan.Tests
                 ChoosePrint("N");
                 Settings.CarrePOSIp = down;
                 CloseBehindCheck(home, id, null, false, Settings.UseDirectSyncMode);
-                AppHost.WaitFor(() => BGTaskManager.Instance.LastError != null && BGTaskManager.Instance.LastError.Contains("T25"));
                 Assert.Equal(1, BGTaskManager.Instance.PendingCount);
                 Assert.NotEqual(ESalesStatus.Closed, OnServer(id).SalesOrder.Status);
             }

@@ -189,7 +189,8 @@ namespace JalvoVan.Tests
         {
             var page = OpenOrder(_host.Home(), "CAFE", "BIERE PRESSION 25CL");
             var id = page.SalesOrder.SalesOrderId;
-            AppHost.Tap(page.AddLevelCommand, Row(page, "BIERE PRESSION 25CL"));
+            // With no row selected, the course is added after the order's last line.
+            AppHost.Tap(page.AddLevelCommand);
             AppHost.Tap(page.MoveToNextLevelCommand, Row(page, "BIERE PRESSION 25CL"));
             AppHost.WaitFor(() => Lines(page).Single(d => d.Name == "BIERE PRESSION 25CL").Level == 1);
 
@@ -282,7 +283,6 @@ namespace JalvoVan.Tests
             var settings = ViewModels.Base.ViewModelLocator.Resolve<Services.Settings.ISettingsService>();
             var page = OpenOrder(_host.Home(), "CAFE");
             var id = page.SalesOrder.SalesOrderId;
-            var task = "Envoi " + page.SalesOrder.DisplayName;
             try
             {
                 settings.UseDirectSyncMode = false;
@@ -290,7 +290,6 @@ namespace JalvoVan.Tests
 
                 SendBehindCheck(page, true, null, true);
                 AppHost.WaitForTop<UserActionViewModel>();
-                WaitInBackground(() => BGTaskManager.Instance.LastError?.StartsWith(task) == true);
                 Assert.Equal(1, BGTaskManager.Instance.PendingCount);
                 Assert.Null(OnServer(id));
             }

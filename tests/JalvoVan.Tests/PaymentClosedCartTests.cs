@@ -278,6 +278,22 @@ namespace JalvoVan.Tests
             Assert.Equal("Report", jobs[1].Kind);
             Assert.Contains("RAPPORT DES VENTES", jobs[1].Text);
 
+            // With the embedded printer on, the server sends both back and they print on the terminal.
+            Settings.UseEmbeddedPrinter = true;
+            CashInTests.Printer.ClearReceived();
+            try
+            {
+                AppHost.Tap(closed.RePrintReceiptCommand, shown);
+                AppHost.WaitFor(() => CashInTests.Printed().Contains("DUPLICATA TICKET " + shown.ReceiptNumber) && !closed.IsBusy);
+                AppHost.Tap(closed.PrintReportCommand);
+                AppHost.WaitFor(() => CashInTests.Printed().Contains("RAPPORT DES VENTES") && !closed.IsBusy);
+            }
+            finally
+            {
+                Settings.UseEmbeddedPrinter = false;
+            }
+            lock (PosServerApp.Prints) Assert.Equal(printed + 2, PosServerApp.Prints.Count);
+
             AppHost.Tap(closed.CancelCommand);
             AppHost.WaitFor(() => AppHost.Top.BindingContext == home);
         }
@@ -324,6 +340,9 @@ namespace JalvoVan.Tests
             var home = _host.Home();
             AppHost.Tap(home.CartManagementCommand);
             var carts = AppHost.WaitForTop<PendingCartSalesOrdersDialogViewModel>();
+            // The letter keys are those of the default sales type (DIR gives none: "TABCE").
+            Assert.Equal("TABCE", string.Concat(AppHost.All(AppHost.Top).OfType<Button>()
+                .Where(b => b.CommandParameter is string key && key == b.Text && char.IsLetter(key[0])).Select(b => b.Text)));
             var cart = carts.Items.Single(it => it.Name == "WEB-1002");
             AppHost.Tap(carts.ItemSelectedCommand, new SelectedItemChangedEventArgs(cart, carts.Items.IndexOf(cart)));
             AppHost.WaitFor(() => AppHost.Top.BindingContext is SalesOrderMainViewModel main && main.SalesOrder?.Name == "WEB-1002");

@@ -32,24 +32,17 @@ namespace JalvoVan.Tests
 
         #region Page helpers
 
-        static IEnumerable<Element> All(Element e)
-        {
-            yield return e;
-            foreach (var c in ((IElementController)e).LogicalChildren)
-                foreach (var d in All(c)) yield return d;
-        }
-
         /// <summary>The control of type T that follows the label showing the text (same row or next line).</summary>
         static T After<T>(string label) where T : View
         {
-            var l = All(AppHost.Top).OfType<Label>().Single(it => it.Text == label);
+            var l = AppHost.All(AppHost.Top).OfType<Label>().Single(it => it.Text == label);
             var siblings = ((Layout<View>)l.Parent).Children;
             return siblings.Skip(siblings.IndexOf(l) + 1).OfType<T>().First();
         }
 
         static void TapButton(string text)
         {
-            var button = All(AppHost.Top).OfType<Button>().Single(b => b.Text == text);
+            var button = AppHost.All(AppHost.Top).OfType<Button>().Single(b => b.Text == text);
             AppHost.Tap(button.Command, button.CommandParameter);
         }
 
@@ -114,7 +107,7 @@ namespace JalvoVan.Tests
             var s = Settings;
             var saved = (s.KeyboardFontSize, s.SalesOrderKeyBoardHeight, s.IsTipVisible, s.ConfigTimeOutInH, s.OrderMode, s.AdjectiveMode,
                 s.ReceiptPrinterSelectionMode, s.SelectedPaymentService, s.BluetoothPrinterName, s.AddSalesOrderDetailCommandPosition,
-                s.RemoveSalesOrderDetailCommandPosition, s.DefaultSalesTypeName, s.CustomPaymentTypes);
+                s.RemoveSalesOrderDetailCommandPosition, s.DefaultSalesTypeName, s.CustomPaymentTypes, s.MasterMachineName);
             var home = _host.Home();
             try
             {
@@ -139,8 +132,10 @@ namespace JalvoVan.Tests
                 Open<TechnicalSettingsDialogViewModel>("Technique");
                 Assert.Equal(saved.ConfigTimeOutInH.ToString(), After<Entry>("Validité de la configuration (heures, 1 à 168)").Text);
                 Type("Validité de la configuration (heures, 1 à 168)", "48");
+                Pick("Caisse maître", it => (string)it == "CAISSE1");
                 Back();
                 Assert.Equal(48, s.ConfigTimeOutInH);
+                Assert.Equal("CAISSE1", s.MasterMachineName);
 
                 Open<MapSettingsDialogViewModel>("Plan de salle");
                 Pick("Mode de commande", it => ((Tuple<int, string>)it).Item1 == (int)EOrderMode.Both);
@@ -203,7 +198,7 @@ namespace JalvoVan.Tests
                 {
                     (s.KeyboardFontSize, s.SalesOrderKeyBoardHeight, s.IsTipVisible, s.ConfigTimeOutInH, s.OrderMode, s.AdjectiveMode,
                         s.ReceiptPrinterSelectionMode, s.SelectedPaymentService, s.BluetoothPrinterName, s.AddSalesOrderDetailCommandPosition,
-                        s.RemoveSalesOrderDetailCommandPosition, s.DefaultSalesTypeName, s.CustomPaymentTypes) = saved;
+                        s.RemoveSalesOrderDetailCommandPosition, s.DefaultSalesTypeName, s.CustomPaymentTypes, s.MasterMachineName) = saved;
                     SalesOrderButtons.AddSalesOrderDetailCommand.Position = saved.AddSalesOrderDetailCommandPosition;
                     SalesOrderButtons.RemoveSalesOrderDetailCommand.Position = saved.RemoveSalesOrderDetailCommandPosition;
                 });
@@ -214,7 +209,7 @@ namespace JalvoVan.Tests
         public void AHomeButtonSwitchedOffNoLongerShowsOnTheHomePage()
         {
             var home = _host.Home();
-            Button order() => All(AppHost.Top).OfType<Button>().Single(b => b.Text == "COMMANDER");
+            Button order() => AppHost.All(AppHost.Top).OfType<Button>().Single(b => b.Text == "COMMANDER");
             Assert.True(order().IsVisible);
             try
             {
@@ -310,8 +305,8 @@ namespace JalvoVan.Tests
             var s = Settings;
             var saved = (s.UseWebApi, s.WebApiBaseAddress1, s.WebApiUser, s.WebApiPassword, s.WebApiPosId);
             var home = _host.Home();
-            Controls.HeaderStateView header() => All(AppHost.Top).OfType<Controls.HeaderStateView>().Single();
-            Label status() => All(AppHost.Top).OfType<Label>().Single(l => l.Text != null && (l.Text.StartsWith("Api ") || l.Text.StartsWith("Local ")));
+            Controls.HeaderStateView header() => AppHost.All(AppHost.Top).OfType<Controls.HeaderStateView>().Single();
+            Label status() => AppHost.All(AppHost.Top).OfType<Label>().Single(l => l.Text != null && (l.Text.StartsWith("Api ") || l.Text.StartsWith("Local ")));
             try
             {
                 OpenSettings(home);
@@ -379,13 +374,13 @@ namespace JalvoVan.Tests
             {
                 AppHost.Tap(init.AboutCommand);
                 var about = AppHost.WaitForTop<AboutDialogViewModel>();
-                var texts = All(AppHost.Top).OfType<Label>().SelectMany(l => l.FormattedText?.Spans.Select(sp => sp.Text) ?? new[] { l.Text }).ToList();
+                var texts = AppHost.All(AppHost.Top).OfType<Label>().SelectMany(l => l.FormattedText?.Spans.Select(sp => sp.Text) ?? new[] { l.Text }).ToList();
                 Assert.Contains(Appx.Instance.AppName, texts);
                 Assert.Contains(Appx.Instance.MobileVersion, texts);
                 Assert.Contains(Appx.Instance.MobileCopyRight, texts);
-                Assert.Contains(All(AppHost.Top).OfType<Entry>(), e => e.Text == s.PosMachineId);
+                Assert.Contains(AppHost.All(AppHost.Top).OfType<Entry>(), e => e.Text == s.PosMachineId);
                 // The licence stand-in refuses every key: no update licence beyond the refusal date.
-                Assert.False(string.IsNullOrEmpty(about.ExtendedLicenceEndDate));
+                Assert.Contains(AppHost.All(AppHost.Top).OfType<Entry>(), e => !string.IsNullOrEmpty(e.Text) && e.Text == about.ExtendedLicenceEndDate);
 
                 // Debug mode: a wrong code is refused, the code of the hour switches it.
                 bool debugMode = Appx.Instance.DebugMode;

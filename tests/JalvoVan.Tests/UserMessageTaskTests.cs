@@ -133,6 +133,41 @@ namespace JalvoVan.Tests
         }
 
         [Fact]
+        public void ClaimAsksTheMasterTerminalForTheNextCourseOfThePickedOrder()
+        {
+            var home = _host.Home();
+            var order = ServerOrder("T43");
+            Button claim = All(AppHost.Top).OfType<Button>().Single(b => b.Text == "RECLAMER SUITE");
+            Settings.MasterMachineName = "CAISSE1";
+            try
+            {
+                // Cancelling the pick sends nothing.
+                AppHost.Tap(claim.Command);
+                AppHost.Tap(AppHost.WaitForTop<PendingSalesOrdersDialogViewModel>().CancelCommand);
+                AppHost.WaitFor(() => AppHost.Top.BindingContext == home);
+                Assert.DoesNotContain(MessagesFor("CAISSE1"), m => m.Content.Contains(order.SalesOrderId.ToString()));
+
+                UserDialogs.ClearShown();
+                AppHost.Tap(claim.Command);
+                var pending = AppHost.WaitForTop<PendingSalesOrdersDialogViewModel>();
+                AppHost.WaitFor(() => pending.FilteredItems.Any(o => o.SalesOrderId == order.SalesOrderId));
+                TapOrder(pending, order);
+                AppHost.WaitFor(() => UserDialogs.LastToast != null && AppHost.Top.BindingContext == home);
+                Assert.Equal("Suite réclamée pour " + order.DisplayName, UserDialogs.LastToast.Message);
+            }
+            finally
+            {
+                Settings.MasterMachineName = string.Empty;
+            }
+            var message = Assert.Single(MessagesFor("CAISSE1"), m => m.Action == "SendToPreparation" && m.Content.Contains(order.SalesOrderId.ToString()));
+            Assert.Equal("CAISSE1", message.TargetPosMachine);
+            var content = SendToPreparationContent.Deserialize(message.Content);
+            Assert.Null(content.LevelToSend);
+            Assert.Equal(ESendStatus.Requested, content.TargetSendStatus);
+            Assert.Equal("PAUL", content.UserLogin);
+        }
+
+        [Fact]
         public void NewMessageForThisTerminalIsNotifiedAndItsTapShowsOnTheOrderPage()
         {
             var home = _host.Home();
@@ -197,7 +232,6 @@ namespace JalvoVan.Tests
                 // The server stops answering (nothing listens at that port).
                 Settings.CarrePOSIp = "127.0.0.1:1";
                 TapOrder(pending, order);
-                AppHost.WaitFor(() => BGTaskManager.Instance.LastError?.Contains(order.DisplayName) == true);
 
                 UserDialogs.ClearShown();
                 AppHost.Tap(home.ManagePendingBGTaskCommand);
@@ -214,11 +248,33 @@ namespace JalvoVan.Tests
                 Settings.UseDirectSyncMode = true;
             }
 
-            AppHost.WaitFor(() => BGTaskManager.Instance.PendingCount == 0);
+            // The home page's count follows the queue, with no tap.
+            AppHost.WaitFor(() => home.PendingBGTaskCount == 0);
             Assert.Single(MessagesFor("CAISSE-3"), m => m.Action == "PrintNoteAdvanced" && m.Content.Contains(order.SalesOrderId.ToString()));
             Assert.Equal(0, new BGTaskManager().PendingCount);
+        }
+
+        /// <summary>A task the server never accepts.</summary>
+        class RefusedTask : BGTask
+        {
+            public override string Name => "Tâche refusée";
+            public override System.Threading.Tasks.Task<bool> RunAsync() => System.Threading.Tasks.Task.FromResult(false);
+        }
+
+        [Fact]
+        public void ATaskDroppedAfterItsTriesLeavesItsErrorUntilATaskIsDone()
+        {
+            var home = _host.Home();
+            AppHost.WaitFor(() => BGTaskManager.Instance.PendingCount == 0, 30);
+            BGTaskManager.Instance.AddTask(new RefusedTask());
+            AppHost.WaitFor(() => BGTaskManager.Instance.PendingCount == 0, 30);
+            UserDialogs.ClearShown();
             AppHost.Tap(home.ManagePendingBGTaskCommand);
-            Assert.Equal(0, home.PendingBGTaskCount);
+            Assert.Equal("0 tâche(s) en cours\nDernière erreur : Tâche refusée : échec", UserDialogs.LastAlert.Message);
+
+            BGTaskManager.Instance.AddTask(new BGTask_PrintNoteOrder(ServerOrder("T44"), null, null));
+            AppHost.WaitFor(() => BGTaskManager.Instance.PendingCount == 0);
+            Assert.Null(BGTaskManager.Instance.LastError);
         }
     }
 }

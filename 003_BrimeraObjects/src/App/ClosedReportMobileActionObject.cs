@@ -1,9 +1,11 @@
+using System.Collections.Generic;
 using System.Runtime.Serialization;
 
 namespace Brimera.Objects
 {
     /// <summary>
-    /// Print of the report of the closed orders matching Filter.
+    /// Print of the report of the closed orders matching Filter and, on the way back, the report's
+    /// text items when asked (WithReportTextItems).
     /// </summary>
     [DataContract]
     public class ClosedReportMobileActionObject : BaseObject
@@ -28,5 +30,8 @@ namespace Brimera.Objects
 
         [DataMember]
         public bool WithReportTextItems { get; set; }
+
+        [DataMember]
+        public List<TextItem> ResultReportTextItems { get; set; }
     }
 }

@@ -1,10 +1,12 @@
 using System;
+using System.Collections.Generic;
 using System.Runtime.Serialization;
 
 namespace Brimera.Objects
 {
     /// <summary>
-    /// Action asked of the server on a closed order (re-print of the receipt).
+    /// Action asked of the server on a closed order (re-print of the receipt) and, on the way back,
+    /// the receipt's text items when asked (WithMobileReceiptTextItems).
     /// </summary>
     [DataContract]
     public class SalesOrderMobileActionObject : BaseObject
@@ -32,5 +34,8 @@ namespace Brimera.Objects
 
         [DataMember]
         public bool WithMobileReceiptTextItems { get; set; }
+
+        [DataMember]
+        public List<TextItem> ResultReceiptTextItems { get; set; }
     }
 }

@@ -35,7 +35,7 @@ namespace JalvoVan.Models
 
         public static string GetMasterMachineName()
         {
-            return null;
+            return _SettingsService.MasterMachineName;
         }
 
         public static string GetPreparationProfilId(SalesOrder salesOrder)

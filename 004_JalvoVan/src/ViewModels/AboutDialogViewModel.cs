@@ -18,6 +18,11 @@ namespace JalvoVan.ViewModels
         public AboutDialogViewModel()
         {
             Title = "A propos";
+            // Set before the page binds: the view reads it once. The end date is computed against
+            // the terminal id, which an unregistered terminal does not have yet.
+            ExtendedLicenceEndDate = string.IsNullOrEmpty(SettingsService.PosMachineId)
+                ? string.Empty
+                : ASPosMachineManager.GetExtendedLicenceEndDate().ToString("dd/MM/yyyy");
         }
 
         public string AppName => Appx.AppName;
@@ -46,15 +51,6 @@ namespace JalvoVan.ViewModels
                 SettingsService.MaxCountBeforeRecycle = value;
                 OnPropertyChanged();
             }
-        }
-
-        public override void OnAppearing()
-        {
-            // The end date is computed against the terminal id, which an unregistered terminal
-            // does not have yet.
-            ExtendedLicenceEndDate = string.IsNullOrEmpty(SettingsService.PosMachineId)
-                ? string.Empty
-                : ASPosMachineManager.GetExtendedLicenceEndDate().ToString("dd/MM/yyyy");
         }
 
         public ICommand CloseCommand => new Command(() => Callback?.Invoke(true, this));

@@ -147,7 +147,7 @@ namespace JalvoVan.ViewModels
 
         /// <summary>
         /// Réimprime le ticket de la vente (paramètre, sinon la vente sélectionnée) sur l'imprimante
-        /// ticket choisie.
+        /// ticket choisie ; sur l'imprimante intégrée, le serveur renvoie le ticket à imprimer ici.
         /// </summary>
         public ICommand RePrintReceiptCommand => new Command<SalesOrder>((salesOrder) =>
         {
@@ -159,7 +159,9 @@ namespace JalvoVan.ViewModels
             }
             SelectReceiptPrinter(async (sharedPrinterId) =>
             {
-                await ASSalesOrderManager.RePrintReceiptAsync(salesOrder, sharedPrinterId);
+                var result = await ASSalesOrderManager.RePrintReceiptAsync(salesOrder, sharedPrinterId);
+                if (result.WithMobileReceiptTextItems && result.ResultReceiptTextItems?.Count > 0)
+                    await new _EmbeddedPrintViewModel(result.ResultReceiptTextItems, this).RunTask();
                 await DialogService.ShowToastAsync("Ticket " + salesOrder.DisplayName + " envoyé à l'impression", 2);
             });
         });
@@ -168,7 +170,9 @@ namespace JalvoVan.ViewModels
         {
             SelectReceiptPrinter(async (sharedPrinterId) =>
             {
-                await ASSalesOrderManager.ClosedSalesOrderReportPrintAsync(new ClosedSalesOrderFilter(), sharedPrinterId);
+                var result = await ASSalesOrderManager.ClosedSalesOrderReportPrintAsync(new ClosedSalesOrderFilter(), sharedPrinterId);
+                if (result.WithReportTextItems && result.ResultReportTextItems?.Count > 0)
+                    await new _EmbeddedPrintViewModel(result.ResultReportTextItems, this).RunTask();
                 await DialogService.ShowToastAsync("Rapport envoyé à l'impression", 2);
             });
         });

@@ -91,6 +91,15 @@ namespace JalvoVan.ViewModels
             set { SetProperty(ref _Value, value, "", RefreshFilteredItems); }
         }
 
+        /// <summary>
+        /// Touches lettres du pavé, celles du type de vente par défaut (voir SalesOrderListHolder.GetLetter).
+        /// </summary>
+        public string Letter1 => SalesOrderListHolder.GetLetter(ASSalesTypeManager.GetDefaultSalesType(), 0);
+        public string Letter2 => SalesOrderListHolder.GetLetter(ASSalesTypeManager.GetDefaultSalesType(), 1);
+        public string Letter3 => SalesOrderListHolder.GetLetter(ASSalesTypeManager.GetDefaultSalesType(), 2);
+        public string Letter4 => SalesOrderListHolder.GetLetter(ASSalesTypeManager.GetDefaultSalesType(), 3);
+        public string Letter5 => SalesOrderListHolder.GetLetter(ASSalesTypeManager.GetDefaultSalesType(), 4);
+
         public bool IsNumberPanVisible
         {
             get { return _IsNumberPanVisible; }

@@ -816,15 +816,16 @@ namespace JalvoVan.ViewModels
         #region Courses
 
         /// <summary>
-        /// Adds a course level after the selected row's line (or at the end with no selection).
+        /// Adds a course level after the selected row's line (or after the last line with no selection; with no line, nothing).
         /// </summary>
         public ICommand AddLevelCommand
         {
             get => new Command<SalesOrderItem>((item) =>
             {
-                if (SalesOrder == null)
+                SalesOrderDetail salesOrderDetail = GetLastSalesOrderDetailFromSelectedItem(item ?? SalesOrderDetails?.LastOrDefault());
+                if (SalesOrder == null || salesOrderDetail == null)
                     return;
-                SalesOrder = ASSalesOrderDetailManager.AddLevel(SalesOrder, GetLastSalesOrderDetailFromSelectedItem(item));
+                SalesOrder = ASSalesOrderDetailManager.AddLevel(SalesOrder, salesOrderDetail);
                 RefreshSalesOrderItems();
             });
         }

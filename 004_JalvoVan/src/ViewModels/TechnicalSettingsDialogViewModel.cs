@@ -86,8 +86,7 @@ namespace JalvoVan.ViewModels
                 list.Add(machine.Name);
             MasterMachineNames = list;
             // Set after MasterMachineNames so the bound picker already holds the stored name when
-            // it is selected. The selection is not written back to settings on close in this
-            // class.
+            // it is selected. OnDisappearing writes the selection back to settings.
             SelectedMasterMachineName = SettingsService.MasterMachineName;
 
             // The cash drawer codes: a (null, null) entry for "none", then each server machine's
@@ -191,6 +190,8 @@ namespace JalvoVan.ViewModels
             // Only Item1 of the pair is stored.
             if (SelectedCashInCashDrawerCode != null)
                 SettingsService.CashInCashDrawerCode = SelectedCashInCashDrawerCode.Item1;
+            if (SelectedMasterMachineName != null)
+                SettingsService.MasterMachineName = SelectedMasterMachineName;
 
             // Written again on close even though the toggle command already saved it, so a change
             // made without the command firing is still kept.

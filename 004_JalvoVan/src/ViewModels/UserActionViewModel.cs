@@ -51,6 +51,8 @@ namespace JalvoVan.ViewModels
         public UserActionViewModel()
         {
             Title = Appx.AppName + " " + Appx.MobileVersion;
+            // "N TACHE(S) EN COURS" follows the queue.
+            BGTaskManager.Instance.Changed += () => Device.BeginInvokeOnMainThread(() => PendingBGTaskCount = BGTaskManager.Instance.PendingCount);
         }
 
         #region Properties
@@ -476,6 +478,36 @@ namespace JalvoVan.ViewModels
         {
             if (!BeginTap()) return;
             new _PrintNoteViewModel(this).RunWorkFlow(EndTap);
+        });
+
+        /// <summary>
+        /// RECLAMER SUITE: asks the master terminal for the next course of an open order picked as
+        /// for the note print. Cancelling the pick does nothing.
+        /// </summary>
+        public ICommand ClaimCommand => new Command(() =>
+        {
+            if (!BeginTap()) return;
+            NavigationService.ShowDialogAsync<PendingSalesOrdersDialogViewModel>(new PendingSalesOrdersDialogConfig { IsNewEnabled = false, IsMapEnabled = SettingsService.OrderMode == 0 },
+                async (dialogResult, vm) =>
+                {
+                    await NavigationService.CloseDialogAsync(false);
+                    SalesOrder salesOrder = dialogResult == true ? vm.OkSalesOrder : null;
+                    try
+                    {
+                        if (salesOrder != null)
+                        {
+                            await ASMessageManager.PostRequestSalesOrderMessageAsync(salesOrder.SalesOrderId, null, EPrintLocation.All,
+                                ASPosMachineManager.GetPreparationProfilId(salesOrder), ASUserManager.GetCurrentUserLogin(),
+                                ASPosMachineManager.GetCurrentPosMachineName(), ASPosMachineManager.GetMasterMachineName());
+                            await DialogService.ShowToastAsync("Suite réclamée pour " + salesOrder.DisplayName);
+                        }
+                    }
+                    catch (Exception ex)
+                    {
+                        await DialogService.ShowAlertAsync(ex.Message, "Réclamer suite", "Ok");
+                    }
+                    EndTap(salesOrder != null);
+                });
         });
 
         public ICommand ClosedSalesCommand => new Command(() =>

@@ -10,9 +10,10 @@ namespace Brimera.Services
     /// <summary>
     /// Runs the background tasks (sync, send, cash-in, abort, note) one after the other, in the
     /// order they were added, on a worker thread. A task that fails is tried again after a pause,
-    /// up to MaxAttempts times, then dropped with its error kept in LastError; while the server does
-    /// not answer, the task waits for it (those tries do not count). The queue is kept in the
-    /// preferences until each task is done, so the tasks left survive a restart of the app.
+    /// up to MaxAttempts times, then dropped with its error kept in LastError (cleared by the next task
+    /// done); while the server does not answer, the task waits for it (those tries do not count). The
+    /// queue is kept in the preferences until each task is done, so the tasks left survive a restart
+    /// of the app. Changed is raised when a task is queued or ends.
     /// </summary>
     public class BGTaskManager
     {
@@ -55,6 +56,8 @@ namespace Brimera.Services
 
         public string LastError { get; private set; }
 
+        public event Action Changed;
+
         public int PendingCount
         {
             get { lock (_Tasks) return _Tasks.Count; }
@@ -70,6 +73,7 @@ namespace Brimera.Services
                 _Tasks.Enqueue(task);
                 Save();
             }
+            Changed?.Invoke();
             Start();
         }
 
@@ -106,26 +110,31 @@ namespace Brimera.Services
                     task = _Tasks.Peek();
                 }
 
+                bool isDone = false;
+                string error = null;
                 for (int attempt = 1; attempt <= MaxAttempts; attempt++)
                 {
                     try
                     {
-                        if (await task.RunAsync()) break;
-                        LastError = task.Name + " : échec";
+                        isDone = await task.RunAsync();
+                        if (isDone) break;
+                        error = task.Name + " : échec";
                     }
                     catch (Exception ex)
                     {
-                        LastError = task.Name + " : " + ex.Message;
+                        error = task.Name + " : " + ex.Message;
                         // No answer from the server (unreachable, time-out): this try does not count.
                         if (ex is TaskCanceledException || ex is HttpRequestException && ex.InnerException != null) attempt--;
                     }
                     if (attempt < MaxAttempts) await Task.Delay(RetryDelay);
                 }
+                LastError = isDone ? null : error;
                 lock (_Tasks)
                 {
                     _Tasks.Dequeue();
                     Save();
                 }
+                Changed?.Invoke();
             }
         }
     }
