@@ -51,8 +51,6 @@ namespace JalvoVan.ViewModels
         public UserActionViewModel()
         {
             Title = Appx.AppName + " " + Appx.MobileVersion;
-            // "N TACHE(S) EN COURS" follows the queue.
-            BGTaskManager.Instance.Changed += () => Device.BeginInvokeOnMainThread(() => PendingBGTaskCount = BGTaskManager.Instance.PendingCount);
         }
 
         #region Properties
@@ -186,12 +184,22 @@ namespace JalvoVan.ViewModels
         /// </summary>
         public override void OnAppearing()
         {
+            // While shown, "N TACHE(S) EN COURS" follows the queue.
+            BGTaskManager.Instance.Changed -= OnBGTasksChanged;
+            BGTaskManager.Instance.Changed += OnBGTasksChanged;
             RefreshInfos();
             if (ASUserManager.CurrentUser != null)
                 IsVisible = true;
             else if (!_IsConnecting)
                 ConnectUserStep();
         }
+
+        public override void OnDisappearing()
+        {
+            BGTaskManager.Instance.Changed -= OnBGTasksChanged;
+        }
+
+        void OnBGTasksChanged() => Device.BeginInvokeOnMainThread(() => PendingBGTaskCount = BGTaskManager.Instance.PendingCount);
 
         /// <summary>
         /// The user types a personal code (IsUserConnectionByCode), or picks a login in the list
