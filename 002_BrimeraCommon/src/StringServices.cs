@@ -44,7 +44,8 @@ namespace Brimera.Common
 							// Reaching maxLength exactly also breaks, e.g. maxLength 10, "abcd"
 							// plus "efghi" gives 10, so "efghi" moves to a new line.
 							if (ln >= maxLength) {
-								lines.Add (line.Trim ());
+								if (line.Length > 0)
+									lines.Add (line.Trim ());
 								line = string.Empty;
 								line += word;
 							}
