@@ -250,7 +250,7 @@ namespace Brimera.Objects
             // The digit after HT/TVA is the VAT slot that ComputeCode builds from the tax code
             // (A→1, B→2, C→3, D→0). The suffix Pdt, Svc or Gd is the accounting group. The Index
             // values are fixed defaults that Load never changes.
-            this.VE_HT0_Pdt = new AccountingExportMapping() { Code = "VE_HT0_Pdt", Index = "00004100", JournalCode = "VE", CompteNum = "70100001", CompteLib = "Recette Produit à 0%", Description = "Vente : Recette hors taxe sur Produit TVA zéro (vente = débit, remboursement = crédit)" };
+            this.VE_HT0_Pdt = new AccountingExportMapping() { Code = "VE_HT0_Pdt", Index = "00004100", JournalCode = "VE", CompteNum = "70100000", CompteLib = "Recette Produit à 0%", Description = "Vente : Recette hors taxe sur Produit TVA zéro (vente = débit, remboursement = crédit)" };
             this._List.Add(this.VE_HT0_Pdt);
             this.VE_HT1_Pdt = new AccountingExportMapping() { Code = "VE_HT1_Pdt", Index = "00003100", JournalCode = "VE", CompteNum = "70100001", CompteLib = "Recette Produit à 5,5%", Description = "Vente : Recette hors taxe sur Produit TVA réduit (vente = débit, remboursement = crédit)" };
             this._List.Add(this.VE_HT1_Pdt);
