@@ -99,7 +99,7 @@ namespace Brimera.Objects
         }
 
         /// <summary>
-        /// This is computed from other members and has no setter. Example: Qty 12 and PickupQty 5
+        /// This is computed from other members; its setter ignores the value. Example: Qty 12 and PickupQty 5
         /// give 7. It goes negative if PickupQty is larger than Qty.
         /// </summary>
         [DisplayAttribute(Name = "Qté restante")]
@@ -107,6 +107,7 @@ namespace Brimera.Objects
         public int RemainingQty
         {
             get { return Qty - PickupQty; }
+            private set { }
         }
 
         [DisplayAttribute(Name = "Tot. valeur sélectionnée")]
