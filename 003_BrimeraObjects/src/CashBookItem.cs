@@ -219,7 +219,7 @@ namespace Brimera.Objects
                 }
                 else
                 {
-                    return "MOINS " + _Value.ToString("0.00", CultureInfo.InvariantCulture).Replace(".", " " + Brimera.ApplicationObjects.SystemConfig.CurrencySymbol + " ET ") + "CTS";
+                    return "MOINS " + Math.Abs(_Value).ToString("0.00", CultureInfo.InvariantCulture).Replace(".", " " + Brimera.ApplicationObjects.SystemConfig.CurrencySymbol + " ET ") + "CTS";
                 }
             }
         }
