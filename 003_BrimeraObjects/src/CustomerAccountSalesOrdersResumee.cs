@@ -11,10 +11,10 @@ namespace Brimera.Objects
 
         /// <summary>
         /// Computed from TotalDue with the sign flipped: a TotalDue of -25 gives 25 in account.
-        /// Having a getter only, it is written out but not read back.
+        /// Its setter ignores the value, so it is written out but not read back.
         /// </summary>
         [DataMember]
-        public decimal TotalInAccount { get { return -TotalDue; } }
+        public decimal TotalInAccount { get { return -TotalDue; } private set { } }
 
         [DataMember]
         public decimal TotalDue { get; set; }
