@@ -144,14 +144,15 @@ namespace Brimera.Objects
                 return _StandardUnitSellPrice;
             }
 
-            // No notification is raised for SubTotalTaxIncluding, so bound views of the sale total
-            // do not refresh when this price changes.
+            // SubTotalTaxIncluding is also notified, so bound views of the sale total refresh
+            // when this price changes.
             set
             {
                 if (_StandardUnitSellPrice != value)
                 {
                     _StandardUnitSellPrice = value;
                     NotifyPropertyChanged("StandardUnitSellPrice");
+                    NotifyPropertyChanged("SubTotalTaxIncluding");
                 }
             }
         }
@@ -233,7 +234,7 @@ namespace Brimera.Objects
                 return _Qty;
             }
 
-            // Qty feeds both totals, yet only SubTotalTaxExcluding is notified here.
+            // Qty feeds both totals, so both are notified here.
             set
             {
                 // Exact double comparison, so 0.1 + 0.2 and 0.3 count as different values.
@@ -242,6 +243,7 @@ namespace Brimera.Objects
                     _Qty = value;
                     NotifyPropertyChanged("Qty");
                     NotifyPropertyChanged("SubTotalTaxExcluding");
+                    NotifyPropertyChanged("SubTotalTaxIncluding");
                 }
             }
         }
