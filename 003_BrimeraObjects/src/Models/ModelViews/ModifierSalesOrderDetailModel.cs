@@ -120,7 +120,7 @@ namespace Brimera.Objects.Models.ModelViews
 
                     NotifyPropertyChanged("PendingOrdersQty");
                     NotifyPropertyChanged("RemainingQty");
-                    // StockLevel is announced here but not from QtyInStock, though both feed
+                    // StockLevel is announced here and from QtyInStock, since both feed
                     // RemainingQty.
                     NotifyPropertyChanged("StockLevel");
                 }
@@ -139,6 +139,7 @@ namespace Brimera.Objects.Models.ModelViews
 
                     NotifyPropertyChanged("QtyInStock");
                     NotifyPropertyChanged("RemainingQty");
+                    NotifyPropertyChanged("StockLevel");
                 }
             }
         }
