@@ -38,12 +38,16 @@ namespace Brimera.Objects
     public class OrderPreparationPrinterDocumentCommand
     {
         /// <summary>
-        /// These members carry no DataMember attribute, so DataContract serialization leaves them
-        /// out, while Newtonsoft.Json ignores DataContract members without the attribute as well.
+        /// These members carry the DataMember attribute, so both DataContract serialization and
+        /// Newtonsoft.Json include them.
         /// </summary>
+        [DataMember]
         public OrderPreparationSalesOrder OrderPreparationSalesOrder { get; set; }
+        [DataMember]
         public OrderPreparationPrinterDocumentArchiveTransaction ArchiveTransaction { get; set; }
+        [DataMember]
         public OrderPreparationPrinterDocumentSetSendStatusTransaction SetSendStatusTransaction { get; set; }
+        [DataMember]
         public OrderPreparationPrinterDocumentTransferTransaction TransferTransaction { get; set; }
 
     }
