@@ -395,6 +395,14 @@ namespace Brimera.Objects
                                         existingLevel.SalesOrderDetails.Add(detail.SalesOrderDetailId, detail);
                                     }
                                 }
+                                foreach (var syncDetail in newLevel.SyncSalesOrderDetails.Values.ToArray())
+                                {
+                                    if (!existingLevel.SyncSalesOrderDetails.ContainsKey(syncDetail.SalesOrderDetailId))
+                                    {
+                                        syncDetail.LocalTag = existingLevel;
+                                        existingLevel.SyncSalesOrderDetails.Add(syncDetail.SalesOrderDetailId, syncDetail);
+                                    }
+                                }
                             }
                             else
                             {
