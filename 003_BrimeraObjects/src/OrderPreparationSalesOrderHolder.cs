@@ -176,7 +176,7 @@ namespace Brimera.Objects
                 if (!minRealValue.HasValue) minRealValue = (Int32)ESendStatus.Requested;
             }
 
-            return ((ESendStatus)minRealValue.Value);
+            return ((ESendStatus)(minRealValue ?? (Int32)ESendStatus.Requested));
         }
 
         /// <summary>
@@ -202,7 +202,7 @@ namespace Brimera.Objects
                 if (!minRealValue.HasValue) minRealValue = (Int32)ESendStatus.Undefined;
             }
 
-            return ((ESendStatus)minRealValue.Value);
+            return ((ESendStatus)(minRealValue ?? (Int32)ESendStatus.Undefined));
         }
 
         /// <summary>
