@@ -82,8 +82,8 @@ namespace Brimera.Objects
             get
             {
                 PaymentLine found = null;
-                // Unlike CommonPaymentLines, this loop does not check PaymentLines for null first.
-                foreach (PaymentLine paymentLine in PaymentLines)
+                // Like CommonPaymentLines, this loop treats a null PaymentLines as empty.
+                foreach (PaymentLine paymentLine in PaymentLines ?? new PaymentLine[0])
                 {
                     if (paymentLine.Code == "AJUST CL")
                     {
@@ -104,7 +104,7 @@ namespace Brimera.Objects
             get
             {
                 PaymentLine found = null;
-                foreach (PaymentLine paymentLine in PaymentLines)
+                foreach (PaymentLine paymentLine in PaymentLines ?? new PaymentLine[0])
                 {
                     if (paymentLine.Code == "CL")
                     {
@@ -124,7 +124,7 @@ namespace Brimera.Objects
             get
             {
                 PaymentLine found = null;
-                foreach (PaymentLine paymentLine in PaymentLines)
+                foreach (PaymentLine paymentLine in PaymentLines ?? new PaymentLine[0])
                 {
                     if (paymentLine.Code == "A FACTURER")
                     {
