@@ -546,7 +546,7 @@ namespace Brimera.Objects
     /// <summary>
     /// One MaxCountPerSlot is counted for each slot start before the window end, so a partial last
     /// slot counts in full. Windows that cross midnight, where End is earlier than Begin, add
-    /// nothing. IsTime2Active is not checked. A SlotValueInMin of 0 or less never ends the loop
+    /// nothing. Window 2 adds nothing while IsTime2Active is false. A SlotValueInMin of 0 or less never ends the loop
     /// when Begin is earlier than End.
     /// </summary>
     public int GetMaxCountPerDay()
@@ -556,7 +556,7 @@ namespace Brimera.Objects
             {
                 total += MaxCountPerSlot;
             }
-            for (TimeSpan ts = BeginTime2; ts < EndTime2; ts = ts.Add(new TimeSpan(0, SlotValueInMin, 0)))
+            for (TimeSpan ts = BeginTime2; IsTime2Active && ts < EndTime2; ts = ts.Add(new TimeSpan(0, SlotValueInMin, 0)))
             {
                 total += MaxCountPerSlot;
             }
@@ -573,7 +573,7 @@ namespace Brimera.Objects
             {
                 total += MaxItemCountPerSlot;
             }
-            for (TimeSpan ts = BeginTime2; ts < EndTime2; ts = ts.Add(new TimeSpan(0, SlotValueInMin, 0)))
+            for (TimeSpan ts = BeginTime2; IsTime2Active && ts < EndTime2; ts = ts.Add(new TimeSpan(0, SlotValueInMin, 0)))
             {
                 total += MaxItemCountPerSlot;
             }
