@@ -75,9 +75,9 @@ namespace Brimera.Objects
                     foreach (ProductCategorySalesReportItem productSubCategorySalesReportItem in ProductSubCategorySalesReportItems)
                     {
                         resumee.Value += productSubCategorySalesReportItem.Resumee.Value;
-                        // The subcategory's own field is used here, not its Resumee. The value and
-                        // quantity sums, however, use Resumee.
-                        resumee.ExcludingTaxValue += productSubCategorySalesReportItem.ExcludingTaxValue;
+                        // The subcategory's Resumee is used here, as for the value and
+                        // quantity sums.
+                        resumee.ExcludingTaxValue += productSubCategorySalesReportItem.Resumee.ExcludingTaxValue;
                         resumee.Qty += productSubCategorySalesReportItem.Resumee.Qty;
                     }
                 }
