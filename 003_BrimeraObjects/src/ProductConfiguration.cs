@@ -407,7 +407,7 @@ namespace Brimera.Objects
                 if (sellPriceTaxExcluding.HasValue)
                 {
                     decimal? unitCost = this.UnitCostPriceTaxExcluding;
-                    if (unitCost.HasValue)
+                    if (unitCost.HasValue && unitCost.Value != 0m)
                     {
                         return new decimal?(sellPriceTaxExcluding.Value / unitCost.Value);
                     }
