@@ -439,8 +439,7 @@ namespace Brimera.Objects
             return None;
         }
         /// <summary>
-        /// Built once on first use. Refill is not added, so GetByCode(2) and GetByName of its name
-        /// both return None.
+        /// Built once on first use, holding every low-level action in code order.
         /// </summary>
         public static IEnumerable<LowLevelActionObject> LowLevelActions
         {
@@ -451,6 +450,7 @@ namespace Brimera.Objects
                     S_LowLevelActions = new List<LowLevelActionObject>();
                     S_LowLevelActions.Add(None);
                     S_LowLevelActions.Add(NoSold);
+                    S_LowLevelActions.Add(Refill);
                     S_LowLevelActions.Add(Manufacture);
                     S_LowLevelActions.Add(OrderToSupplier);
                 }
