@@ -179,7 +179,7 @@ namespace Brimera.Objects
                 {
                     // The cast truncates toward zero, so 1.257 is stored as 125 and reads back as
                     // 1.25. Values above about 21 million overflow int.
-                    FidValue = (int)(value.Value * 100);
+                    FidValue = (int)((decimal)value.Value * 100);
                 }
             }
         }
