@@ -8,6 +8,7 @@ namespace Brimera.Objects
     [DataContract(Name = "ReportPrintFilters")]
     public class ReportPrintFilters
     {
-        private string PosMachine { get; set; }
+        [DataMember]
+        public string PosMachine { get; set; }
     }
 }
