@@ -3,8 +3,7 @@ using System;
 namespace Brimera.Objects
 {
     /// <summary>
-    /// Indicateurs d'une commande (SalesOrder.xFlags). IsPmsOK porte le bit Pms : SalesOrderFlagsHelper.GetIsPmsOK
-    /// masque avec IsPmsOK et compare à Pms.
+    /// Indicateurs d'une commande (SalesOrder.xFlags). IsPmsOK porte le bit Pms.
     /// </summary>
     [Flags]
     public enum ESalesOrderFlags

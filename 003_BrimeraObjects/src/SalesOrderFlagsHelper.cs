@@ -71,9 +71,8 @@ namespace Brimera.Objects
 
         public static bool GetIsPmsOK(ESalesOrderFlags xFlags)
         {
-            // Masks with IsPmsOK but compares against Pms, so the result depends on how those two
-            // members relate in the enum.
-            return (xFlags & ESalesOrderFlags.IsPmsOK) == ESalesOrderFlags.Pms;
+            // True only when every bit of IsPmsOK is set, independent of the Pms bit.
+            return (xFlags & ESalesOrderFlags.IsPmsOK) == ESalesOrderFlags.IsPmsOK;
         }
 
         public static ESalesOrderFlags SetIsPmsOK(ESalesOrderFlags xFlags)
