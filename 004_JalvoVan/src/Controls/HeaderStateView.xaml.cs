@@ -12,6 +12,7 @@ namespace JalvoVan.Controls
     public partial class HeaderStateView : ContentView
     {
         private bool IsStarted = false;
+        private int _TimerGeneration = 0;
         private ISettingsService _SettingsService;
         private IPosMachineService _PosMachineService;
         private IDialogService _DialogService;
@@ -91,9 +92,12 @@ namespace JalvoVan.Controls
             if (!this.IsStarted)
             {
                 this.IsStarted = true;
+                int generation = ++this._TimerGeneration;
                 this.RefreshInfos(true);
                 Device.StartTimer(TimeSpan.FromSeconds(25), () =>
                 {
+                    if (!this.IsStarted || generation != this._TimerGeneration)
+                        return false;
                     this.RefreshInfos(true);
                     // Returning false ends the timer, so after OnDisappearing it stops only at its
                     // next tick, up to 25 seconds later.
