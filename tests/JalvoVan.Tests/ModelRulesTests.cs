@@ -337,6 +337,9 @@ namespace JalvoVan.Tests
             {
                 Assert.Equal("4.4.2407.106", Appx.Instance.Version);
                 Assert.Equal(("ActiveSalesOrdersForMobile", false, true), Active());
+                // Versions compare part by part as numbers: 4.10 is above 4.4.
+                LoadConfig("4.10.0.1");
+                Assert.Equal(("ActiveSalesOrdersForMobile", false, true), Active());
                 LoadConfig("4.4.2201.1");
                 Assert.Equal(("ActiveSalesOrdersForMobile", true, false), Active());
                 LoadConfig("3.3.16.1");

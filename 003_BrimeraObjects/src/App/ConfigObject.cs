@@ -17,7 +17,7 @@ namespace Brimera.Objects
         public DateTime ServerDate { get; set; }
 
         /// <summary>
-        /// Server version, compared as text (string.CompareOrdinal) to choose routes.
+        /// Server version, compared part by part as numbers (Appx.CompareVersion) to choose routes.
         /// </summary>
         [DataMember]
         public string Version { get; set; }

@@ -228,6 +228,17 @@ namespace JalvoVan.Models {
             }
         }
 
+        /// <summary>
+        /// Compares two versions part by part as numbers, so "4.4.2206.1000" is above
+        /// "4.4.2206.414"; text that is no version is compared as text.
+        /// </summary>
+        public static int CompareVersion(string version, string other) {
+            System.Version a, b;
+            if (System.Version.TryParse(version, out a) && System.Version.TryParse(other, out b))
+                return a.CompareTo(b);
+            return string.CompareOrdinal(version, other);
+        }
+
         public string ConfigBrimeraCode {
             get {
                 if (ConfigObject != null) {

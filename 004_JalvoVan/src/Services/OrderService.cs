@@ -57,7 +57,7 @@ namespace JalvoVan.Services
             // The filter only runs on a non-empty array. A null result from the request provider
             // would throw here on Length.
             if(generatedResult.Length > 0){
-                if(string.CompareOrdinal(Appx.Instance.Version, "4.4.2209.418") >= 0)
+                if(Appx.CompareVersion(Appx.Instance.Version, "4.4.2209.418") >= 0)
                     generatedResult = generatedResult.Where(it=> SalesType.PadSalesTypeCodes.Contains(it.SalesTypeCode)).ToArray();
                 else
                     generatedResult = generatedResult.Where(it=> SalesType.PadSalesTypeNames.Contains(it.SalesTypeName)).ToArray();
@@ -68,7 +68,7 @@ namespace JalvoVan.Services
         public async Task<SalesOrder[]> GetActiveSalesOrdersAsync()
         {
             string uri;
-            if (string.CompareOrdinal(Appx.Instance.Version, "3.3.17.233") < 0)
+            if (Appx.CompareVersion(Appx.Instance.Version, "3.3.17.233") < 0)
             {
                 uri = UriHelper.CombineUri(_settingsService.CarrePOSEndpoint, "ActiveSalesOrders");
             }
@@ -80,7 +80,7 @@ namespace JalvoVan.Services
             // Both routes then go through the same sales-type filter, so callers only ever receive
             // orders whose type is in the Pad code or name lists, or an empty array.
             if(generatedResult.Length > 0){
-                if(string.CompareOrdinal(Appx.Instance.Version, "4.4.2209.418") >= 0)
+                if(Appx.CompareVersion(Appx.Instance.Version, "4.4.2209.418") >= 0)
                     generatedResult = generatedResult.Where(it=> SalesType.PadSalesTypeCodes.Contains(it.SalesTypeCode)).ToArray();
                 else
                     generatedResult = generatedResult.Where(it=> SalesType.PadSalesTypeNames.Contains(it.SalesTypeName)).ToArray();
