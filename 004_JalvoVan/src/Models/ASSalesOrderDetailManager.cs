@@ -1190,39 +1190,39 @@ namespace JalvoVan.Models
                 }
 
                 // Up to four tax parts, one for each rate the product has. Each one is a child
-                // line priced as a share of the entered unit price.
+                // line priced as a share of the line's unit price.
                 var parts = new List<SalesOrderDetail>();
 
                 if (product.Tax0Rate != null)
                 {
-                    parts.Add(InternalAddSalesOrderDetailTaxPart(salesOrderDetail, addInfo.UnitPrice, product, 0, overridedTaxPartRate: null, salesOrder: salesOrder));
+                    parts.Add(InternalAddSalesOrderDetailTaxPart(salesOrderDetail, salesOrderDetail.UnitPrice, product, 0, overridedTaxPartRate: null, salesOrder: salesOrder));
                 }
 
                 if (product.Tax1Rate != null)
                 {
-                    parts.Add(InternalAddSalesOrderDetailTaxPart(salesOrderDetail, addInfo.UnitPrice, product, 1, overridedTaxPartRate: null, salesOrder: salesOrder));
+                    parts.Add(InternalAddSalesOrderDetailTaxPart(salesOrderDetail, salesOrderDetail.UnitPrice, product, 1, overridedTaxPartRate: null, salesOrder: salesOrder));
                 }
 
                 if (product.Tax2Rate != null)
                 {
-                    parts.Add(InternalAddSalesOrderDetailTaxPart(salesOrderDetail, addInfo.UnitPrice, product, 2, overridedTaxPartRate: null, salesOrder:salesOrder));
+                    parts.Add(InternalAddSalesOrderDetailTaxPart(salesOrderDetail, salesOrderDetail.UnitPrice, product, 2, overridedTaxPartRate: null, salesOrder:salesOrder));
                 }
 
                 if (product.Tax3Rate != null)
                 {
-                    parts.Add(InternalAddSalesOrderDetailTaxPart(salesOrderDetail, addInfo.UnitPrice, product, 3, overridedTaxPartRate: null, salesOrder: salesOrder));
+                    parts.Add(InternalAddSalesOrderDetailTaxPart(salesOrderDetail, salesOrderDetail.UnitPrice, product, 3, overridedTaxPartRate: null, salesOrder: salesOrder));
                 }
 
                 if (parts.Count > 0)
                 {
-                    // The main line keeps only what the parts leave. It is taken from the entered
-                    // price, not from the price after a package or voucher change. Example: 10.00
-                    // with one 20% part gives a part at 2.00 and a main line at 8.00. Any discount
-                    // on the line is cleared.
-                    var remainingUnitPrice = addInfo.UnitPrice - parts.Sum(sod => sod.UnitPrice);
+                    // The main line keeps only what the parts leave. It is taken from the line's
+                    // price after any package or voucher change. Example: 10.00
+                    // with one 20% part gives a part at 2.00 and a main line at 8.00. The main
+                    // line keeps the share of its discount that the parts do not carry.
+                    var remainingUnitPrice = salesOrderDetail.UnitPrice - parts.Sum(sod => sod.UnitPrice);
                     salesOrderDetail.UnitPrice = remainingUnitPrice;
                     salesOrderDetail.IsUnitPriceChanged = true;
-                    salesOrderDetail.DiscountValue = decimal.Zero;
+                    salesOrderDetail.DiscountValue = salesOrderDetail.DiscountValue - parts.Sum(sod => sod.DiscountValue);
                     salesOrderDetail.DiscountPercentInfo = null;
                     salesOrderDetail.xFlags = SalesOrderDetail.xFlagsSetContainsTaxPartRateFlag(salesOrderDetail.xFlags);
                     SalesOrderDetailHelper.RefreshProperties(salesOrderDetail);
@@ -1449,9 +1449,10 @@ namespace JalvoVan.Models
                 }
                 else
                 {
-                    // This path does not recompute the order's totals, unlike the two other paths.
+                    // This path finds the root by walking up from the line.
                     var root = GetRootSalesOrderDetail(salesOrder, salesOrderDetail);
                     InternalDeleteChildSalesOrderDetail(salesOrderDetail, root);
+                    ASSalesOrderManager.RefreshPropertiesOffline(salesOrder);
                     return new ChangeQtySalesOrderDetailResult()
                     {
                         RootSalesOrderDetail = root,
@@ -1653,7 +1654,7 @@ namespace JalvoVan.Models
                         RootSalesOrderDetail = copy,
                     };
                 }
-                else if (string.IsNullOrEmpty(Appx.Instance.Version) || string.CompareOrdinal(Appx.Instance.Version, "4.4.2201.363") < 0 || qty > salesOrderDetail.Qty)
+                else if (string.IsNullOrEmpty(Appx.Instance.Version) || Appx.CompareVersion(Appx.Instance.Version, "4.4.2201.363") < 0 || qty > salesOrderDetail.Qty)
                 {
                     var copy = await SalesOrderDetailHelper.InternalCopySalesOrderDetail(salesOrder, salesOrderDetail, qty - salesOrderDetail.Qty, salesOrderDetail.IsStockBinding, ESalesStatus.NONE, 0, true, null, ASUserManager.GetCurrentUserLogin(), ASPosMachineManager.GetCurrentPosMachineName(), cancelledSalesOrderDetailId);
                     ASSalesOrderManager.RefreshPropertiesOffline(salesOrder);
@@ -1942,6 +1943,7 @@ namespace JalvoVan.Models
                 list.Add(soda);
             }
             salesOrderDetail.SalesOrderDetailAdjectives = list.ToArray();
+            salesOrderDetail.IsCustomized = true;
 
             if (salesOrderDetail.SalesOrderDetailAdjectives.Length > 0)
             {
@@ -2142,8 +2144,8 @@ namespace JalvoVan.Models
 
         /// <summary>
         /// Applies the discount to the whole subtree first. Each child under a percentage gets its
-        /// own SubTotal × rate. Under a fixed amount, each child gets the full amount, not a share
-        /// of it.
+        /// own SubTotal × rate. Under a fixed amount, the children get no discount and the line
+        /// itself carries the whole amount.
         /// </summary>
         private static void InternalSetDiscountSalesOrderDetailOffline(SalesOrderDetail salesOrderDetail, SalesOrder salesOrder, double? discountPercentInfo, decimal discount)
         {
@@ -2154,7 +2156,7 @@ namespace JalvoVan.Models
                     if (discountPercentInfo != null)
                         InternalSetDiscountSalesOrderDetailOffline(soi, salesOrder, discountPercentInfo, soi.SubTotal * (decimal)discountPercentInfo.Value);
                     else
-                        InternalSetDiscountSalesOrderDetailOffline(soi, salesOrder, null, discount);
+                        InternalSetDiscountSalesOrderDetailOffline(soi, salesOrder, null, decimal.Zero);
                 }
             }
 
@@ -2313,30 +2315,7 @@ namespace JalvoVan.Models
                 }
 
                 if (addInfo.Details != null && addInfo.Details.Count > 0)
-                {
-                    foreach (var detailAddInfo in addInfo.Details)
-                    {
-                        // This overwrites the parent id on the caller's detail info, so that it
-                        // points at the line just created.
-                        detailAddInfo.ParentSalesOrderDetailId = salesOrderDetail.SalesOrderDetailId;
-                        var detailSalesOrderDetailResult = await InternalAddProductToSalesOrderOfflineAsync(detailAddInfo, salesOrder, posMachineName, orderUserLogin, isLineMode, salesOrderDetail, rootSalesOrderDetail);
-                        var detailSalesOrderDetail = detailSalesOrderDetailResult.SalesOrderDetail;
-
-                        if (!string.IsNullOrEmpty(detailAddInfo.Adjective1) || !string.IsNullOrEmpty(detailAddInfo.Adjective2) || !string.IsNullOrEmpty(detailAddInfo.Adjective3))
-                        {
-                            var adjectives = new List<string>();
-                            if (!string.IsNullOrEmpty(detailAddInfo.Adjective1))
-                                adjectives.Add(detailAddInfo.Adjective1);
-                            if (!string.IsNullOrEmpty(detailAddInfo.Adjective2))
-                                adjectives.Add(detailAddInfo.Adjective2);
-                            if (!string.IsNullOrEmpty(detailAddInfo.Adjective3))
-                                adjectives.Add(detailAddInfo.Adjective3);
-
-                            InternalAddAdjectivesToSalesOrderDetail(detailSalesOrderDetail, adjectives.ToArray());
-
-                        }
-                    }
-                }
+                    await AddNestedDetailsAsync(addInfo.Details, salesOrderDetail, salesOrder, posMachineName, orderUserLogin, isLineMode, rootSalesOrderDetail);
                 // Only the top-level lines are returned. Their children can be reached through
                 // them.
                 list.Add(salesOrderDetail);
@@ -2347,6 +2326,37 @@ namespace JalvoVan.Models
                 SalesOrderDetails = list.ToArray(),
                 SalesOrder = salesOrder
             };
+        }
+
+        /// <summary>
+        /// Adds each detail info, and its own Details at any depth, as children of the given line.
+        /// </summary>
+        private static async Task AddNestedDetailsAsync(IEnumerable<AddSalesOrderDetailInfo> detailAddInfos, SalesOrderDetail parentSalesOrderDetail, SalesOrder salesOrder, string posMachineName, string orderUserLogin, bool isLineMode, SalesOrderDetail rootSalesOrderDetail)
+        {
+            foreach (var detailAddInfo in detailAddInfos)
+            {
+                // This overwrites the parent id on the caller's detail info, so that it points at
+                // the line just created.
+                detailAddInfo.ParentSalesOrderDetailId = parentSalesOrderDetail.SalesOrderDetailId;
+                var detailResult = await InternalAddProductToSalesOrderOfflineAsync(detailAddInfo, salesOrder, posMachineName, orderUserLogin, isLineMode, parentSalesOrderDetail, rootSalesOrderDetail);
+                var detailSalesOrderDetail = detailResult.SalesOrderDetail;
+
+                if (!string.IsNullOrEmpty(detailAddInfo.Adjective1) || !string.IsNullOrEmpty(detailAddInfo.Adjective2) || !string.IsNullOrEmpty(detailAddInfo.Adjective3))
+                {
+                    var adjectives = new List<string>();
+                    if (!string.IsNullOrEmpty(detailAddInfo.Adjective1))
+                        adjectives.Add(detailAddInfo.Adjective1);
+                    if (!string.IsNullOrEmpty(detailAddInfo.Adjective2))
+                        adjectives.Add(detailAddInfo.Adjective2);
+                    if (!string.IsNullOrEmpty(detailAddInfo.Adjective3))
+                        adjectives.Add(detailAddInfo.Adjective3);
+
+                    InternalAddAdjectivesToSalesOrderDetail(detailSalesOrderDetail, adjectives.ToArray());
+                }
+
+                if (detailAddInfo.Details != null && detailAddInfo.Details.Count > 0)
+                    await AddNestedDetailsAsync(detailAddInfo.Details, detailSalesOrderDetail, salesOrder, posMachineName, orderUserLogin, isLineMode, rootSalesOrderDetail);
+            }
         }
     }
 }
