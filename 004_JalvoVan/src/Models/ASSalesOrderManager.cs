@@ -247,14 +247,14 @@ namespace JalvoVan.Models
         /// </summary>
         /// <param name="commands">Commandes d'impression à imprimer</param>
         /// <returns>Tâche asynchrone</returns>
-        public static Task<bool> ServerPrintAsync(string commands, EPrintLocation printLocation, string profilId, string sharedPrinterId) {
-            _OrderService.PostServerPrintAsync(new PrintRequest {
+        public static async Task<bool> ServerPrintAsync(string commands, EPrintLocation printLocation, string profilId, string sharedPrinterId) {
+            await _OrderService.PostServerPrintAsync(new PrintRequest {
                 Commands = commands, 
                 PrinterLocation = printLocation, 
                 ProfilId = profilId, 
                 SharedPrinterId = sharedPrinterId
             });
-            return Task.FromResult(true);
+            return true;
         }
 
         /// <summary>
