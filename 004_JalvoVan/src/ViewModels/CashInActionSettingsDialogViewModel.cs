@@ -34,15 +34,14 @@ public class CashInActionSettingsDialogViewModel : DialogViewModelBase<CashInAct
         _dependencyService = dependencyService;
         Title = "Configuration";
         // An option is visible only if the version is non-empty and not below the threshold. The
-        // check uses string.CompareOrdinal, which compares character by character, not number by
-        // number. For example, "4.5.2306.451" is not below "4.5.2209.423" because '3' is greater
-        // than '2' at the first difference.
-        _IsPrintProofOptionVisible = !string.IsNullOrEmpty(Appx.Instance.Version) && !(string.CompareOrdinal(Appx.Instance.Version, "4.5.2209.423") < 0);
+        // check compares the version parts number by number. For example, "4.5.2306.451" is not
+        // below "4.5.2209.423" because 2306 is greater than 2209 at the first difference.
+        _IsPrintProofOptionVisible = !string.IsNullOrEmpty(Appx.Instance.Version) && !(Appx.CompareVersion(Appx.Instance.Version, "4.5.2209.423") < 0);
         // Uses the same threshold as print proof, so the two options appear together.
-        _IsSalesOrderSplitOptionVisible = !string.IsNullOrEmpty(Appx.Instance.Version) && !(string.CompareOrdinal(Appx.Instance.Version, "4.5.2209.423") < 0);
+        _IsSalesOrderSplitOptionVisible = !string.IsNullOrEmpty(Appx.Instance.Version) && !(Appx.CompareVersion(Appx.Instance.Version, "4.5.2209.423") < 0);
         // Needs a later version than the two options above. A version of "4.5.2300.1" shows those
         // two options but not this one.
-        _IsClosedSalesOptionVisible = !string.IsNullOrEmpty(Appx.Instance.Version) && !(string.CompareOrdinal(Appx.Instance.Version, "4.5.2306.451") < 0);
+        _IsClosedSalesOptionVisible = !string.IsNullOrEmpty(Appx.Instance.Version) && !(Appx.CompareVersion(Appx.Instance.Version, "4.5.2306.451") < 0);
     }
 
     private bool _IsCarrePAY;
