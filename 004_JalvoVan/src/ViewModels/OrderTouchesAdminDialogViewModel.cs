@@ -44,15 +44,16 @@ namespace JalvoVan.ViewModels
         public ICommand DownPositionCommand => new Command(()=>{
                 if(SelectedItem != null)
                 {
-                    // Position is used as the list index, which only holds because every move
-                    // renumbers all items from 0 in list order.
-                    if (SelectedItem.Position < Items.Count -1)
+                    // The list index is used for the move, since Position may differ from it
+                    // until every item has been renumbered from 0 in list order.
+                    if (Items.IndexOf(SelectedItem) < Items.Count -1)
                     {
                         var itm = SelectedItem;
+                        var pos = Items.IndexOf(itm);
                         Items.Remove(itm);
                         // The item is removed first so inserting at its new position lands one
                         // place lower; then all positions are rewritten to match the list.
-                        Items.Insert(++itm.Position, itm);
+                        Items.Insert(pos + 1, itm);
                         var index = 0;
                         foreach (var i in Items)
                         {
@@ -66,11 +67,12 @@ namespace JalvoVan.ViewModels
                 if(SelectedItem != null)
                 {
                     // The first item cannot move up.
-                    if (SelectedItem.Position>0)
+                    if (Items.IndexOf(SelectedItem)>0)
                     {
                         var itm = SelectedItem;
+                        var pos = Items.IndexOf(itm);
                         Items.Remove(itm);
-                        Items.Insert(--itm.Position, itm);
+                        Items.Insert(pos - 1, itm);
                         var index = 0;
                         foreach (var i in Items)
                         {
