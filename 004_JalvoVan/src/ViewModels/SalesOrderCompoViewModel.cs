@@ -256,8 +256,8 @@ namespace JalvoVan.ViewModels
                                                                     double _qty = 1d;
                                                                     // Refuses the dish only when it is stock-bound, its
                                                                     // out-of-stock action is NoSold and the remaining
-                                                                    // quantity is below the one unit being added.
-                                                                    if (SelectedProductItemHolder.ProductItem.RemainingQty != null && product.IsStockBinding && SelectedProductItemHolder.ProductItem.OutOfStockAction != null && SelectedProductItemHolder.ProductItem.OutOfStockAction == OutOfStockActionObject.NoSold.Code && SelectedProductItemHolder.ProductItem.RemainingQty.Value < (decimal)_qty)
+                                                                    // quantity is below one unit per set being added.
+                                                                    if (SelectedProductItemHolder.ProductItem.RemainingQty != null && product.IsStockBinding && SelectedProductItemHolder.ProductItem.OutOfStockAction != null && SelectedProductItemHolder.ProductItem.OutOfStockAction == OutOfStockActionObject.NoSold.Code && SelectedProductItemHolder.ProductItem.RemainingQty.Value < (decimal)(_qty * Data.ParentSalesOrderDetail.Qty))
                                                                     {
                                                                         await DialogService.ShowAlertAsync("Qté en stock insuffisante pour commander", null, "Fermer");
                                                                         return;
