@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Brimera.Objects;
 using JalvoVan.Models;
 using JalvoVan.Services.Dependency;
@@ -45,23 +46,24 @@ namespace JalvoVan.ViewModels
             // --------------------------- AdjectiveMode ---------------------------
             List<Tuple<int, string>> _AdjectiveModes = new List<Tuple<int, string>>();
             // The stored adjective mode comes first and is the instance selected, followed by
-            // ShortCut and FullScreen. An unknown number is kept as it is.
+            // ShortCut and FullScreen, less the one equal to it. An unknown number is kept as it is.
             var selected = new Tuple<int, string>(SettingsService.AdjectiveMode, ((EAdjectiveMode)SettingsService.AdjectiveMode).GetDisplayName());
             _AdjectiveModes.Add(selected);
             _AdjectiveModes.Add(new Tuple<int, string>((int)EAdjectiveMode.ShortCut, EAdjectiveMode.ShortCut.GetDisplayName()));
             _AdjectiveModes.Add(new Tuple<int, string>((int)EAdjectiveMode.FullScreen, EAdjectiveMode.FullScreen.GetDisplayName()));
-            AdjectiveModes = _AdjectiveModes;
+            AdjectiveModes = _AdjectiveModes.Distinct().ToList();
             SelectedAdjectiveMode = selected;
 
             // --------------------------- SetMode ---------------------------
             List<Tuple<int, string>> _SetModes = new List<Tuple<int, string>>();
-            // The stored set mode comes first, followed by None, Sequencial and AllSameTime.
+            // The stored set mode comes first, followed by None, Sequencial and AllSameTime, less the
+            // one equal to it.
             selected = new Tuple<int, string>(SettingsService.SetMode, ((ESetMode)SettingsService.SetMode).GetDisplayName());
             _SetModes.Add(selected);
             _SetModes.Add(new Tuple<int, string>((int)ESetMode.None, ESetMode.None.GetDisplayName()));
             _SetModes.Add(new Tuple<int, string>((int)ESetMode.Sequencial, ESetMode.Sequencial.GetDisplayName()));
             _SetModes.Add(new Tuple<int, string>((int)ESetMode.AllSameTime, ESetMode.AllSameTime.GetDisplayName()));
-            SetModes = _SetModes;
+            SetModes = _SetModes.Distinct().ToList();
             SelectedSetMode = selected;
         }
 
