@@ -260,12 +260,13 @@ namespace JalvoVan.ViewModels
 
                                SalesType = Appx.Ref.SalesTypes.SalesTypeCacheByName.GetInstance(obj.SalesTypeName);
                                
-                               SelectedItem = Items.Where(it => it.SelectedSalesType == SalesType).FirstOrDefault();
+                               var foundItem = Items.Where(it => it.SelectedSalesType == SalesType).FirstOrDefault();
 
-                               if (SelectedItem == null)
+                               if (foundItem == null)
                                    await DialogService.ShowAlertAsync("Type de vente non pris en charge par le PAD.", "ATTENTION", "Fermer");
                                else
                                {
+                                   SelectedItem = foundItem;
                                    SelectedItem.Items = vm.ActiveSalesOrders;
 
                                    if (Appx.Ref.SalesLocationItems.SalesLocationItemCache.Contains(obj.SalesLocationObjectId))
