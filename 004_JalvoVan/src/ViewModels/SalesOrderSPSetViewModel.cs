@@ -684,9 +684,10 @@ namespace JalvoVan.ViewModels
                         {
                             await NavigationService.CloseDialogAsync(true);
                             RefreshSalesOrderItems();
-                            // Selects the last line added. This assumes at least one add
-                            // succeeded; an empty list would throw here.
-                            SetSelectedItem(sods[sods.Count - 1].SalesOrderDetailId);
+                            // Selects the last line added. A negative quantity in individual
+                            // mode adds no line, so the list can be empty.
+                            if (sods.Count > 0)
+                                SetSelectedItem(sods[sods.Count - 1].SalesOrderDetailId);
                             ProductPageHolder.RefreshStockProperties();
                             await TryOkClose();
                         }, true);
@@ -1053,12 +1054,13 @@ namespace JalvoVan.ViewModels
                             }
                             else if (item.IsSalesOrderDetailLevel)
                             {
-                                // Removing a level changes the order, but this branch refreshes
-                                // only the product grid, not the row list, before reselecting.
+                                // Removing a level changes the order, so this branch refreshes
+                                // the product grid and the row list before reselecting.
                                 int lastKnownIndex = SalesOrderItems.IndexOf(item);
                                 Data.SalesOrder = Models.ASSalesOrderDetailManager.RemoveLevel(Data.SalesOrder, item.SalesOrderDetailLevel.Level);
                                 
                                 RefreshProductItems();
+                                RefreshSalesOrderItems();
                                 TrySelectSalesOrderItem(lastKnownIndex);
                             }
                             else if (item.IsSalesOrderDetailAdjective)
