@@ -225,7 +225,7 @@ namespace JalvoVan.Tests
             {
                 options.IsChangeQtySecured = true;
                 options.ChangeQtyCheckEnum = ESecurityCodeCheck.ManagerPassword;
-                var page = OpenOrder(_host.Home(), "CAFE");
+                var page = OpenOrder(_host.Home(), "CAFE", "BIERE PRESSION 25CL");
                 SendBehindCheck(page, true, null, false);
                 UserDialogs.ClearShown();
 
@@ -238,6 +238,12 @@ namespace JalvoVan.Tests
                 AppHost.Tap(page.DeleteSalesOrderDetailCommand, Row(page, "CAFE"));
                 Type(options.ManagerCode);
                 AppHost.WaitFor(() => Lines(page).Where(d => d.Name == "CAFE").Sum(d => d.Qty) == 0);
+
+                // The sales code mode takes the sales code.
+                options.ChangeQtyCheckEnum = ESecurityCodeCheck.CodeOfSales;
+                AppHost.Tap(page.DeleteSalesOrderDetailCommand, Row(page, "BIERE PRESSION 25CL"));
+                Type(options.SalesCode);
+                AppHost.WaitFor(() => Lines(page).Where(d => d.Name == "BIERE PRESSION 25CL").Sum(d => d.Qty) == 0);
                 Leave(page);
             }
             finally

@@ -225,10 +225,10 @@ namespace JalvoVan.Views.Orders
                         {
                             // The admin code is accepted for every mode. The manager code is
                             // accepted for ManagerPassword and CodeOfAllRoles. The sales code is
-                            // accepted only for CodeOfAllRoles.
+                            // accepted for CodeOfAllRoles and CodeOfSales.
                             if (securityCode == security.Options.AdminCode
                                 || ((check == ESecurityCodeCheck.ManagerPassword || check == ESecurityCodeCheck.CodeOfAllRoles) && securityCode == security.Options.ManagerCode)
-                                || (check == ESecurityCodeCheck.CodeOfAllRoles && securityCode == security.Options.SalesCode))
+                                || ((check == ESecurityCodeCheck.CodeOfAllRoles || check == ESecurityCodeCheck.CodeOfSales) && securityCode == security.Options.SalesCode))
                             {
                                 CheckPreparingQtyStep(callback);
                             }
@@ -237,11 +237,19 @@ namespace JalvoVan.Views.Orders
                                 CancelStep(callback, "Code invalide");
                             }
                         }
+                        else
+                        {
+                            CancelStep(callback);
+                        }
                     });
                 }
                 else if (check == ESecurityCodeCheck.CarrePad || check == ESecurityCodeCheck.CarrePapillons || check == ESecurityCodeCheck.CarreInformation)
                 {
                     CancelStep(callback, "Impossible depuis Carré PAD");
+                }
+                else
+                {
+                    CheckPreparingQtyStep(callback);
                 }
             }
             else
@@ -281,7 +289,7 @@ namespace JalvoVan.Views.Orders
                             // preparing-quantity configuration.
                             if (securityCode == security.Options.AdminCode
                                 || ((check == ESecurityCodeCheck.ManagerPassword || check == ESecurityCodeCheck.CodeOfAllRoles) && securityCode == security.Options.ManagerCode)
-                                || (check == ESecurityCodeCheck.CodeOfAllRoles && securityCode == security.Options.SalesCode))
+                                || ((check == ESecurityCodeCheck.CodeOfAllRoles || check == ESecurityCodeCheck.CodeOfSales) && securityCode == security.Options.SalesCode))
                             {
                                 ChangeQtyStep(callback);
                             }
@@ -289,6 +297,10 @@ namespace JalvoVan.Views.Orders
                             {
                                 CancelStep(callback, "Code invalide");
                             }
+                        }
+                        else
+                        {
+                            CancelStep(callback);
                         }
                     });
                 }
