@@ -143,11 +143,10 @@ namespace JalvoVan.Views.Orders
                     // modifier or the stored detail, and the level is already complete.
                     if (pmm.Parent != null && pmm.Parent.AddInfo.Details != null && pmm.Parent.AddInfo.Details.Count > 0)
                     {
-                        // When editing, a non-zero extra price with no included quantity replaces
-                        // the set price. For a new line, the same condition adds the extra to the
-                        // set price instead.
+                        // When editing, a non-zero extra price with no included quantity is added
+                        // to the set price, the same as for a new line.
                         if (pmm.ProductModifier.ExtraUnitPrice != Decimal.Zero && pmm.ProductModifier.IncludingQty == 0)
-                            detail.UnitPrice = pmm.ProductModifier.ExtraUnitPrice;
+                            detail.UnitPrice = product.SetUnitSellPrice + pmm.ProductModifier.ExtraUnitPrice;
                         else
                             detail.UnitPrice = product.SetUnitSellPrice;
                         var addInfo = pmm.Parent.AddInfo.Details.Where(it => it.LevelInSet == pmm.Index
