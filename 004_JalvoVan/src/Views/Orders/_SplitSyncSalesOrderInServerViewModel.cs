@@ -136,9 +136,9 @@ namespace JalvoVan.Views.Orders
                             targetOpSalesOrder.SalesOrderPayments = ServerSalesOrderMobileSplitObject.TargetSalesOrderMobileObject.SalesOrderPayments.ToList();
                         if (ServerSalesOrderMobileSplitObject.TargetSalesOrderMobileObject.SalesOrderDetails != null)
                             targetOpSalesOrder.SalesOrderDetails = ServerSalesOrderMobileSplitObject.TargetSalesOrderMobileObject.SalesOrderDetails.ToDictionary(it => it.SalesOrderDetailId);
-                        // An exception here comes after the server has applied the split, yet it
-                        // is still reported as a failure and offered for retry.
-                        Appx.Op.SalesOrders.Add(targetOpSalesOrder.SalesOrder.SalesOrderId, targetOpSalesOrder);
+                        // The server has applied the split by now, so a target order already held
+                        // here is replaced rather than refused, and no retry posts the split again.
+                        Appx.Op.SalesOrders.Refresh(targetOpSalesOrder.SalesOrder.SalesOrderId, targetOpSalesOrder);
                     }
                 }
 
