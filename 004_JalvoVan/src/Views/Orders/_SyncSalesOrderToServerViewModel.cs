@@ -52,10 +52,9 @@ namespace JalvoVan.Views.Orders
             if (SendToPreparation)
             {
                 LocalSalesOrderMobileObject = ASSyncManager.GetSalesOrderMobileObject(OpSalesOrder.SalesOrder.SalesOrderId);
-                // This is an ordinal string comparison, not a numeric one. It compares character
-                // by character, so "4.4.2206.5" sorts above "4.4.2206.414" because '5' > '4',
-                // while "4.4.2206.1000" sorts below it.
-                if (String.CompareOrdinal(Models.Appx.Instance.Version, "4.4.2206.414") > 0)
+                // The version is compared numerically, part by part, so "4.4.2206.1000" sorts
+                // above "4.4.2206.414" and "4.4.2206.5" sorts below it.
+                if (Models.Appx.CompareVersion(Models.Appx.Instance.Version, "4.4.2206.414") > 0)
                 {
                     // A local detail is kept only if it appears in the given list. Its
                     // CanSendAloneToPreparation and Level are read from the list entry, not from
@@ -160,7 +159,7 @@ namespace JalvoVan.Views.Orders
                 // In a partial merge, only details that already exist locally and were in the sent
                 // list take the server's version. New or other details from the server are
                 // ignored. The order's properties are then refreshed from the merged details.
-                if (SalesOrderDetailsToSend != null && String.CompareOrdinal(Models.Appx.Instance.Version, "4.4.2206.414") > 0)
+                if (SalesOrderDetailsToSend != null && Models.Appx.CompareVersion(Models.Appx.Instance.Version, "4.4.2206.414") > 0)
                 {
                     if (ServerSalesOrderMobileObject.SalesOrderDetails != null && ServerSalesOrderMobileObject.SalesOrderDetails.Length != 0)
                     {
