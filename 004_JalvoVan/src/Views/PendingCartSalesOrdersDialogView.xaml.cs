@@ -44,9 +44,9 @@ namespace JalvoVan.Views
             // context and the row's order is the parameter.
             menuItem2.SetBinding(MenuItem.CommandProperty, new Binding("BindingContext.RestoreCommand", source: _View));
             menuItem2.Text = "Retaurer la commande";
-            // Both actions are marked destructive, so on iOS both get the red destructive style,
-            // not only the reject action.
-            menuItem2.IsDestructive = true;
+            // Only the reject action is marked destructive, so on iOS only it gets the red
+            // destructive style.
+            menuItem2.IsDestructive = false;
             menuItem2.IconImageSource = "ic_undo_white_36dp";
             result.ContextActions.Add(menuItem2);
             Grid grid = new Grid();
