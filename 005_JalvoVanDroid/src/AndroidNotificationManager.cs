@@ -30,7 +30,8 @@ namespace JalvoVan.Droid
         /// <summary>
         /// Each PendingIntent gets a new request code so earlier pending intents are not replaced.
         /// </summary>
-        int pendingIntentId = 0;
+        // Seeded from the uptime clock so request codes from an earlier run of the app are not reused.
+        int pendingIntentId = Environment.TickCount;
 
         public event EventHandler NotificationReceived;
 
