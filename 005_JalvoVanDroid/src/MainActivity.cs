@@ -163,10 +163,10 @@ namespace JalvoVan.Droid
                     {
                         paymentResponse.StatusCode = (int)resultCode;
                     }
-                    if (data != null)
+                    if (data?.Extras != null)
                     {
                         Bundle bundle = data.Extras;
-                        // Extras may be null even when data is present, which would throw here.
+                        // Extras may be null even when data is present, so the check above covers both.
                         foreach (String key in bundle.KeySet())
                         {
                             Java.Lang.Object value = bundle.Get(key);
@@ -207,7 +207,7 @@ namespace JalvoVan.Droid
                 if (NeptingLoginCallback != null)
                 {
                     var neptingLoginResponse = new NeptingLoginResponse();
-                    if (data != null)
+                    if (data?.Extras != null)
                     {
                         Bundle bundle = data.Extras;
 
@@ -251,7 +251,7 @@ namespace JalvoVan.Droid
                 if (NeptingLogoutCallback != null)
                 {
                     var neptingLogoutResponse = new NeptingLogoutResponse();
-                    if (data != null)
+                    if (data?.Extras != null)
                     {
                         Bundle bundle = data.Extras;
 
@@ -285,7 +285,7 @@ namespace JalvoVan.Droid
                 if (NeptingTransactionCallback != null)
                 {
                     var neptingTransactionResponse = new NeptingTransactionResponse();
-                    if (data != null)
+                    if (data?.Extras != null)
                     {
                         Bundle bundle = data.Extras;
 

@@ -315,6 +315,17 @@ namespace JalvoVan.Tests
                 AppHost.WaitFor(() => !cashIn.IsBusy);
                 Assert.StartsWith("Paiement non abouti", UserDialogs.LastAlert?.Message);
                 Assert.Empty(cashIn.SalesOrderPayments);
+
+                // A cancel whose answer carries no extras ends the same way.
+                UserDialogs.ClearShown();
+                started = _host.Activity.StartedForResult.Count;
+                Keys(cashIn, "5");
+                TapType(cashIn, "CB");
+                AppHost.WaitFor(() => _host.Activity.StartedForResult.Count > started);
+                _host.Activity.SendActivityResult(8890, Result.Canceled, new Intent());
+                AppHost.WaitFor(() => !cashIn.IsBusy);
+                Assert.StartsWith("Paiement non abouti", UserDialogs.LastAlert?.Message);
+                Assert.Empty(cashIn.SalesOrderPayments);
                 AppHost.Tap(cashIn.CancelCommand);
                 AppHost.WaitFor(() => result != null);
                 Assert.False(result);
