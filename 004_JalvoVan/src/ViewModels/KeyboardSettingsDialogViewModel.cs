@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Brimera.Objects;
 using JalvoVan.Models;
 using JalvoVan.Services.Dependency;
@@ -75,7 +76,7 @@ namespace JalvoVan.ViewModels
             _KeyboardDisplayModes.Add(new Tuple<int, string>((int)EKeyboardDisplayMode.ShowOnly, EKeyboardDisplayMode.ShowOnly.GetDisplayName()));
             // This assigns through the property so the field is set and a change notification is
             // raised. The local list has the same name as the field and shadows it.
-            KeyboardDisplayModes = _KeyboardDisplayModes;
+            KeyboardDisplayModes = _KeyboardDisplayModes.Distinct().ToList();
             SelectedKeyboardDisplayMode = selected;
 
 
@@ -101,7 +102,7 @@ namespace JalvoVan.ViewModels
             _KeyboardFontSizes.Add(new Tuple<int, string>(16, ((int)16).ToString()));
             _KeyboardFontSizes.Add(new Tuple<int, string>(17, ((int)17).ToString()));
             _KeyboardFontSizes.Add(new Tuple<int, string>(18, ((int)18).ToString()));
-            KeyboardFontSizes = _KeyboardFontSizes;
+            KeyboardFontSizes = _KeyboardFontSizes.Distinct().ToList();
             SelectedKeyboardFontSize = selected;
         }
 
