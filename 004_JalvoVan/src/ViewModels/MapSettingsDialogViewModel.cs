@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Brimera.Objects;
 using JalvoVan.Models;
 using JalvoVan.Services.Dependency;
@@ -60,7 +61,7 @@ namespace JalvoVan.ViewModels
             _OrderModes.Add(selected);
             _OrderModes.Add(new Tuple<int, string>((int)EOrderMode.Both, EOrderMode.Both.GetDisplayName()));
             _OrderModes.Add(new Tuple<int, string>((int)EOrderMode.POS, EOrderMode.POS.GetDisplayName()));
-            OrderModes = _OrderModes;
+            OrderModes = _OrderModes.Distinct().ToList();
             SelectedOrderMode = selected;
 
 
@@ -73,7 +74,7 @@ namespace JalvoVan.ViewModels
             _MapStrictModes.Add(new Tuple<int, string>((int)EMapStrictMode.MapRequired, EMapStrictMode.MapRequired.GetDisplayName()));
             _MapStrictModes.Add(new Tuple<int, string>((int)EMapStrictMode.MapSuggestion, EMapStrictMode.MapSuggestion.GetDisplayName()));
             _MapStrictModes.Add(new Tuple<int, string>((int)EMapStrictMode.NoMap, EMapStrictMode.NoMap.GetDisplayName()));
-            MapStrictModes = _MapStrictModes;
+            MapStrictModes = _MapStrictModes.Distinct().ToList();
             SelectedMapStrictMode = selected;
 
 
@@ -88,7 +89,7 @@ namespace JalvoVan.ViewModels
             _SalesLocationIndexes.Add(new Tuple<int, string>((int)ESalesLocationIndex.Index4, ESalesLocationIndex.Index4.GetDisplayName()));
             _SalesLocationIndexes.Add(new Tuple<int, string>((int)ESalesLocationIndex.Index5, ESalesLocationIndex.Index5.GetDisplayName()));
             _SalesLocationIndexes.Add(new Tuple<int, string>((int)ESalesLocationIndex.Index6, ESalesLocationIndex.Index6.GetDisplayName()));
-            SalesLocationIndexes = _SalesLocationIndexes;
+            SalesLocationIndexes = _SalesLocationIndexes.Distinct().ToList();
             SelectedSalesLocationIndex = selected;
         }
 
