@@ -59,7 +59,7 @@ namespace JalvoVan.ViewModels
             _ReceiptPrinterSelectionModes.Add(new Tuple<int, string>((int)EReceiptPrinterSelectionMode.MasterMachine, EReceiptPrinterSelectionMode.MasterMachine.GetDisplayName()));
             _ReceiptPrinterSelectionModes.Add(new Tuple<int, string>((int)EReceiptPrinterSelectionMode.SelectedSharedPrinter, EReceiptPrinterSelectionMode.SelectedSharedPrinter.GetDisplayName()));
             _ReceiptPrinterSelectionModes.Add(new Tuple<int, string>((int)EReceiptPrinterSelectionMode.Prompt, EReceiptPrinterSelectionMode.Prompt.GetDisplayName()));
-            ReceiptPrinterSelectionModes = _ReceiptPrinterSelectionModes;
+            ReceiptPrinterSelectionModes = _ReceiptPrinterSelectionModes.Distinct().ToList();
             SelectedReceiptPrinterSelectionMode = selected;
 
 
