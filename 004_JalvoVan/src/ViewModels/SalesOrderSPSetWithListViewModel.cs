@@ -1338,10 +1338,11 @@ namespace JalvoVan.ViewModels
                                     else if (item.IsSalesOrderDetailLevel)
                                     {
                                         int lastKnownIndex = SalesOrderItems.IndexOf(item);
-                                        // Removing a level reloads the product items but not the
-                                        // rows, so the list can lag until the next refresh.
+                                        // Removing a level changes the order, so the product items
+                                        // and the rows are both reloaded.
                                         Data.SalesOrder = ASSalesOrderDetailManager.RemoveLevel(Data.SalesOrder, item.SalesOrderDetailLevel.Level);
                                         RefreshProductItems();
+                                        RefreshSalesOrderItems();
                                         TrySelectSalesOrderItem(lastKnownIndex);
                                     }
                                     else if (item.IsSalesOrderDetailAdjective)
