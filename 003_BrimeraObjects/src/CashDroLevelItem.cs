@@ -85,7 +85,7 @@ namespace Brimera.Objects
         }
 
         /// <summary>
-        /// Has no setter and is computed from the two quantities every time it is read.
+        /// Computed from the two quantities every time it is read; its setter ignores the value.
         /// </summary>
         [DataMember]
         [Display(Name = "Tot. qté")]
@@ -95,6 +95,7 @@ namespace Brimera.Objects
             {
                 return this.CaseteQty + this.RecyclerQty;
             }
+            private set { }
         }
 
         [Display(Name = "Tot. recycleur")]
@@ -169,6 +170,7 @@ namespace Brimera.Objects
             {
                 return TotalQty - this.PickupQty;
             }
+            private set { }
         }
 
         [Display(Name="Tot. valeur sélectionnée")]
