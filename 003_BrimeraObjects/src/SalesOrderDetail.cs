@@ -77,7 +77,7 @@ namespace Brimera.Objects
         /// <summary>
         /// Equals 0xF000.
         /// </summary>
-        public const Int32 Mask = AdjectiveElement | SeparatorElement | TaxPartElement | PackageElement | WWO | CompoElement | 0x2000;
+        public const Int32 Mask = AdjectiveElement | SeparatorElement | TaxPartElement | PackageElement | WWO | CompoElement | SetElement;
 
         /// <summary>
         /// Equals 0x0FFF. It keeps only the low twelve bits, so anything above bit 15 is dropped as

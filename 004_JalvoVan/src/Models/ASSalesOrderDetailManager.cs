@@ -621,7 +621,7 @@ namespace JalvoVan.Models
         /// <summary>
         /// Replaces the line's modifiers with the given strings, numbered from 1. With no strings,
         /// the existing modifiers stay as they are. In every case the line is marked customized and
-        /// bit 16 of ItemsCount is set, and then its computed values are refreshed.
+        /// the ContainsAdjectives bit (16) of ItemsCount is set, and then its computed values are refreshed.
         /// </summary>
         private static void InternalAddAdjectivesToSalesOrderDetail(SalesOrderDetail salesOrderDetail, string[] adjectives)
         {
@@ -648,9 +648,9 @@ namespace JalvoVan.Models
             }
 
             salesOrderDetail.IsCustomized = true;
-            // OR sets bit 16 and leaves the other ItemsCount bits as they were. It is set even
-            // when no adjectives were given.
-            salesOrderDetail.ItemsCount |= 16;
+            // OR sets the ContainsAdjectives bit and leaves the other ItemsCount bits as they were.
+            // It is set even when no adjectives were given.
+            salesOrderDetail.ItemsCount |= SalesOrderDetailContainsFlags.ContainsAdjectives;
             SalesOrderDetailHelper.RefreshProperties(salesOrderDetail);
         }
 

@@ -577,7 +577,7 @@ namespace JalvoVan.ViewModels
                             // level in the set.
                             set.LevelInSet = pmm.Index;
                             set.ParentSalesOrderDetailId = Model.SalesOrderDetailId;
-                            set.DetailType = 0x3000;
+                            set.DetailType = DetailTypeFlags.CompoElement;
                             if (itm.AddInfo != null)
                             {
                                 set.IsFree = itm.AddInfo.IsFree;

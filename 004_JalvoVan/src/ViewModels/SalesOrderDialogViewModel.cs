@@ -293,7 +293,7 @@ namespace JalvoVan.ViewModels
                                 Data.ParentSalesOrderDetail,
                                 Data.RootSalesOrderDetail,
                                 product.ProductId,
-                                4096,
+                                DetailTypeFlags.SideDish,
                                 addingSalesOrderDetailInfo.UnitPrice,
                                 addingSalesOrderDetailInfo.ProductConfigurationId,
                                 addingSalesOrderDetailInfo.PriceType,

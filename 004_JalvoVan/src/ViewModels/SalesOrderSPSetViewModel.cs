@@ -577,7 +577,7 @@ namespace JalvoVan.ViewModels
                                 {
                                     SalesOrderDetailResult sodResult = await Models.ASSalesOrderDetailManager.AddDetailToSalesOrderDetail(Data.SalesOrder, parentSalesOrderDetail, parentSalesOrderDetail,
                                         product.ProductId,
-                                        8192,
+                                        DetailTypeFlags.SetElement,
                                         addingSalesOrderDetailInfo.UnitPrice,
                                         addingSalesOrderDetailInfo.ProductConfigurationId,
                                         addingSalesOrderDetailInfo.PriceType,
@@ -603,7 +603,7 @@ namespace JalvoVan.ViewModels
 
                                 SalesOrderDetailResult sodResult = await Models.ASSalesOrderDetailManager.AddDetailToSalesOrderDetail(Data.SalesOrder, parentSalesOrderDetail, parentSalesOrderDetail,
                                     product.ProductId,
-                                    8192,
+                                    DetailTypeFlags.SetElement,
                                     addingSalesOrderDetailInfo.UnitPrice,
                                     addingSalesOrderDetailInfo.ProductConfigurationId,
                                     addingSalesOrderDetailInfo.PriceType,
@@ -638,7 +638,7 @@ namespace JalvoVan.ViewModels
                         {
                             SalesOrderDetailResult sodResult = await Models.ASSalesOrderDetailManager.AddDetailToSalesOrderDetail(Data.SalesOrder, parentSalesOrderDetail, parentSalesOrderDetail,
                             product.ProductId,
-                            8192,
+                            DetailTypeFlags.SetElement,
                                     addingSalesOrderDetailInfo.UnitPrice,
                                     addingSalesOrderDetailInfo.ProductConfigurationId,
                             addingSalesOrderDetailInfo.PriceType,

@@ -302,7 +302,7 @@ namespace JalvoVan.ViewModels
                                 {
                                     SalesOrderDetailResult sodResult = await ASSalesOrderDetailManager.AddDetailToSalesOrderDetail(Data.SalesOrder,
                                             SelectedSetSalesOrderDetail, SelectedSetSalesOrderDetail, product.ProductId,
-                                            8192, product.SetUnitSellPrice, null, priceType,
+                                            DetailTypeFlags.SetElement, product.SetUnitSellPrice, null, priceType,
                                             SelectedSetSalesOrderDetail.Qty, pp.SalesOrderDetailLevel, productSetPage.Index, replaceExisting,
                                             null, adjective1, adjective2, adjective3);
 
@@ -764,7 +764,7 @@ namespace JalvoVan.ViewModels
                                     {
                                         SalesOrderDetailResult sodResult = await ASSalesOrderDetailManager.AddDetailToSalesOrderDetail(Data.SalesOrder,
                                             parentSalesOrderDetail, parentSalesOrderDetail,
-                                            product.ProductId, 8192, addingSalesOrderDetailInfo.UnitPrice,
+                                            product.ProductId, DetailTypeFlags.SetElement, addingSalesOrderDetailInfo.UnitPrice,
                                             addingSalesOrderDetailInfo.ProductConfigurationId, addingSalesOrderDetailInfo.PriceType,
                                             1, level, ProductPageToProductSetPage_Dic[CurrentProductPage].Index, false, addingSalesOrderDetailInfo.GuestName, null, null, null);
 
@@ -778,7 +778,7 @@ namespace JalvoVan.ViewModels
                                 {
                                     SalesOrderDetailResult sodResult = await ASSalesOrderDetailManager.AddDetailToSalesOrderDetail(Data.SalesOrder,
                                             parentSalesOrderDetail, parentSalesOrderDetail,
-                                            product.ProductId, 8192, addingSalesOrderDetailInfo.UnitPrice,
+                                            product.ProductId, DetailTypeFlags.SetElement, addingSalesOrderDetailInfo.UnitPrice,
                                             addingSalesOrderDetailInfo.ProductConfigurationId, addingSalesOrderDetailInfo.PriceType,
                                             addingSalesOrderDetailInfo.Qty, level, ProductPageToProductSetPage_Dic[CurrentProductPage].Index, false, addingSalesOrderDetailInfo.GuestName, null, null, null);
 
@@ -799,7 +799,7 @@ namespace JalvoVan.ViewModels
 
                             SalesOrderDetailResult sodResult2 = await ASSalesOrderDetailManager.AddDetailToSalesOrderDetail(Data.SalesOrder,
                                 parentSalesOrderDetail, parentSalesOrderDetail, 
-                                product.ProductId, 8192, addingSalesOrderDetailInfo.UnitPrice, 
+                                product.ProductId, DetailTypeFlags.SetElement, addingSalesOrderDetailInfo.UnitPrice, 
                                 addingSalesOrderDetailInfo.ProductConfigurationId, addingSalesOrderDetailInfo.PriceType,
                                         addingSalesOrderDetailInfo.Qty, level, ProductPageToProductSetPage_Dic[CurrentProductPage].Index, false, addingSalesOrderDetailInfo.GuestName, null, null, null);
 
