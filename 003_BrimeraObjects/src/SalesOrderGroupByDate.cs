@@ -61,13 +61,13 @@ namespace Brimera.Objects
                 else if (_DisplayOrderMode == EDisplayOrderMode.Shipped)
                 {
 
-                    FilteredSalesOrders = SalesOrders.Where(it => ((int)it.ShippingStatus) == iShipped).ToList();
+                    FilteredSalesOrders = SalesOrders.Where(it => it.ShippingStatus == iShipped).ToList();
                 }
                 else if (_DisplayOrderMode == EDisplayOrderMode.Paid)
                 {
                     // Paid keeps orders that are paid but not yet shipped, so no order shows under
                     // both Paid and Shipped.
-                    FilteredSalesOrders = SalesOrders.Where(it => it.CashInStatus == ECashInStatus.Paid && ((int)it.ShippingStatus) != iShipped).ToList();
+                    FilteredSalesOrders = SalesOrders.Where(it => it.CashInStatus == ECashInStatus.Paid && it.ShippingStatus != iShipped).ToList();
                 }
                 else
                 {

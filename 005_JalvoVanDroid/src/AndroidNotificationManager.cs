@@ -70,7 +70,7 @@ namespace JalvoVan.Droid
                 // CancelCurrent together with a unique request code keeps each scheduled alarm
                 // separate.
                 PendingIntent pendingIntent = PendingIntent.GetBroadcast(AndroidApp.Context, pendingIntentId++, intent, PendingIntentFlags.CancelCurrent);
-                var triggerTime = (long)(GetNotifyTime(notifyTime.Value));
+                var triggerTime = GetNotifyTime(notifyTime.Value);
                 var alarmManager = AndroidApp.Context.GetSystemService(Context.AlarmService) as AlarmManager;
                 // Set with RtcWakeup takes wall-clock UTC milliseconds and wakes the device.
                 alarmManager.Set(AlarmType.RtcWakeup, triggerTime, pendingIntent);

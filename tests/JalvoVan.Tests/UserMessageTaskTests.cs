@@ -179,7 +179,7 @@ namespace JalvoVan.Tests
                 _host.Server.Store.PostMessage(new Message { Action = "SimpleMessage", Content = "Pour une autre", Type = "OnlyOnce", SourcePosMachine = "CUISINE", TargetPosMachine = "CAISSE-2" });
 
             // What the header's timer does every 25 s while the home page shows.
-            var header = ((Page)AppHost.Top).FindByName<Controls.HeaderStateView>("HeaderStateView");
+            var header = AppHost.Top.FindByName<Controls.HeaderStateView>("HeaderStateView");
             MainLooper.Invoke(() => header.RefreshInfos(true));
             AppHost.WaitFor(() => Notifications.Posted.Count > before);
             MainLooper.Invoke(() => header.RefreshInfos(true));

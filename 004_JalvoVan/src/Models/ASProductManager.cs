@@ -20,7 +20,7 @@ namespace JalvoVan.Models
         /// </summary>
         public static Product GetProductById(Guid productId)
         {
-            return Appx.Instance.Ref.Products.ProductCache.GetInstance(productId) as Product;
+            return Appx.Instance.Ref.Products.ProductCache.GetInstance(productId);
         }
 
         /// <summary>

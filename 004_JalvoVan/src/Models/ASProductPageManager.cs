@@ -105,7 +105,7 @@ namespace JalvoVan.Models
         public static ProductPage GetProductModifierPage(Guid productPageId)
         {
             if (Appx.Instance.Ref.ProductPages.ProductModifierPageCache.Contains(productPageId))
-                return (ProductPage)Appx.Instance.Ref.ProductPages.ProductModifierPageCache.GetInstance(productPageId);
+                return Appx.Instance.Ref.ProductPages.ProductModifierPageCache.GetInstance(productPageId);
             else
                 return null;
         }
@@ -118,57 +118,57 @@ namespace JalvoVan.Models
         public static ProductPage GetProductPage(Guid productPageId)
         {
             if (Appx.Instance.Ref.ProductPages.StandardProductPageCache.Contains(productPageId))
-                return (ProductPage)Appx.Instance.Ref.ProductPages.StandardProductPageCache.GetInstance(productPageId);
+                return Appx.Instance.Ref.ProductPages.StandardProductPageCache.GetInstance(productPageId);
             else if (Appx.Instance.Ref.ProductPages.SideDishProductPageCache.Contains(productPageId))
-                return (ProductPage)Appx.Instance.Ref.ProductPages.SideDishProductPageCache.GetInstance(productPageId);
+                return Appx.Instance.Ref.ProductPages.SideDishProductPageCache.GetInstance(productPageId);
             else if (Appx.Instance.Ref.ProductPages.ProductModifierPageCache.Contains(productPageId))
-                return (ProductPage)Appx.Instance.Ref.ProductPages.ProductModifierPageCache.GetInstance(productPageId);
+                return Appx.Instance.Ref.ProductPages.ProductModifierPageCache.GetInstance(productPageId);
             else if (Appx.Instance.Ref.ProductPages.Alternate1ProductPageCache.Contains(productPageId))
-                    return (ProductPage)Appx.Instance.Ref.ProductPages.Alternate1ProductPageCache.GetInstance(productPageId);
+                    return Appx.Instance.Ref.ProductPages.Alternate1ProductPageCache.GetInstance(productPageId);
             else if (Appx.Instance.Ref.ProductPages.Alternate2ProductPageCache.Contains(productPageId))
-                return (ProductPage)Appx.Instance.Ref.ProductPages.Alternate2ProductPageCache.GetInstance(productPageId);
+                return Appx.Instance.Ref.ProductPages.Alternate2ProductPageCache.GetInstance(productPageId);
             else if (Appx.Instance.Ref.ProductPages.Alternate3ProductPageCache.Contains(productPageId))
-                return (ProductPage)Appx.Instance.Ref.ProductPages.Alternate3ProductPageCache.GetInstance(productPageId);
+                return Appx.Instance.Ref.ProductPages.Alternate3ProductPageCache.GetInstance(productPageId);
             else if (Appx.Instance.Ref.ProductPages.Alternate4ProductPageCache.Contains(productPageId))
-                return (ProductPage)Appx.Instance.Ref.ProductPages.Alternate4ProductPageCache.GetInstance(productPageId);
+                return Appx.Instance.Ref.ProductPages.Alternate4ProductPageCache.GetInstance(productPageId);
             else if (Appx.Instance.Ref.ProductPages.SetProductPageCache.Contains(productPageId))
-                return (ProductPage)Appx.Instance.Ref.ProductPages.SetProductPageCache.GetInstance(productPageId);
+                return Appx.Instance.Ref.ProductPages.SetProductPageCache.GetInstance(productPageId);
             else if (Appx.Instance.Ref.ProductPages.DiscountVoucherProductPageCache.Contains(productPageId))
-                return (ProductPage)Appx.Instance.Ref.ProductPages.DiscountVoucherProductPageCache.GetInstance(productPageId);
+                return Appx.Instance.Ref.ProductPages.DiscountVoucherProductPageCache.GetInstance(productPageId);
             else if (Appx.Instance.Ref.ProductPages.WithOrWithoutProductPageCache.Contains(productPageId))
-                return (ProductPage)Appx.Instance.Ref.ProductPages.WithOrWithoutProductPageCache.GetInstance(productPageId);
+                return Appx.Instance.Ref.ProductPages.WithOrWithoutProductPageCache.GetInstance(productPageId);
             else if (Appx.Instance.Ref.ProductPages.Alternate5ProductPageCache.Contains(productPageId))
-                return (ProductPage)Appx.Instance.Ref.ProductPages.Alternate5ProductPageCache.GetInstance(productPageId);
+                return Appx.Instance.Ref.ProductPages.Alternate5ProductPageCache.GetInstance(productPageId);
             else if (Appx.Instance.Ref.ProductPages.Alternate6ProductPageCache.Contains(productPageId))
-                return (ProductPage)Appx.Instance.Ref.ProductPages.Alternate6ProductPageCache.GetInstance(productPageId);
+                return Appx.Instance.Ref.ProductPages.Alternate6ProductPageCache.GetInstance(productPageId);
             else if (Appx.Instance.Ref.ProductPages.Alternate7ProductPageCache.Contains(productPageId))
-                return (ProductPage)Appx.Instance.Ref.ProductPages.Alternate7ProductPageCache.GetInstance(productPageId);
+                return Appx.Instance.Ref.ProductPages.Alternate7ProductPageCache.GetInstance(productPageId);
             else if (Appx.Instance.Ref.ProductPages.Alternate8ProductPageCache.Contains(productPageId))
-                    return (ProductPage)Appx.Instance.Ref.ProductPages.Alternate8ProductPageCache.GetInstance(productPageId);
+                    return Appx.Instance.Ref.ProductPages.Alternate8ProductPageCache.GetInstance(productPageId);
             else if (Appx.Instance.Ref.ProductPages.Alternate9ProductPageCache.Contains(productPageId))
-                return (ProductPage)Appx.Instance.Ref.ProductPages.Alternate9ProductPageCache.GetInstance(productPageId);
+                return Appx.Instance.Ref.ProductPages.Alternate9ProductPageCache.GetInstance(productPageId);
             else if (Appx.Instance.Ref.ProductPages.Alternate10ProductPageCache.Contains(productPageId))
-                return (ProductPage)Appx.Instance.Ref.ProductPages.Alternate10ProductPageCache.GetInstance(productPageId);
+                return Appx.Instance.Ref.ProductPages.Alternate10ProductPageCache.GetInstance(productPageId);
             else if (Appx.Instance.Ref.ProductPages.Alternate11ProductPageCache.Contains(productPageId))
-                return (ProductPage)Appx.Instance.Ref.ProductPages.Alternate11ProductPageCache.GetInstance(productPageId);
+                return Appx.Instance.Ref.ProductPages.Alternate11ProductPageCache.GetInstance(productPageId);
             else if (Appx.Instance.Ref.ProductPages.Alternate12ProductPageCache.Contains(productPageId))
-                return (ProductPage)Appx.Instance.Ref.ProductPages.Alternate12ProductPageCache.GetInstance(productPageId);
+                return Appx.Instance.Ref.ProductPages.Alternate12ProductPageCache.GetInstance(productPageId);
             else if (Appx.Instance.Ref.ProductPages.Alternate13ProductPageCache.Contains(productPageId))
-                return (ProductPage)Appx.Instance.Ref.ProductPages.Alternate13ProductPageCache.GetInstance(productPageId);
+                return Appx.Instance.Ref.ProductPages.Alternate13ProductPageCache.GetInstance(productPageId);
             else if (Appx.Instance.Ref.ProductPages.Alternate14ProductPageCache.Contains(productPageId))
-                return (ProductPage)Appx.Instance.Ref.ProductPages.Alternate14ProductPageCache.GetInstance(productPageId);
+                return Appx.Instance.Ref.ProductPages.Alternate14ProductPageCache.GetInstance(productPageId);
             else if (Appx.Instance.Ref.ProductPages.Alternate15ProductPageCache.Contains(productPageId))
-                return (ProductPage)Appx.Instance.Ref.ProductPages.Alternate15ProductPageCache.GetInstance(productPageId);
+                return Appx.Instance.Ref.ProductPages.Alternate15ProductPageCache.GetInstance(productPageId);
             else if (Appx.Instance.Ref.ProductPages.Alternate16ProductPageCache.Contains(productPageId))
-                return (ProductPage)Appx.Instance.Ref.ProductPages.Alternate16ProductPageCache.GetInstance(productPageId);
+                return Appx.Instance.Ref.ProductPages.Alternate16ProductPageCache.GetInstance(productPageId);
             else if (Appx.Instance.Ref.ProductPages.Alternate17ProductPageCache.Contains(productPageId))
-                return (ProductPage)Appx.Instance.Ref.ProductPages.Alternate17ProductPageCache.GetInstance(productPageId);
+                return Appx.Instance.Ref.ProductPages.Alternate17ProductPageCache.GetInstance(productPageId);
             else if (Appx.Instance.Ref.ProductPages.Alternate18ProductPageCache.Contains(productPageId))
-                return (ProductPage)Appx.Instance.Ref.ProductPages.Alternate18ProductPageCache.GetInstance(productPageId);
+                return Appx.Instance.Ref.ProductPages.Alternate18ProductPageCache.GetInstance(productPageId);
             else if (Appx.Instance.Ref.ProductPages.Alternate19ProductPageCache.Contains(productPageId))
-                return (ProductPage)Appx.Instance.Ref.ProductPages.Alternate19ProductPageCache.GetInstance(productPageId);
+                return Appx.Instance.Ref.ProductPages.Alternate19ProductPageCache.GetInstance(productPageId);
             else if (Appx.Instance.Ref.ProductPages.Alternate20ProductPageCache.Contains(productPageId))
-                return (ProductPage)Appx.Instance.Ref.ProductPages.Alternate20ProductPageCache.GetInstance(productPageId);
+                return Appx.Instance.Ref.ProductPages.Alternate20ProductPageCache.GetInstance(productPageId);
             else
                 return null;
         }

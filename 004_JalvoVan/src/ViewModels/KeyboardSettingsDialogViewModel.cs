@@ -89,19 +89,19 @@ namespace JalvoVan.ViewModels
             List<Tuple<int, string>> _KeyboardFontSizes = new List<Tuple<int, string>>();
             // Font sizes are plain numbers shown as their own text. The stored size comes first,
             // then 8 to 18.
-            selected = new Tuple<int, string>(SettingsService.KeyboardFontSize, ((int)SettingsService.KeyboardFontSize).ToString());
+            selected = new Tuple<int, string>(SettingsService.KeyboardFontSize, SettingsService.KeyboardFontSize.ToString());
             _KeyboardFontSizes.Add(selected);
-            _KeyboardFontSizes.Add(new Tuple<int, string>(8, ((int)8).ToString()));
-            _KeyboardFontSizes.Add(new Tuple<int, string>(9, ((int)9).ToString()));
-            _KeyboardFontSizes.Add(new Tuple<int, string>(10, ((int)10).ToString()));
-            _KeyboardFontSizes.Add(new Tuple<int, string>(11, ((int)11).ToString()));
-            _KeyboardFontSizes.Add(new Tuple<int, string>(12, ((int)12).ToString()));
-            _KeyboardFontSizes.Add(new Tuple<int, string>(13, ((int)13).ToString()));
-            _KeyboardFontSizes.Add(new Tuple<int, string>(14, ((int)14).ToString()));
-            _KeyboardFontSizes.Add(new Tuple<int, string>(15, ((int)15).ToString()));
-            _KeyboardFontSizes.Add(new Tuple<int, string>(16, ((int)16).ToString()));
-            _KeyboardFontSizes.Add(new Tuple<int, string>(17, ((int)17).ToString()));
-            _KeyboardFontSizes.Add(new Tuple<int, string>(18, ((int)18).ToString()));
+            _KeyboardFontSizes.Add(new Tuple<int, string>(8, 8.ToString()));
+            _KeyboardFontSizes.Add(new Tuple<int, string>(9, 9.ToString()));
+            _KeyboardFontSizes.Add(new Tuple<int, string>(10, 10.ToString()));
+            _KeyboardFontSizes.Add(new Tuple<int, string>(11, 11.ToString()));
+            _KeyboardFontSizes.Add(new Tuple<int, string>(12, 12.ToString()));
+            _KeyboardFontSizes.Add(new Tuple<int, string>(13, 13.ToString()));
+            _KeyboardFontSizes.Add(new Tuple<int, string>(14, 14.ToString()));
+            _KeyboardFontSizes.Add(new Tuple<int, string>(15, 15.ToString()));
+            _KeyboardFontSizes.Add(new Tuple<int, string>(16, 16.ToString()));
+            _KeyboardFontSizes.Add(new Tuple<int, string>(17, 17.ToString()));
+            _KeyboardFontSizes.Add(new Tuple<int, string>(18, 18.ToString()));
             KeyboardFontSizes = _KeyboardFontSizes.Distinct().ToList();
             SelectedKeyboardFontSize = selected;
         }

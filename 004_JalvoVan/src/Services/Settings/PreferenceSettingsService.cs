@@ -367,7 +367,7 @@ namespace JalvoVan.Services.Settings
     {
       // The cast selects the string overload with a null default, so an unset group reads as null
       // rather than an empty string. Callers must handle null.
-      get => GetValueOrDefault(nameof(DefaultGroup), (string)null);
+      get => GetValueOrDefault(nameof(DefaultGroup), null);
       set => AddOrUpdateValue(nameof(DefaultGroup), value);
     }
     
@@ -424,7 +424,7 @@ namespace JalvoVan.Services.Settings
     public string CarrePOSIp
     {
       // Unset by default, so CarrePOSEndpoint is built from a null ip until a value is saved.
-      get => GetValueOrDefault(nameof(CarrePOSIp), (string)null);
+      get => GetValueOrDefault(nameof(CarrePOSIp), null);
       set => AddOrUpdateValue(nameof(this.CarrePOSIp), value);
     }
     
@@ -475,25 +475,25 @@ namespace JalvoVan.Services.Settings
     {
       // A null default here, unlike the string.Empty defaults used elsewhere, so callers testing
       // for "not set" must check for null.
-      get => GetValueOrDefault(nameof(this.PreparationProfilId), (string)null);
+      get => GetValueOrDefault(nameof(this.PreparationProfilId), null);
       set => AddOrUpdateValue(nameof(this.PreparationProfilId), value);
     }
     
     public string DefaultPrinterId
     {
-      get => GetValueOrDefault(nameof(this.DefaultPrinterId), (string)null);
+      get => GetValueOrDefault(nameof(this.DefaultPrinterId), null);
       set => AddOrUpdateValue(nameof(this.DefaultPrinterId), value);
     }
 
     public string BrimeraCode1
     {
-      get => GetValueOrDefault(nameof(this.BrimeraCode1), (string)null);
+      get => GetValueOrDefault(nameof(this.BrimeraCode1), null);
       set => AddOrUpdateValue(nameof(this.BrimeraCode1), value);
     }
 
     public string BrimeraCode2
     {
-      get => GetValueOrDefault(nameof(this.BrimeraCode2), (string)null);
+      get => GetValueOrDefault(nameof(this.BrimeraCode2), null);
       set => AddOrUpdateValue(nameof(this.BrimeraCode2), value);
     }
 
