@@ -28,13 +28,11 @@ namespace JalvoVan.Models
                 }
             }
             if (Appx.Instance.Ref.SalesTypes.SalesTypeCacheByName.Contains(salesTypeName)) {
-                var result = Appx.Instance.Ref.SalesTypes.SalesTypeCacheByName.GetInstance(salesTypeName);
-                return result;
+                return Appx.Instance.Ref.SalesTypes.SalesTypeCacheByName.GetInstance(salesTypeName);
             }
             else {
                 salesTypeName = "DIR";
-                var result2 = Appx.Instance.Ref.SalesTypes.SalesTypeCacheByName.GetInstance(salesTypeName);
-                return result2;
+                return Appx.Instance.Ref.SalesTypes.SalesTypeCacheByName.GetInstance(salesTypeName);
             }
         }
 

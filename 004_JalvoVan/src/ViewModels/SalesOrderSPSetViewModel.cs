@@ -854,19 +854,8 @@ namespace JalvoVan.ViewModels
             {
                 // True only when the row's status is exactly New; a null status is refused, unlike
                 // the delete and add commands.
-                bool flag;
-                if (item != null)
-                {
-                    SalesOrderItem status = item;
-                    ESalesStatus? nullable = status.Status;
-                    ESalesStatus eSalesStatus = ESalesStatus.New;
-                    flag = (nullable.GetValueOrDefault() == eSalesStatus ? nullable.HasValue : false);
-                }
-                else
-                {
-                    flag = false;
-                }
-                if (flag)
+                bool isNew = item?.Status == ESalesStatus.New;
+                if (isNew)
                 {
                     try
                     {
@@ -896,19 +885,8 @@ namespace JalvoVan.ViewModels
             get =>
             new Command<SalesOrderItem>(async (item) =>
             {
-                bool flag;
-                if (item != null)
-                {
-                    SalesOrderItem status = item;
-                    ESalesStatus? nullable = status.Status;
-                    ESalesStatus eSalesStatus = ESalesStatus.New;
-                    flag = (nullable.GetValueOrDefault() == eSalesStatus ? nullable.HasValue : false);
-                }
-                else
-                {
-                    flag = false;
-                }
-                if (flag)
+                bool isNew = item?.Status == ESalesStatus.New;
+                if (isNew)
                 {
                     SalesOrderDetail salesOrderDetail = GetLastSalesOrderDetailFromSelectedItem(item);
                     if (salesOrderDetail == null)

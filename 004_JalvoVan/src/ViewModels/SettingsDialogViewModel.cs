@@ -139,8 +139,7 @@ public class SettingsDialogViewModel : DialogViewModelBase<SettingsDialogViewMod
         // The cash drawer list always starts with a (null, null) entry, so "none" is always a
         // choice.
         var imCashInCashDrawerCodes = new List<Tuple<string, string>>();
-        var it0CashInCashDrawerCodes = new Tuple<string, string>((string)null, (string)null);
-        imCashInCashDrawerCodes.Add(it0CashInCashDrawerCodes);
+        imCashInCashDrawerCodes.Add(new Tuple<string, string>(null, null));
         foreach (var posMachine in ASPosMachineManager.GetServerPosMachines())
         {
             // Uses the machine index as a string as the id, so it can be compared with the stored
