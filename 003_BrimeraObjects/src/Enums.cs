@@ -272,7 +272,7 @@ namespace Brimera.Objects
     {
         Individual,
         Grouped,
-        // App names for the same two modes (the app tests AdjectiveMode == 0 for individual mode).
+        // App names for the same two modes.
         ShortCut = Individual,
         FullScreen = Grouped
     }

@@ -351,7 +351,7 @@ namespace JalvoVan.ViewModels
             if ((OkSalesOrder != null) && (Appx.Ref.SalesTypes.SalesTypeCacheByName.GetInstance(OkSalesOrder.SalesTypeName).CashInMode == CashInMode.PerUser) &&
                 (OkSalesOrder.CreateUserLogin != ASUserManager.GetCurrentUserLogin()))
             {
-                DialogService.ShowToastAsync("Commande créée par " + OkSalesOrder.CreateUserLogin + ". Vous ne pouvez pas l'ouvrir", 3);
+                DialogService.ShowToastAsync("Commande créée par " + OkSalesOrder.CreateUserLogin + ". Vous ne pouvez pas l'ouvrir", EToastDuration.Long);
             }
             else
             {

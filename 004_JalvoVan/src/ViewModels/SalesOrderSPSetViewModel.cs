@@ -570,7 +570,7 @@ namespace JalvoVan.ViewModels
                             // Individual mode: for quantity 2 or more on an adjective-compliant
                             // product, adds one line per unit so each can carry its own
                             // adjectives. Example: qty 3 gives three lines of qty 1.
-                            if (SettingsService.AdjectiveMode == 0 && Math.Abs(addingSalesOrderDetailInfo.Qty) >= 2 && product.IsAdjectiveCompliant)
+                            if (SettingsService.AdjectiveMode == (int)EAdjectiveMode.Individual && Math.Abs(addingSalesOrderDetailInfo.Qty) >= 2 && product.IsAdjectiveCompliant)
                             {
                                 // mode individuel
                                 for (int i = intQty; i > 0; i--)

@@ -757,7 +757,7 @@ namespace JalvoVan.ViewModels
                                 // into single-unit lines so each unit can get its own adjectives.
                                 // Example: Qty 3 becomes 3 lines of 1. The cast truncates, so 2.5
                                 // gives 2 lines.
-                                if (SettingsService.AdjectiveMode == 0 && Math.Abs(addingSalesOrderDetailInfo.Qty) >= 2 && product.IsAdjectiveCompliant)
+                                if (SettingsService.AdjectiveMode == (int)EAdjectiveMode.Individual && Math.Abs(addingSalesOrderDetailInfo.Qty) >= 2 && product.IsAdjectiveCompliant)
                                 {
                                     int intQty = (int)addingSalesOrderDetailInfo.Qty;
                                     for (int i = intQty; i > 0; i--)

@@ -324,7 +324,7 @@ namespace JalvoVan.Views.Orders
             if (!string.IsNullOrEmpty(toastMessage))
             {
                 // The toast stays up for 3 and is not awaited, so the callback runs straight away.
-                DialogService.ShowToastAsync(toastMessage, 3);
+                DialogService.ShowToastAsync(toastMessage, EToastDuration.Long);
             }
             // On cancellation, this reports false together with whatever Result holds at that
             // moment.
