@@ -53,21 +53,21 @@ namespace JalvoVan.Models
 			string sbcup=null;
 			int row=0;
 			int column=0;
-			foreach(var pitem in products) {
+			foreach(var product in products) {
 				if(sbcup==null) {
-					sbcup=pitem.ProductSubCategoryName;
+					sbcup=product.ProductSubCategoryName;
 				} else {
 					// A new subcategory moves to a fresh row only if the current row already holds
 					// tiles, so a row that just filled up does not leave an empty row behind. With
 					// 3 columns and subcategories A,A,A,B, B lands at row 1, column 0, not row 2.
-					if(sbcup!=pitem.ProductSubCategoryName) {
+					if(sbcup!=product.ProductSubCategoryName) {
 						if(column>0)
 							row++;
 						column=0;
-						sbcup=pitem.ProductSubCategoryName;
+						sbcup=product.ProductSubCategoryName;
 					}
 				}
-				var it=ProductToProductItem(pitem,productPageId,row,column);
+				var it=ProductToProductItem(product,productPageId,row,column);
 				column++;
 				// A column count of zero or less puts every tile on its own row.
 				if(column>=columnCount) {

@@ -12,7 +12,7 @@ namespace JalvoVan.Views
         {
             // Columns hold quantity, name, chosen count, "/" and allowed count; the two
             // 16-unit columns fit short counts, and longer values wrap by character.
-            var part0 = new Grid { ColumnDefinitions = { new ColumnDefinition { Width = new GridLength(48) }, new ColumnDefinition { Width = GridLength.Star }, new ColumnDefinition { Width = new GridLength(16) }, new ColumnDefinition { Width = new GridLength(8) }, new ColumnDefinition { Width = new GridLength(16) }, }, Padding = new Thickness(0, 0, 4, 4), HeightRequest = 48 };
+            var row = new Grid { ColumnDefinitions = { new ColumnDefinition { Width = new GridLength(48) }, new ColumnDefinition { Width = GridLength.Star }, new ColumnDefinition { Width = new GridLength(16) }, new ColumnDefinition { Width = new GridLength(8) }, new ColumnDefinition { Width = new GridLength(16) }, }, Padding = new Thickness(0, 0, 4, 4), HeightRequest = 48 };
             var page = this;
             // If the resource is missing or is not an IValueConverter, this is null and the
             // colour bindings run without a converter.
@@ -24,17 +24,17 @@ namespace JalvoVan.Views
             tap.SetBinding(TapGestureRecognizer.CommandProperty, new Binding("BindingContext.ValidSetCommand", source: page));
             // Passes the row's own item, so the command knows which set was tapped.
             tap.SetBinding(TapGestureRecognizer.CommandParameterProperty, new Binding("."));
-            part0.GestureRecognizers.Add(tap);
+            row.GestureRecognizers.Add(tap);
 
             var qtyLabel = new Label { HorizontalTextAlignment = TextAlignment.End, VerticalTextAlignment = TextAlignment.Center, FontSize = Device.GetNamedSize(NamedSize.Subtitle, typeof(Label)), FontAttributes = FontAttributes.Bold, LineBreakMode = LineBreakMode.CharacterWrap, Margin = new Thickness(0, 0, 10, 0) };
             qtyLabel.SetBinding(Label.TextProperty, new Binding("Qty"));
             Grid.SetColumn(qtyLabel, 0);
-            part0.Children.Add(qtyLabel);
+            row.Children.Add(qtyLabel);
 
             var nameLabel = new Label { HorizontalTextAlignment = TextAlignment.Start, FontSize = Device.GetNamedSize(NamedSize.Subtitle, typeof(Label)), FontAttributes = FontAttributes.Bold, VerticalTextAlignment = TextAlignment.Center, Margin = new Thickness(10, 0, 0, 0), LineBreakMode = LineBreakMode.CharacterWrap };
             nameLabel.SetBinding(Label.TextProperty, new Binding("Name"));
             Grid.SetColumn(nameLabel, 1);
-            part0.Children.Add(nameLabel);
+            row.Children.Add(nameLabel);
 
             var countLabel = new Label { HorizontalTextAlignment = TextAlignment.End, FontSize = Device.GetNamedSize(NamedSize.Subtitle, typeof(Label)), FontAttributes = FontAttributes.Bold, VerticalTextAlignment = TextAlignment.Center, Margin = new Thickness(0, 0, 0, 0), LineBreakMode = LineBreakMode.CharacterWrap };
             countLabel.SetBinding(Label.TextProperty, new Binding("SetDetailCount"));
@@ -42,20 +42,20 @@ namespace JalvoVan.Views
             // colour together when IsSetCompleted changes.
             countLabel.SetBinding(Label.TextColorProperty, new Binding("IsSetCompleted", converter: completedConverter));
             Grid.SetColumn(countLabel, 2);
-            part0.Children.Add(countLabel);
+            row.Children.Add(countLabel);
 
             var separatorLabel = new Label { Text = "/", HorizontalTextAlignment = TextAlignment.Center, FontSize = Device.GetNamedSize(NamedSize.Subtitle, typeof(Label)), FontAttributes = FontAttributes.Bold, VerticalTextAlignment = TextAlignment.Center, Margin = new Thickness(0, 0, 0, 0), LineBreakMode = LineBreakMode.CharacterWrap };
             separatorLabel.SetBinding(Label.TextColorProperty, new Binding("IsSetCompleted", converter: completedConverter));
             Grid.SetColumn(separatorLabel, 3);
-            part0.Children.Add(separatorLabel);
+            row.Children.Add(separatorLabel);
 
             var choiceLabel = new Label { HorizontalTextAlignment = TextAlignment.Start, FontSize = Device.GetNamedSize(NamedSize.Subtitle, typeof(Label)), FontAttributes = FontAttributes.Bold, VerticalTextAlignment = TextAlignment.Center, Margin = new Thickness(0, 0, 0, 0), LineBreakMode = LineBreakMode.CharacterWrap };
             choiceLabel.SetBinding(Label.TextProperty, new Binding("NbOfChoiceInSet"));
             choiceLabel.SetBinding(Label.TextColorProperty, new Binding("IsSetCompleted", converter: completedConverter));
             Grid.SetColumn(choiceLabel, 4);
-            part0.Children.Add(choiceLabel);
+            row.Children.Add(choiceLabel);
 
-            return part0;
+            return row;
         }
 
         private object FindResource(string key)
