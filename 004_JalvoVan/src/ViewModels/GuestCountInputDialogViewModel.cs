@@ -50,8 +50,8 @@ namespace JalvoVan.ViewModels
         }
 
         /// <summary>
-        /// The LIM switch is offered when LIM orders are enabled and the order is not LIM already
-        /// (guess: the setting that shows the LIM button on the home page).
+        /// The LIM switch is offered when LIM orders are enabled (IsLimEnabled, the setting that
+        /// also shows the LIM button on the home page) and the order is not LIM already.
         /// </summary>
         public bool IsLIMVisible => SettingsService.IsLimEnabled && SalesType != null && SalesType.SalesTypeId != SalesType.LIM_Id;
 
