@@ -928,7 +928,7 @@ namespace JalvoVan.Models
                     IsStockBinding = product.IsStockBinding || product.RecipeId.HasValue,
                     IsUnitPriceChanged = false,
                     IsWoTax = salesOrder.IsWoTax,
-                    SendStatus = 0,
+                    SendStatus = (int)ESendStatus.NOT_SENT,
                     Level = addInfo.Level,
                     LevelInSet = addInfo.LevelInSet,
                     OrderDate = product.ProductType != EProductType.INVOICE ? now : salesOrder.OrderDate.GetValueOrDefault(now),
@@ -1700,7 +1700,7 @@ namespace JalvoVan.Models
                         string contextualData = SalesOrderDetailHelper.GetContextualData_For_Evt326_ReturnSalesLineAfterNote(originalQty, salesOrderDetail, GetParentSalesOrderDetail(salesOrder, salesOrderDetail), salesOrder);
                         PosMachineEventHelper.WritePosMachineEvent(PosMachineEventCode.Evt326_ReturnSalesLineAfterNote, contextualData, salesOrder.EditUserLogin, salesOrder);
                     }
-                    else if (salesOrderDetail.SendStatus >= 1)
+                    else if (salesOrderDetail.SendStatus >= (int)ESendStatus.Requested)
                     {
                         string contextualData = SalesOrderDetailHelper.GetContextualData_For_Evt325_CancelSalesLineAfterOrder(originalQty, salesOrderDetail, GetParentSalesOrderDetail(salesOrder, salesOrderDetail), salesOrder);
                         PosMachineEventHelper.WritePosMachineEvent(PosMachineEventCode.Evt325_CancelSalesLineAfterOrder, contextualData, salesOrder.EditUserLogin, salesOrder);
@@ -1819,7 +1819,7 @@ namespace JalvoVan.Models
             if (SalesOrderHelper.HasSPSetFlag(salesOrderDetail))
                 throw new Exception("Cet article ne peut pas être déplacé");
 
-            if (salesOrderDetail.SendStatus == 1 && salesOrderDetail.Level <= 1 && !SalesOrderHelper.HasSetFlag(salesOrderDetail))
+            if (salesOrderDetail.SendStatus == (int)ESendStatus.Requested && salesOrderDetail.Level <= 1 && !SalesOrderHelper.HasSetFlag(salesOrderDetail))
                 throw new Exception("Un article envoyé ne peut pas remonté au niveau direct");
 
             if (salesOrderDetail.Level >0)
@@ -1997,7 +1997,7 @@ namespace JalvoVan.Models
         /// </summary>
         private static SalesOrderDetail GetSalesOrderDetailForEditionAfterSended(SalesOrderDetail salesOrderDetail, SalesOrder salesOrder, SalesOrderDetail parentSalesOrderDetail = null)
         {
-            if (salesOrderDetail.SendStatus >= 1 && !salesOrderDetail.IsCancelled)
+            if (salesOrderDetail.SendStatus >= (int)ESendStatus.Requested && !salesOrderDetail.IsCancelled)
             {
                 // Blocks on the async copy with .Result.
                 var cancellation = SalesOrderDetailHelper.InternalCopySalesOrderDetail(

@@ -1472,7 +1472,7 @@ namespace JalvoVan.ViewModels
                         if (salesOrderDetail.Level == 0)
                             return;
                         // A line already sent cannot go back up to the direct level.
-                        if (salesOrderDetail.SendStatus == 1 && salesOrderDetail.Level == 1)
+                        if (salesOrderDetail.SendStatus == (int)ESendStatus.Requested && salesOrderDetail.Level == 1)
                         {
                             await DialogService.ShowNotificationAsync("Un article envoyé ne peut pas remonter au niveau direct");
                             return;

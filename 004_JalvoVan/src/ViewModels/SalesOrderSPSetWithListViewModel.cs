@@ -659,7 +659,7 @@ namespace JalvoVan.ViewModels
                 int firstLevelWithElements = 0;
                 foreach (var sed in seds)
                 {
-                    if (sed.SendStatus < 2 && sed.Level > 0 && !sed.IsSetSalesOrderDetailType && sed.HasSetElementDetailFlag)
+                    if (sed.SendStatus < (int)ESendStatus.InPreparation && sed.Level > 0 && !sed.IsSetSalesOrderDetailType && sed.HasSetElementDetailFlag)
                     {
                         firstLevelWithElements = sed.Level;
                         break;
@@ -1019,7 +1019,7 @@ namespace JalvoVan.ViewModels
         /// </summary>
         private async void EditSideDish(SalesOrderDetail salesOrderDetail, Product product)
         {
-            if (salesOrderDetail.SendStatus >= 1)
+            if (salesOrderDetail.SendStatus >= (int)ESendStatus.Requested)
             {
                 DialogService.ShowToastAsync("Article déjà envoyé", 2);
                 return;
@@ -1844,7 +1844,7 @@ namespace JalvoVan.ViewModels
                                 if (salesOrderDetail.Level == 0)
                                     return;
 
-                                if (salesOrderDetail.SendStatus == 1 && salesOrderDetail.Level == 1)
+                                if (salesOrderDetail.SendStatus == (int)ESendStatus.Requested && salesOrderDetail.Level == 1)
                                 {
                                     await DialogService.ShowNotificationAsync("Un article envoyé ne peut pas remonter au niveau direct");
                                     return;

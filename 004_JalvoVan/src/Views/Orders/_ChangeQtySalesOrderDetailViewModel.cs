@@ -271,7 +271,7 @@ namespace JalvoVan.Views.Orders
             bool skip = security.Options.IsChangePreparingQtySecured
                 && !IsAdmin
                 && isMinusOperation
-                && SalesOrderDetail.SendStatus >= 1;
+                && SalesOrderDetail.SendStatus >= (int)ESendStatus.Requested;
             if (skip)
             {
                 var check = security.Options.ChangePreparingQtyCheckEnum;
