@@ -82,6 +82,45 @@ namespace JalvoVan.Tests
         }
 
         [Fact]
+        public void InTheSetListACancelledSideDishStillShowsTheDishAndTheQuantityGoesToTheSelectedSet()
+        {
+            int setMode = Settings.SetMode;
+            Settings.SetMode = (int)ESetMode.AllSameTime;
+            try
+            {
+                var page = _host.NewDirectSale();
+                AppHost.Tap(page.ProductPageTouchedCommand, page.ProductPages.Single(p => p.Name == "CUISINE"));
+                TapTile(page, "MENU DU JOUR");
+                AppHost.Tap(Top<SalesOrderSPSetWithListViewModel>().QuitCommand);
+                Top<SalesOrderMainViewModel>();
+                TapTile(page, "MENU DU JOUR");
+                var set = Top<SalesOrderSPSetWithListViewModel>();
+                var menus = Lines.Where(d => d.Name == "MENU DU JOUR").OrderBy(d => d.OrderDate).ToArray();
+                Assert.Equal(menus[1].SalesOrderDetailId, set.SelectedSetSalesOrderDetail.SalesOrderDetailId);
+
+                // The steak asks its cooking, then its side dish, which is cancelled: the steak stays.
+                MainLooper.Invoke(() => set.CurrentProductPage = set.ProductPages.Single(p => p.Name == "MENU - PLAT"));
+                MainLooper.Invoke(() => set.SelectedProductItemHolder = Tile(set.ProductItemHolders, "ENTRECOTE"));
+                MainLooper.RunUntilIdle();
+                var comments = Top<SalesOrderAdjectiveDialogViewModel>();
+                MainLooper.Invoke(() => comments.SelectedAdjective = comments.CurrentAdjectiveCategory.Adjectives.Single(a => a.Name == "A POINT"));
+                AppHost.Tap(comments.AdjectiveSelectedCommand);
+                AppHost.Tap(Top<SalesOrderSideDishDialogViewModel>().CancelCommand);
+                Top<SalesOrderSPSetWithListViewModel>();
+                Assert.Contains(set.SalesOrderItems, i => i.IsSalesOrderLine && i.SalesOrderLine.OriginalSalesOrderDetail.Name == "ENTRECOTE");
+
+                // The other set is picked: its quantity is changed, not the one the dialog opened on.
+                AppHost.Tap(set.NextCommand);
+                Assert.Equal(menus[0].SalesOrderDetailId, set.SelectedSetSalesOrderDetail.SalesOrderDetailId);
+                AppHost.Tap(set.SetQtyCommand);
+                Type(Top<InputDialogViewModel>(), "2");
+                MainLooper.RunUntilIdle();
+                Assert.Equal(new[] { 2d, 1d }, Lines.Where(d => d.Name == "MENU DU JOUR").OrderBy(d => d.OrderDate).Select(d => d.Qty));
+            }
+            finally { Settings.SetMode = setMode; Leave(); }
+        }
+
+        [Fact]
         public void ATileLinkedToAPageShowsThatPage()
         {
             var page = _host.NewDirectSale();

@@ -1042,6 +1042,7 @@ namespace JalvoVan.ViewModels
             if (extraProductPage == null)
             {
                 DialogService.ShowToastAsync("Il n'existe de page supplément pour cet article", 1);
+                FinishSalesOrderDetailAction(salesOrderDetail);
                 return;
             }
 
@@ -1056,11 +1057,7 @@ namespace JalvoVan.ViewModels
             {
                 await NavigationService.CloseDialogAsync();
 
-                if (dialogResult == true)
-                {
-                    RefreshSalesOrderItems();
-                    ProductPageHolder.RefreshStockProperties();
-                }
+                FinishSalesOrderDetailAction(salesOrderDetail);
             });
         }
 
@@ -1215,16 +1212,17 @@ namespace JalvoVan.ViewModels
             {
                 return new Command(async () =>
                 {
+                    if (SelectedSetSalesOrderDetail == null) return;
                     await NavigationService.ShowNumberDialogAsync("CHANGEMENT DE QUANTITE",
-                        "Entrer la nouvelle quantité pour " + Data.ParentSalesOrderDetail.Name,
-                        Data.ParentSalesOrderDetail.Qty,
+                        "Entrer la nouvelle quantité pour " + SelectedSetSalesOrderDetail.Name,
+                        SelectedSetSalesOrderDetail.Qty,
                         (bool? dialogResult, int newQty) =>
                         {
                             NavigationService.CloseDialogAsync();
 
                             if (dialogResult == true)
                             {
-                                ChangeQtySet(Data.ParentSalesOrderDetail, newQty);
+                                ChangeQtySet(SelectedSetSalesOrderDetail, newQty);
                             }
                         });
                 });
