@@ -29,9 +29,9 @@ namespace Brimera.Objects
             // values are recomputed from the total.
             if (!_TaxLines.ContainsKey(taxRate))
             {
-                // New lines carry only the amounts; TaxId, TaxRate and TaxCode stay at their
+                // New lines carry the rate and the amounts; TaxId and TaxCode stay at their
                 // defaults.
-                _TaxLines.Add(taxRate, new TaxLine());
+                _TaxLines.Add(taxRate, new TaxLine { TaxRate = taxRate });
             }
             var tax = _TaxLines[taxRate];
             tax.AllTaxesIncluded += allTaxesIncluded;

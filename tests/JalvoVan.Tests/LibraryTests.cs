@@ -220,6 +220,14 @@ namespace JalvoVan.Tests
         }
 
         [Fact]
+        public void TaxLinesAddedByRateWorkOutTheirTaxAtThatRate()
+        {
+            var line = new TaxManager().Add(0.2, 120m);
+            Assert.Equal(100m, Math.Round(line.ExcludingTax, 2));
+            Assert.Equal(20m, Math.Round(line.TaxAmount, 2));
+        }
+
+        [Fact]
         public void OrderTotalsAddTheTaxOnlyWithoutTaxAndRemainDueIsTheOppositeOfTheChange()
         {
             var order = new SalesOrder { TotalDue = 10m, TaxAmount = 2m, TotalPaymentReceived = 5m };
