@@ -57,7 +57,7 @@ namespace JalvoVan.Droid
 
         public void PrintStr(string str, string charset)
         {
-            byte[] buff = System.Text.Encoding.ASCII.GetBytes(str);
+            byte[] buff = (charset == null ? System.Text.Encoding.ASCII : System.Text.Encoding.GetEncoding(charset)).GetBytes(str);
             PrinterService.SendData(buff, _BluetoothSocket);
         }
 

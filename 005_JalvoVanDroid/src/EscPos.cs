@@ -683,7 +683,7 @@ namespace JalvoVan.Droid
             for (int toEnd = (nbLineAll - nbLineToRemoveFromEnd); toEnd > nbLineToRemoveFromStart; toEnd--)
             {
                 string lineReverse = lines[toEnd - 1];
-                if (lineReverse.Contains(PRINT_FF1_PARTIALCUT))
+                if (PRINT_FF1_PARTIALCUT.Length > 0 && lineReverse.Contains(PRINT_FF1_PARTIALCUT))
                 {
                     subbuilder.CrLf();
                     subbuilder.CrLf();

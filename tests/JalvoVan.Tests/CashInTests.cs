@@ -112,6 +112,17 @@ namespace JalvoVan.Tests
         internal static string Printed() => Encoding.GetEncoding("latin1").GetString(Printer.Received);
 
         [Fact]
+        public void TheEmbeddedPrinterWritesInTheCharsetGivenAndAReversedTextKeepsItsLinesTogether()
+        {
+            Printer.ClearReceived();
+            new JalvoVan.Droid.PrinterService().GetPrinter().PrintStr("Réglé", "iso-8859-1");
+            Assert.Equal("Réglé", Printed());
+
+            var reversed = new JalvoVan.Droid.EscPos().WriteRawText("A").CrLf().WriteRawText("B").CrLf().ReverseAllContent().ToString();
+            Assert.Contains(JalvoVan.Droid.EscPos.START_REVERSE_BLOCK + "B\nA\n" + JalvoVan.Droid.EscPos.STOP_REVERSE_BLOCK, reversed);
+        }
+
+        [Fact]
         public void CashInTapShowsTheLicenceRefusal()
         {
             var home = _host.Home();
