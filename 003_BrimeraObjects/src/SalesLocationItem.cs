@@ -307,10 +307,7 @@ namespace Brimera.Objects
         }
 
 
-        /// <summary>
-        /// Lacks DataMember, so neither DataContractSerializer nor Json.NET writes it. After a
-        /// round trip it falls back to the enum's default.
-        /// </summary>
+        [DataMember]
         public ESalesLocationItemType ItemType
         {
             get { return _ItemType; }
