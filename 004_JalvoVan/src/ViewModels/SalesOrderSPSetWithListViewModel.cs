@@ -121,13 +121,13 @@ namespace JalvoVan.ViewModels
         /// A fresh set, meaning a parent detail with no child lines, is marked for auto-complete
         /// and then auto-close. NextItem(false) selects a set without ever closing the dialog.
         /// </summary>
-        public override Task InitializeAsync(object navigationData)
+        public override async Task InitializeAsync(object navigationData)
         {
             if ((navigationData != null) && (navigationData is SalesOrderSPSetWithListDialogConfig))
             {
                 Data = navigationData as SalesOrderSPSetWithListDialogConfig;
 
-                RefreshAllSetSalesOrderDetails();
+                await RefreshAllSetSalesOrderDetails();
                 ProductPageHolder = new ProductPageHolder(20, 5);
                 ProductPageHolder.CurrentPriceType = PriceTypeMode.COMPO.Id;
                 IsNumPanVisible = SettingsService.ShowNumPad;
@@ -166,8 +166,6 @@ namespace JalvoVan.ViewModels
             // Set again outside the branch, so the numpad setting also applies when the navigation
             // data is not a config.
             IsNumPanVisible = SettingsService.ShowNumPad;
-
-            return Task.FromResult(true);
         }
 
         public ObservableCollection<SalesOrderDetail> AllSetSalesOrderDetails 
@@ -218,7 +216,7 @@ namespace JalvoVan.ViewModels
         /// pages. isQuit is read before ExecuteTryAutoComplete runs, so it reflects the set as it
         /// was when the dialog opened.
         /// </summary>
-        private void RefreshRightPanel()
+        private async void RefreshRightPanel()
         {
             if (TryAutoComplete)
             {
@@ -227,9 +225,8 @@ namespace JalvoVan.ViewModels
                 // happens at most once per dialog opening, even when RefreshRightPanel runs again.
                 TryAutoComplete = false;
                 TryQuitAfterAutoComplete = false;
-                // This async void is not awaited. The pages and items refreshed next, and a
-                // possible TryOkClose, can run before the awaited additions finish.
-                ExecuteTryAutoComplete();
+                // The additions are awaited, so the pages, items and a possible TryOkClose see them.
+                await ExecuteTryAutoComplete();
                 LoadProductPages();
                 RefreshSalesOrderItems();
 
@@ -255,7 +252,7 @@ namespace JalvoVan.ViewModels
         /// has no line yet. A product that is itself a set or needs customization is left for the
         /// user.
         /// </summary>
-        async void ExecuteTryAutoComplete()
+        async Task ExecuteTryAutoComplete()
         {
             if (SelectedSetSalesOrderDetail != null
                 && (SelectedSetSalesOrderDetail.SalesOrderDetails == null || SelectedSetSalesOrderDetail.SalesOrderDetails.Length == 0))
@@ -1272,7 +1269,7 @@ namespace JalvoVan.ViewModels
                         else
                             _SelectedSetSalesOrderDetail = null;
 
-                        RefreshAllSetSalesOrderDetails();
+                        await RefreshAllSetSalesOrderDetails();
                         RefreshSalesOrderItems();
                     }
                     else
@@ -1304,7 +1301,7 @@ namespace JalvoVan.ViewModels
 
                     // Unlike the confirmed branch, this path keeps the old selection when no index
                     // remains.
-                    RefreshAllSetSalesOrderDetails();
+                    await RefreshAllSetSalesOrderDetails();
                     RefreshSalesOrderItems();
                 }
                 else
@@ -1523,7 +1520,7 @@ namespace JalvoVan.ViewModels
         protected virtual void ChangeQtySalesOrderDetail(SalesOrderDetail salesOrderDetail, double qty)
         {
             var vm = new _ChangeQtySalesOrderDetailViewModel(Data.SalesOrder, salesOrderDetail, qty);
-            vm.RunWorkFlow((bool runResult, ChangeQtySalesOrderDetailResult result) =>
+            vm.RunWorkFlow(async (bool runResult, ChangeQtySalesOrderDetailResult result) =>
             {
                 if (result != null)
                 {
@@ -1535,7 +1532,7 @@ namespace JalvoVan.ViewModels
                     {
                         _SelectedSetSalesOrderDetail = result.AddedRootSalesOrderDetail;
 
-                        RefreshAllSetSalesOrderDetails();
+                        await RefreshAllSetSalesOrderDetails();
                         RefreshSalesOrderItems();
                         RefreshRightPanel();
                         RefreshProductItems();
@@ -2009,7 +2006,7 @@ namespace JalvoVan.ViewModels
                 _SelectedSetSalesOrderDetail = result.RootSalesOrderDetail;
             }
 
-            RefreshAllSetSalesOrderDetails();
+            await RefreshAllSetSalesOrderDetails();
             RefreshRightPanel();
 
             ASSalesOrderDetailManager.UpdateSalesOrderDetailCompletionStatus(Data.SalesOrder);
@@ -2022,11 +2019,10 @@ namespace JalvoVan.ViewModels
 
         /// <summary>
         /// The list is rebuilt from the order, keeping sets that are not cancelled, in order date
-        /// order. The old selection is matched by id because the instances are new. This async void
-        /// is not awaited, so callers that refresh right after it may still see the old or empty
-        /// list.
+        /// order. The old selection is matched by id because the instances are new. Callers await
+        /// it, so what they refresh next sees the rebuilt list.
         /// </summary>
-        private async void RefreshAllSetSalesOrderDetails()
+        private async Task RefreshAllSetSalesOrderDetails()
         {
             SalesOrderDetail saved = SelectedSetSalesOrderDetail;
             // Cleared before the rebuild so that the setter below sees a change and refreshes the
