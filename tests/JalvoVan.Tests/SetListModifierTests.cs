@@ -43,8 +43,11 @@ namespace JalvoVan.Tests
         // Selecting an item in a list (SelectedItem two-way) is the tap: the list's
         // SelectionChangedCommand runs the add.
 
-        [Fact]
-        public void InAllSetsAtOnceModeASetIsFilledInTheSetListWithTheBurgerOptions()
+        /// <summary>
+        /// In all-sets-at-once mode, a direct sale where MENU DU JOUR is tapped (the set list opens
+        /// on it), then the steps; the mode is restored and the order left.
+        /// </summary>
+        void WithAMenuInTheSetList(Action<SalesOrderMainViewModel> steps)
         {
             // The terminal's setting first (the server's data file says one set at a time).
             int setMode = Settings.SetMode;
@@ -54,6 +57,16 @@ namespace JalvoVan.Tests
                 var page = _host.NewDirectSale();
                 AppHost.Tap(page.ProductPageTouchedCommand, page.ProductPages.Single(p => p.Name == "CUISINE"));
                 TapTile(page, "MENU DU JOUR");
+                steps(page);
+            }
+            finally { Settings.SetMode = setMode; Leave(); }
+        }
+
+        [Fact]
+        public void InAllSetsAtOnceModeASetIsFilledInTheSetListWithTheBurgerOptions()
+        {
+            WithAMenuInTheSetList(page =>
+            {
                 var set = Top<SalesOrderSPSetWithListViewModel>();
                 Assert.Equal("MENU DU JOUR", set.SelectedSetSalesOrderDetail.Name);
 
@@ -77,20 +90,14 @@ namespace JalvoVan.Tests
                 var menu = Line("MENU DU JOUR");
                 Assert.Equal(new[] { "BURGER MAISON", "SOUPE DU JOUR" }, menu.SalesOrderDetails.Select(d => d.Name).OrderBy(n => n));
                 Assert.Equal(new[] { "BACON" }, menu.SalesOrderDetails.Single(d => d.Name == "BURGER MAISON").SalesOrderDetails.Select(d => d.Name));
-            }
-            finally { Settings.SetMode = setMode; Leave(); }
+            });
         }
 
         [Fact]
         public void InTheSetListACancelledSideDishStillShowsTheDishAndTheQuantityGoesToTheSelectedSet()
         {
-            int setMode = Settings.SetMode;
-            Settings.SetMode = (int)ESetMode.AllSameTime;
-            try
+            WithAMenuInTheSetList(page =>
             {
-                var page = _host.NewDirectSale();
-                AppHost.Tap(page.ProductPageTouchedCommand, page.ProductPages.Single(p => p.Name == "CUISINE"));
-                TapTile(page, "MENU DU JOUR");
                 AppHost.Tap(Top<SalesOrderSPSetWithListViewModel>().QuitCommand);
                 Top<SalesOrderMainViewModel>();
                 TapTile(page, "MENU DU JOUR");
@@ -116,8 +123,7 @@ namespace JalvoVan.Tests
                 Type(Top<InputDialogViewModel>(), "2");
                 MainLooper.RunUntilIdle();
                 Assert.Equal(new[] { 2d, 1d }, Lines.Where(d => d.Name == "MENU DU JOUR").OrderBy(d => d.OrderDate).Select(d => d.Qty));
-            }
-            finally { Settings.SetMode = setMode; Leave(); }
+            });
         }
 
         [Fact]
